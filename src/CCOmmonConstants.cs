@@ -42,10 +42,19 @@ namespace InstallerBuildTool
         #region Common string
 
         public static string strColon = ":";
+        public static string strValBackSlash = "\\";
+        public static string strBackSlash = "\\";
+        public static string pathSep = "\\";
+        public static string underScore_Symbole = "_";
+        public static string strValUnderScore = "_";
+        public static string under_Euro = "_Euro";
+        public static string spaceStr = " ";
+        public static string strJapanese = "Japanese";
         public static string strOptionNormal = "Normal";
         public static string strOptionSilent = "Silent"; 
         public static string strMSI = "MSI";
         public static string strEXE = "EXE";
+        public static string MsiExtn = ".msi";
         /// <summary>
         /// Command-line switches are const so they can be used as switch-case labels. The other
         /// strings here are static and can be changed at run time.
@@ -433,6 +442,7 @@ namespace InstallerBuildTool
         public static string iniSecMFP = "MFP";
         public static string iniSecPackageConfigList = "PackageConfigList";
         public static string iniSecModelName = "ModelName";
+        public static int iniSecModelBufSize = 256;
 
         // config File keys - Driver section
         public static string iniKeyLanguage = "Language";
@@ -593,9 +603,9 @@ namespace InstallerBuildTool
                 return "VS";
             }
             string location = assembly.Location;
-            // Returns the folder without a trailing backslash. Example: "C:\Tools\Packager.exe"
+            // Returns the folder without a trailing separator. Example: "C:\Tools\Packager.exe"
             // gives "C:\Tools", so callers must add the separator themselves.
-            return location.Substring(0, location.LastIndexOf('\\'));
+            return location.Substring(0, location.LastIndexOf(Path.DirectorySeparatorChar));
         }
 
         public static string GetApplicationName()
@@ -610,7 +620,7 @@ namespace InstallerBuildTool
                 return "VS";
             }
             string location = assembly.Location;
-            int nameStart = location.LastIndexOf("\\") + 1;
+            int nameStart = location.LastIndexOf(Path.DirectorySeparatorChar) + 1;
             // Drops the last four characters, assuming a three-letter extension. Example:
             // "C:\Tools\Packager.exe" gives start 9, length 21 - 9 - 4 = 8, so the result is
             // "Packager".

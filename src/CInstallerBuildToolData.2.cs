@@ -8,7 +8,7 @@ namespace InstallerBuildTool
     /// choices. Every string starts empty and every collection starts empty, so no member is null
     /// unless a setter stores null.
     /// </summary>
-    internal class CInstallerBuildToolData
+    internal partial class CInstallerBuildToolData
     {
         private string driverPath = string.Empty;
         private string moduleName = string.Empty;

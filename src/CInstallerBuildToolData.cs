@@ -4,24 +4,12 @@ namespace InstallerBuildTool
     /// <summary>
     /// Class with all the properties about Package
     /// </summary>
-    public class CInstallerBuildToolData
+    internal partial class CInstallerBuildToolData
     {
         /// <summary>
         /// Package CompanyName
         /// </summary>
         public String _strCompanyName;
-
-        /// <summary>
-        /// The class does no validation of its own, and every field starts as null until set. The
-        /// form stores the company, series and version values trimmed, so callers should not trim
-        /// them again.
-        /// </summary>
-        public String CompanyName
-        {
-            // Getter and setter share the public field, so a write to either one shows up in both.
-            get { return _strCompanyName; }
-            set { _strCompanyName = value; }
-        }
 
         /// <summary>
         /// Package SeriesName
@@ -30,29 +18,9 @@ namespace InstallerBuildTool
         public String _strSeriesName;
 
         /// <summary>
-        /// Stored trimmed by the series text box handler, which has already removed the characters
-        /// in its invalid list.
-        /// </summary>
-        public String SeriesName
-        {
-            get { return _strSeriesName; }
-            set { _strSeriesName = value; }
-        }
-
-        /// <summary>
         /// Package PackageVersion
         /// </summary>
         public String _strPackageVersion;
-
-        /// <summary>
-        /// Stored trimmed by the version text box handler, which has already removed the characters
-        /// in its invalid list.
-        /// </summary>
-        public String PackageVersion
-        {
-            get { return _strPackageVersion; }
-            set { _strPackageVersion = value; }
-        }
 
         /// <summary>
         /// Package PackageType
@@ -147,11 +115,6 @@ namespace InstallerBuildTool
         /// store Installer Package name
         /// </summary>
         public String _strPackageName;
-        public String PackageName
-        {
-            get { return _strPackageName; }
-            set { _strPackageName = value; }
-        }
 
         /// <summary>
         /// true or false , if iso file is depends on installer
