@@ -76,6 +76,7 @@ namespace InstallerBuildTool
                     // rootDirPath is reassigned below, so it is restored from the original root at
                     // the start of every pass.
                     rootDirPath = strRootPath;
+                    rootDriverDirPath = rootDirPath;
 
                     // Slashes are removed from the module name to form the folder name, so
                     // "Printer/Scanner" looks for "PrinterScanner_" plus the architecture.
@@ -83,8 +84,7 @@ namespace InstallerBuildTool
                     {
                         rootDirPath = rootDirPath + "\\" + strLanguage + "_" + strArch;
                         // rootDriverDirPath keeps the architecture folder so each module iteration
-                        // can restart from it. If neither folder exists, it is not updated in this
-                        // pass.
+                        // can restart from it. If neither folder exists, it stays the root.
                         rootDriverDirPath = rootDirPath;
                     }
                     else if (Directory.Exists(rootDirPath + "\\" + strModuleName.Replace("/", "") + "_" + strArch))

@@ -17,7 +17,7 @@ namespace InstallerBuildTool
         public override void UpdatePackageInformationInWix(string rootDirPath, string DrvModuleName, string ArchName, string pkgname, string seriesname, bool singlePkg, List<string> languagesLst, string cmpnyName, string outputDirPath, string destinationPath, string exeFileName, string cmdArgument)
         {
             CLogger.ReportToLogFile("UpdatePackageInformationInWix is started");
-            string temp = string.Empty, rootFolder = string.Empty, msiCabLang = string.Empty;
+            string temp = string.Empty, rootFolder = string.Empty, msiCabLang = string.Empty, initialRootDirPath = rootDirPath;
 
             rootDriverDirPath = rootDirPath;
             SelectedArchitecture = ArchName;
@@ -49,9 +49,9 @@ namespace InstallerBuildTool
                     else if (CCommonConstants.strArch64bit == sArch)
                         EXEFileName = "Installer64.exe";
                     outDirPath = outputDirPath;
-                    // The root is restored from the shared field each pass, because the previous
+                    // The root is restored from the caller's root each pass, because the previous
                     // pass appended a language or module subfolder to it.
-                    rootDirPath = rootDriverDirPath;
+                    rootDirPath = initialRootDirPath;
 
                     CleanFilesDataInWxs(CCommonConstants.strINSTALLDIR);
                     rootDirName = rootDirPath.Split(Path.DirectorySeparatorChar).Last();
@@ -66,8 +66,7 @@ namespace InstallerBuildTool
                     {
                         rootDirPath = rootDirPath + '\\' + DrvModuleName + "_" + sArch;
                     }
-                    // Stored so the next iteration starts from this resolved folder rather than
-                    // the original root.
+                    // The resolved folder of this pass.
                     rootDriverDirPath = rootDirPath;
                     UpdateFilesDataInWxs(rootDirPath, rootFolder);
                     UpdateToolFolderandFiles(rootDirPath, rootFolder);

@@ -58,12 +58,13 @@ static class WixStandIn
                     errors++;
                 }
                 string id = element.GetAttribute("Id");
-                if (element.LocalName != "Product" && id != "" && !Regex.IsMatch(id, "^[A-Za-z_][A-Za-z0-9_.]{0,71}$"))
+                if (element.LocalName != "Product" && element.LocalName != "Media" && id != "" && !Regex.IsMatch(id, "^[A-Za-z_][A-Za-z0-9_.]{0,71}$"))
                 {
                     Console.Error.WriteLine(input + ": error CNDL0014: '" + id + "' is not a legal identifier.");
                     errors++;
                 }
-                if (element.HasAttribute("Source")) element.SetAttribute("Source", LocalPath(element.GetAttribute("Source")));
+                // wixl finds a Source only relative to the folder it runs in, which light makes '/'
+                if (element.HasAttribute("Source")) element.SetAttribute("Source", LocalPath(element.GetAttribute("Source")).TrimStart('/'));
             }
             if (errors == 0)
             {
@@ -78,8 +79,9 @@ static class WixStandIn
 
     static int Light(string output, List<string> inputs)
     {
-        ProcessStartInfo start = new ProcessStartInfo("wixl", "-o \"" + output + "\" " + string.Join(" ", inputs.Select(f => "\"" + f + "\"")));
+        ProcessStartInfo start = new ProcessStartInfo("wixl", "-o \"" + Path.GetFullPath(output) + "\" " + string.Join(" ", inputs.Select(f => "\"" + Path.GetFullPath(f) + "\"")));
         start.UseShellExecute = false;
+        start.WorkingDirectory = "/";
         using (Process wixl = Process.Start(start))
         {
             wixl.WaitForExit();

@@ -1,0 +1,126 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace InstallerBuildTool.Tests
+{
+    // The MSI classes share BuildMSI\BuildMSI.wxs next to the program, so these tests run in one class (one at a time).
+    public class MsiPackageTests : IDisposable
+    {
+        private readonly string temp = Path.Combine(Path.GetTempPath(), "msitest_" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            Directory.Delete(temp, true);
+        }
+
+        private void Touch(params string[] relPaths)
+        {
+            foreach (string rel in relPaths)
+            {
+                string path = Path.Combine(temp, rel.Replace('\\', '/'));
+                Directory.CreateDirectory(Path.GetDirectoryName(path));
+                File.WriteAllText(path, rel);
+            }
+        }
+
+        private static string Run(string tool, string args)
+        {
+            ProcessStartInfo start = new ProcessStartInfo(tool, args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process process = Process.Start(start))
+            {
+                string output = process.StandardOutput.ReadToEnd();
+                process.WaitForExit();
+                return output;
+            }
+        }
+
+        // Files of the .msi with their install folders, e.g. "Printer/EnglishA/a.inf" (INSTALLDIR's own name left out)
+        private static List<string> MsiFiles(string msi)
+        {
+            return Run("msiextract", "-l \"" + msi + "\"").Split('\n').Where(l => l.Trim() != "")
+                .Select(l => string.Join("/", l.Trim().Split('/').Skip(2))).ToList();
+        }
+
+        // As the program does: rootDirPath = <out>\_EXPAND, install location, then the output folder
+        private static void Build(CMSIPackage pkg, string outDir, string module, string arch, params string[] languages)
+        {
+            pkg.UpdatePackageInformationInWix(outDir + "\\_EXPAND", module, arch, "Pkg", "Series", false, languages.ToList(),
+                "Company", "C:\\Drivers", outDir, "setup.exe", "-s");
+        }
+
+        [Fact]
+        public void BuildsMsiFromSoftwareFolder()
+        {
+            Touch("drv/Printer/setup.exe", "drv/Printer/printer.dll", "drv/Printer/Tool/tool.exe", "drv/Printer/EnglishA/readme.txt",
+                "drv/Printer/EnglishA/PCL6/32bit/drv32.inf", "drv/Printer/EnglishA/PCL6/64bit/drv64.inf");
+            string outDir = temp + "/out";
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(temp + "/drv", outDir, "Printer", new List<string> { "EnglishA" },
+                "32bit", false, false, CCommonConstants.strGeneratePackage, null);
+
+            Build(new CPrinterDriverMSI(), outDir, "Printer", "32bit", "EnglishA");
+
+            string msi = outDir + "/Series_EnglishA.msi";
+            Assert.True(File.Exists(msi), CCommonConstants.strLabelPackageStatusMsg);
+            Assert.Equal(new[] { "EnglishA/PCL6/32bit/drv32.inf", "EnglishA/readme.txt", "Tool/tool.exe", "printer.dll", "setup.exe" },
+                MsiFiles(msi).OrderBy(f => f, StringComparer.Ordinal));
+            string actions = Run("msiinfo", "export \"" + msi + "\" CustomAction");
+            Assert.Contains("C:\\Drivers\\Series_EnglishA", actions);
+            Assert.Contains("RunSetup", actions);
+        }
+
+        // Printer and Scanner each hold a language folder of the same name: two directories, each with its own files
+        [Theory]
+        [InlineData("EnglishA_32bit/")]
+        [InlineData("")]
+        public void PrinterScannerKeepsLanguageFoldersApart(string archFolder)
+        {
+            Touch("out/_EXPAND/" + archFolder + "setup.exe", "out/_EXPAND/" + archFolder + "Printer/EnglishA/p.inf",
+                "out/_EXPAND/" + archFolder + "Scanner/EnglishA/s.inf", "out/_EXPAND/" + archFolder + "Scanner/EnglishA/32bit/s32.dll");
+
+            Build(new CPrinterScannerMSI(), temp + "/out", CCommonConstants.strPrnScanner, "32bit", "EnglishA");
+
+            Assert.Equal(new[] { "Printer/EnglishA/p.inf", "Scanner/EnglishA/32bit/s32.dll", "Scanner/EnglishA/s.inf", "setup.exe" },
+                MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
+        }
+
+        // "32bit and 64bit" with two languages gives four packages, each from its own <Language>_<arch> folder
+        [Theory]
+        [InlineData("Printer")]
+        [InlineData("SETIP")]
+        public void OnePackagePerLanguageAndArchitecture(string module)
+        {
+            string[] names = { "EnglishA_32bit", "EnglishA_64bit", "French_32bit", "French_64bit" };
+            Touch(names.Select(n => "out/_EXPAND/" + n + "/" + n + ".txt").ToArray());
+
+            Build(module == "Printer" ? (CMSIPackage)new CPrinterDriverMSI() : new CSetIpMSI(), temp + "/out", module, "32bit and 64bit", "EnglishA", "French");
+
+            foreach (string name in names)
+            {
+                Assert.Equal(new[] { name + ".txt" }, MsiFiles(temp + "/out/Series_" + name + ".msi"));
+            }
+        }
+
+        // An existing package is kept on No (the next one is still built) and on No to all (nothing more is built)
+        [Theory]
+        [InlineData(EnumConfirmationType.No, true)]
+        [InlineData(EnumConfirmationType.NotoAll, false)]
+        public void ExistingPackageAnsweredThroughIsFileExist(EnumConfirmationType answer, bool bSecondBuilt)
+        {
+            Touch("out/_EXPAND/EnglishA_32bit/a.txt", "out/_EXPAND/French_32bit/f.txt", "out/Series_EnglishA.msi");
+            CPrinterDriverMSI pkg = new CPrinterDriverMSI();
+            List<string> asked = new List<string>();
+            pkg.isFileExist += exists => { asked.Add(CCommonConstants.ConfirmPkgName); pkg.OverWriteConfirmationType = answer; };
+
+            Build(pkg, temp + "/out", "Printer", "32bit", "EnglishA", "French");
+
+            Assert.Equal(new[] { "Series_EnglishA.msi" }, asked);
+            Assert.Equal("out/Series_EnglishA.msi", File.ReadAllText(temp + "/out/Series_EnglishA.msi"));
+            Assert.Equal(bSecondBuilt, File.Exists(temp + "/out/Series_French.msi"));
+            Assert.Equal(EnumConfirmationType.None, pkg.OverWriteConfirmationType);
+        }
+    }
+}
