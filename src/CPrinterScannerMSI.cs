@@ -244,10 +244,9 @@ namespace InstallerBuildTool
                     DirectoryInfo oArchDirInfo = new DirectoryInfo(rootDir + "\\" + oSubDir.Name);
                     foreach (DirectoryInfo oInnerDir in oArchDirInfo.GetDirectories())
                     {
-                        // Inner folders are registered under "bin", and their files are read from
-                        // rootDir\\bin, not from the matched folder.
-                        AddDirectoryInWxs(rootDir + "\\" + oInnerDir.Name, "bin");
-                        UpdateFilesDataInWxs(rootDir + "\\bin\\" + oInnerDir.Name, oInnerDir.Name);
+                        // Inner folders are registered under the matched folder, with their own files.
+                        AddDirectoryInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name);
+                        UpdateFilesDataInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name + oInnerDir.Name);
                     }
                 }
                 else if (archDirName == CCommonConstants.str32bit64bit)
@@ -259,8 +258,8 @@ namespace InstallerBuildTool
                     DirectoryInfo oArchDirInfo = new DirectoryInfo(rootDir + "\\" + oSubDir.Name);
                     foreach (DirectoryInfo oInnerDir in oArchDirInfo.GetDirectories())
                     {
-                        AddDirectoryInWxs(rootDir + "\\" + oInnerDir.Name, "bin");
-                        UpdateFilesDataInWxs(rootDir + "\\bin\\" + oInnerDir.Name, oInnerDir.Name);
+                        AddDirectoryInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name);
+                        UpdateFilesDataInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name + oInnerDir.Name);
                     }
                 }
             }

@@ -686,9 +686,8 @@ namespace InstallerBuildTool
             // With neither ticked the result is false.
             if (opt_MSI.Checked)
             {
-                // Exists is given a literal asterisk; it does not expand wildcards, so the folder
-                // name must match that text.
-                if (Directory.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI") && Directory.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI" + @"\wix3*-binaries") && File.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI" + @"\BuildMSI.wxs") && File.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI" + @"\BuildMSI.wixproj"))
+                // The WiX binaries folder is found by the pattern wix3*-binaries, e.g. wix311-binaries.
+                if (Directory.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI") && Directory.GetDirectories(CCommonConstants.GetApplicationPath() + @"\BuildMSI", "wix3*-binaries").Length > 0 && File.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI" + @"\BuildMSI.wxs") && File.Exists(CCommonConstants.GetApplicationPath() + @"\BuildMSI" + @"\BuildMSI.wixproj"))
                 {
                     result = true;
                 }

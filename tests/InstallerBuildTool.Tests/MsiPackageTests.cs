@@ -79,11 +79,12 @@ namespace InstallerBuildTool.Tests
         public void PrinterScannerKeepsLanguageFoldersApart(string archFolder)
         {
             Touch("out/_EXPAND/" + archFolder + "setup.exe", "out/_EXPAND/" + archFolder + "Printer/EnglishA/p.inf",
-                "out/_EXPAND/" + archFolder + "Scanner/EnglishA/s.inf", "out/_EXPAND/" + archFolder + "Scanner/EnglishA/32bit/s32.dll");
+                "out/_EXPAND/" + archFolder + "Scanner/EnglishA/s.inf", "out/_EXPAND/" + archFolder + "Scanner/EnglishA/32bit/s32.dll",
+                "out/_EXPAND/" + archFolder + "Scanner/EnglishA/32bit/x/s.dat");
 
             Build(new CPrinterScannerMSI(), temp + "/out", CCommonConstants.strPrnScanner, "32bit", "EnglishA");
 
-            Assert.Equal(new[] { "Printer/EnglishA/p.inf", "Scanner/EnglishA/32bit/s32.dll", "Scanner/EnglishA/s.inf", "setup.exe" },
+            Assert.Equal(new[] { "Printer/EnglishA/p.inf", "Scanner/EnglishA/32bit/s32.dll", "Scanner/EnglishA/32bit/x/s.dat", "Scanner/EnglishA/s.inf", "setup.exe" },
                 MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
         }
 
