@@ -88,20 +88,22 @@ namespace InstallerBuildTool.Tests
                 MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
         }
 
-        // "32bit and 64bit" with two languages gives four packages, each from its own <Language>_<arch> folder
+        // "32bit and 64bit" with two languages gives four packages, each from its own <Language>_<arch> folder;
+        // folder names that are no WiX identifiers (or too long for one) still give valid directory Ids
         [Theory]
         [InlineData("Printer")]
         [InlineData("SETIP")]
         public void OnePackagePerLanguageAndArchitecture(string module)
         {
             string[] names = { "EnglishA_32bit", "EnglishA_64bit", "French_32bit", "French_64bit" };
-            Touch(names.Select(n => "out/_EXPAND/" + n + "/" + n + ".txt").ToArray());
+            string toolFile = "Tool/2k (x)/" + new string('d', 80) + "/t.txt";
+            Touch(names.SelectMany(n => new[] { "out/_EXPAND/" + n + "/" + n + ".txt", "out/_EXPAND/" + n + "/" + toolFile }).ToArray());
 
             Build(module == "Printer" ? (CMSIPackage)new CPrinterDriverMSI() : new CSetIpMSI(), temp + "/out", module, "32bit and 64bit", "EnglishA", "French");
 
             foreach (string name in names)
             {
-                Assert.Equal(new[] { name + ".txt" }, MsiFiles(temp + "/out/Series_" + name + ".msi"));
+                Assert.Equal(new[] { name + ".txt", toolFile }, MsiFiles(temp + "/out/Series_" + name + ".msi"));
             }
         }
 
