@@ -76,6 +76,7 @@ namespace InstallerBuildTool
                     // rootDirPath is reassigned below, so it is restored from the original root at
                     // the start of every pass.
                     rootDirPath = strRootPath;
+                    rootDriverDirPath = rootDirPath;
 
                     // Slashes are removed from the module name to form the folder name, so
                     // "Printer/Scanner" looks for "PrinterScanner_" plus the architecture.
@@ -83,8 +84,7 @@ namespace InstallerBuildTool
                     {
                         rootDirPath = rootDirPath + "\\" + strLanguage + "_" + strArch;
                         // rootDriverDirPath keeps the architecture folder so each module iteration
-                        // can restart from it. If neither folder exists, it is not updated in this
-                        // pass.
+                        // can restart from it. If neither folder exists, it stays the root.
                         rootDriverDirPath = rootDirPath;
                     }
                     else if (Directory.Exists(rootDirPath + "\\" + strModuleName.Replace("/", "") + "_" + strArch))
@@ -244,10 +244,9 @@ namespace InstallerBuildTool
                     DirectoryInfo oArchDirInfo = new DirectoryInfo(rootDir + "\\" + oSubDir.Name);
                     foreach (DirectoryInfo oInnerDir in oArchDirInfo.GetDirectories())
                     {
-                        // Inner folders are registered under "bin", and their files are read from
-                        // rootDir\\bin, not from the matched folder.
-                        AddDirectoryInWxs(rootDir + "\\" + oInnerDir.Name, "bin");
-                        UpdateFilesDataInWxs(rootDir + "\\bin\\" + oInnerDir.Name, oInnerDir.Name);
+                        // Inner folders are registered under the matched folder, with their own files.
+                        AddDirectoryInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name);
+                        UpdateFilesDataInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name + oInnerDir.Name);
                     }
                 }
                 else if (archDirName == CCommonConstants.str32bit64bit)
@@ -259,8 +258,8 @@ namespace InstallerBuildTool
                     DirectoryInfo oArchDirInfo = new DirectoryInfo(rootDir + "\\" + oSubDir.Name);
                     foreach (DirectoryInfo oInnerDir in oArchDirInfo.GetDirectories())
                     {
-                        AddDirectoryInWxs(rootDir + "\\" + oInnerDir.Name, "bin");
-                        UpdateFilesDataInWxs(rootDir + "\\bin\\" + oInnerDir.Name, oInnerDir.Name);
+                        AddDirectoryInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name);
+                        UpdateFilesDataInWxs(oInnerDir.FullName, moduleName + SelectedLanguage + oSubDir.Name + oInnerDir.Name);
                     }
                 }
             }
