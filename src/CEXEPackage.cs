@@ -213,9 +213,10 @@ namespace InstallerBuildTool
             AddFolderInScript(dirPath, true);
         }
 
-        // Files of the PPD package: the PPD folder's subfolders for the architecture
+        // Files of the PPD package: the PPD folder's subfolders for the architecture, under {app}\PPD
         protected void UpdatePPDFilesInScript(string ppdDirPath)
         {
+            tmpAppDestPath = ppdDirPath.Substring(0, ppdDirPath.Replace('/', '\\').TrimEnd('\\').LastIndexOf('\\'));
             UpdateFilesSectionInScript(CCommonConstants.secFiles, ppdDirPath, tempSelectedArchitecture);
         }
 

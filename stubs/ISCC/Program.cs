@@ -17,7 +17,8 @@ namespace ISCC
     {
         static int Main(string[] args)
         {
-            string script = args.FirstOrDefault(a => !a.StartsWith("/"));
+            // ISCC [options] <script>: the script is the last argument.
+            string script = args.LastOrDefault();
             if (script == null || !File.Exists(MapPath(script)))
             {
                 Console.Error.WriteLine("Usage: ISCC.exe <script.iss> (script not found)");
