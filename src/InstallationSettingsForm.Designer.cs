@@ -225,9 +225,9 @@ namespace InstallerBuildTool
             // 
             // opt_Raw
             // 
-            this.opt_Raw.AutoSize = true;
             this.opt_Raw.Location = new System.Drawing.Point(490, 56);
             this.opt_Raw.Name = "opt_Raw";
+            this.opt_Raw.Size = new System.Drawing.Size(70, 20);
             this.opt_Raw.TabIndex = 13;
             this.opt_Raw.TabStop = true;
             this.opt_Raw.Text = "Raw";
@@ -235,9 +235,9 @@ namespace InstallerBuildTool
             // 
             // opt_LPR
             // 
-            this.opt_LPR.AutoSize = true;
-            this.opt_LPR.Location = new System.Drawing.Point(570, 56);
+            this.opt_LPR.Location = new System.Drawing.Point(580, 56);
             this.opt_LPR.Name = "opt_LPR";
+            this.opt_LPR.Size = new System.Drawing.Size(70, 20);
             this.opt_LPR.TabIndex = 14;
             this.opt_LPR.TabStop = true;
             this.opt_LPR.Text = "LPR";
@@ -516,7 +516,7 @@ namespace InstallerBuildTool
             this.AutoScaleDimensions = new System.Drawing.SizeF(7F, 15F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.CancelButton = this.btn_Cancel;
-            this.ClientSize = new System.Drawing.Size(760, 580);
+            this.ClientSize = new System.Drawing.Size(760, 600);
             this.ControlBox = false;
             this.Controls.Add(this.lbl_ExeFileName);
             this.Controls.Add(this.cmb_ExeFileName);
