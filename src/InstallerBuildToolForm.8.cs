@@ -33,6 +33,9 @@ namespace InstallerBuildTool
         //Stores the definition file path.
         public static string AlvirioFilePath = string.Empty;
 
+        //Stores the sii file the model names were read from.
+        public static string SiiFilePath = string.Empty;
+
         //Stores the type of package to be created.
         public static string OutputType = string.Empty;
     }
