@@ -187,5 +187,22 @@ namespace InstallerBuildTool.Tests
                 Assert.Equal(answer, (EnumConfirmationType)active.GetType().GetProperty("OverWriteConfirmationType").GetValue(active));
             }
         }
+
+        [Theory]
+        [InlineData("btn_Yes", EnumConfirmationType.Yes)]
+        [InlineData("btn_YesToAll", EnumConfirmationType.YestoAll)]
+        [InlineData("btn_No", EnumConfirmationType.No)]
+        [InlineData("btn_NotoAll", EnumConfirmationType.NotoAll)]
+        public void OverwriteConfirmationForm_EveryAnswerClosesWithYes(string buttonName, EnumConfirmationType expected)
+        {
+            using (OverwriteConfirmationForm dialog = new OverwriteConfirmationForm())
+            {
+                dialog.Shown += delegate { ((System.Windows.Forms.Button)dialog.Controls[buttonName]).PerformClick(); };
+
+                // the form passes the answer on only when the dialog returns Yes
+                Assert.Equal(System.Windows.Forms.DialogResult.Yes, dialog.ShowDialog());
+                Assert.Equal(expected, dialog.ConfirmationType);
+            }
+        }
     }
 }
