@@ -41,7 +41,7 @@ namespace InstallerBuildTool
             // 
             // OverwriteConfirmationForm
             // 
-            this.ClientSize = new Size(424, 106);
+            this.ClientSize = new Size(424, 120);
             this.ControlBox = false;
             this.FormBorderStyle = FormBorderStyle.FixedDialog;
             this.Name = "OverwriteConfirmationForm";

@@ -36,7 +36,7 @@ namespace InstallerBuildTool
             // 
             // ProgressDialog
             // 
-            this.ClientSize = new Size(384, 76);
+            this.ClientSize = new Size(384, 88);
             this.Controls.Add(this.progressBar);
             this.Controls.Add(this.lbl_Status);
             this.ControlBox = false;
