@@ -131,7 +131,7 @@ namespace InstallerBuildTool
                 string folderName = GetModuleFolder(moduleName);
                 string driverPath = string.Empty;
 
-                if (string.Compare(Path.GetFileName(rootFolder), folderName, true) == 0)
+                if (Path.GetFileName(rootFolder) == folderName)
                 {
                     driverPath = Path.GetDirectoryName(rootFolder);
                 }
