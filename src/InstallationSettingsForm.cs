@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text;
 using System.Windows.Forms;
 
 namespace InstallerBuildTool
@@ -248,30 +247,6 @@ namespace InstallerBuildTool
             cmb_DefaultPrinter.SelectedIndex = (-1 == printerIndex && cmb_DefaultPrinter.Items.Count != 0) ? 0 : printerIndex;
         }
 
-        /// <summary>
-        /// The installer-settings sii of the module: the first .sii in the module folder, then in
-        /// the driver folder, that lists drivers under [InitialSettings]. Empty when none is found.
-        /// </summary>
-        private string GetISsiiFile(string modulePath)
-        {
-            StringBuilder sbDriver = new StringBuilder(CCommonConstants.iniSecModelBufSize);
-            foreach (string folderPath in new string[] { modulePath, settingsData.DriverPath })
-            {
-                if (Directory.Exists(folderPath))
-                {
-                    foreach (string siiFile in Directory.GetFiles(folderPath, "*.sii"))
-                    {
-                        if (0 != NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_1", "", sbDriver,
-                                                                       CCommonConstants.iniSecModelBufSize, siiFile))
-                        {
-                            return siiFile;
-                        }
-                    }
-                }
-            }
-            return string.Empty;
-        }
-
         private bool IsLocalPort
         {
             get { return cmb_PortType.SelectedIndex >= 0 && CCommonConstants.strLocalPort == portTypeValues[cmb_PortType.SelectedIndex]; }
@@ -414,7 +389,13 @@ namespace InstallerBuildTool
                 {
                     languagePath = modulePath;
                 }
-                List<string> emulations = new CInsGetModel().GetEmulations(cmb_ModelName.Text, GetISsiiFile(modulePath), languagePath);
+                CPackage package = new CPackage();
+                string isSiiFile = package.GetISsiiFile(modulePath);
+                if (string.Empty == isSiiFile)
+                {
+                    isSiiFile = package.GetISsiiFile(settingsData.DriverPath);
+                }
+                List<string> emulations = new CInsGetModel().GetEmulations(cmb_ModelName.Text, isSiiFile, languagePath);
                 if (null != emulations)
                 {
                     cmb_DriverType.Items.AddRange(emulations.ToArray());
