@@ -438,6 +438,7 @@ namespace InstallerBuildTool
                 backgroundWrkerBuildTool.ReportProgress(1);
                 insBuild.GenerateCDImage(SettingsDialogForm.DriverInfoData);
                 //update destination driver path after creating CD image to generate package
+                string softwareFolderPath = packageData.DriverPath;
                 packageData.DriverPath = Path.Combine(commonImageData.DestinationPath, CCommonConstants.dirSharpDriverInstaller);
 
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
@@ -449,6 +450,8 @@ namespace InstallerBuildTool
                 
 
                 insBuild.GeneratePackageAfterAddingInstaller();
+                // The software folder is restored, so the next run starts from it, not from the CD image.
+                packageData.DriverPath = softwareFolderPath;
 
             }
             progressbarStatusMessage = CCommonConstants.strLabelPackageStatusMsg;
