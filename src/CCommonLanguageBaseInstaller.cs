@@ -31,7 +31,7 @@ namespace InstallerBuildTool
         /// "Spanish" looks for a folder "000a" while setup.ini gets "0x000a". English maps to
         /// "0809" here but to 0x0009 in the other table.
         /// </summary>
-        private static Dictionary<string, string> LanguageNames = new Dictionary<string, string>();
+        internal static Dictionary<string, string> LanguageNames = new Dictionary<string, string>();
 
         /// <summary>
         /// Set before the build phases. CreateSpecificLanguageFolder reads it to decide whether
@@ -86,7 +86,7 @@ namespace InstallerBuildTool
         /// <summary>
         /// Initialize IDLanguages
         /// </summary>
-        private static void InitializeIDLanguages()
+        internal static void InitializeIDLanguages()
         {
             // Refilled on each call for the same reason. Lookups in
             // GetSourcePathAndDestinationPath and CopyLanguageFolderFilesForID see whatever this

@@ -48,17 +48,17 @@ namespace InstallerBuildTool
         string outputName = string.Empty;
 
         // Language folder ID (as in the setup language folders) of each language name.
-        static readonly Dictionary<string, string> LanguageIDs = new Dictionary<string, string>()
+        static Dictionary<string, string> LanguageIDs
         {
-            { "Spanish", "000a" }, { "Finnish", "000b" }, { "Hungarian", "000e" }, { "Slovak", "001b" },
-            { "Swedish", "001d" }, { "Thai", "001e" }, { "Turkish", "001f" }, { "Czech", "0005" },
-            { "Danish", "0006" }, { "German", "0007" }, { "Greek", "0008" }, { "EnglishA", "0009" },
-            { "English", "0809" }, { "EnglishJ", "0009" }, { "Italian", "0010" }, { "Dutch", "0013" },
-            { "Norwegian", "0014" }, { "Polish", "0015" }, { "Romanian", "0018" }, { "Russian", "0019" },
-            { "French", "040c" }, { "PortugueseB", "0416" }, { "Portuguese", "0816" }, { "Japanese", "0011" },
-            { "Catalan", "0003" }, { "Chinese2", "0404" }, { "Chinese1", "0804" }, { "Arabic", "0001" },
-            { "Hebrew", "000D" }, { "Korean", "0012" }, { "Malay", "003e" }, { "Vietnamese", "002a" }
-        };
+            get
+            {
+                if (0 == CCommonLanguageBaseInstaller.LanguageNames.Count)
+                {
+                    CCommonLanguageBaseInstaller.InitializeIDLanguages();
+                }
+                return CCommonLanguageBaseInstaller.LanguageNames;
+            }
+        }
         // Languages whose message file ships with Inno Setup 5 under the same name.
         static readonly string[] InnoLanguages = { "Catalan", "Czech", "Danish", "Dutch", "Finnish", "French", "German",
             "Greek", "Hebrew", "Hungarian", "Italian", "Japanese", "Norwegian", "Polish", "Portuguese", "Russian", "Spanish" };

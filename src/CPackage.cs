@@ -32,20 +32,16 @@ namespace InstallerBuildTool
         /// Language name to the id used for language folders; "0x" + id goes into setup.ini.
         /// The order is the order of the language lists.
         /// </summary>
-        static readonly List<KeyValuePair<string, string>> LanguageIDs = new List<KeyValuePair<string, string>>()
+        static Dictionary<string, string> LanguageIDs
         {
-            L("Spanish", "000a"), L("Finnish", "000b"), L("Hungarian", "000e"), L("Slovak", "001b"), L("Swedish", "001d"),
-            L("Thai", "001e"), L("Turkish", "001f"), L("Czech", "0005"), L("Danish", "0006"), L("German", "0007"),
-            L("Greek", "0008"), L("EnglishA", "0009"), L("English", "0809"), L("EnglishJ", "0009"), L("Italian", "0010"),
-            L("Dutch", "0013"), L("Norwegian", "0014"), L("Polish", "0015"), L("Romanian", "0018"), L("Russian", "0019"),
-            L("French", "040c"), L("PortugueseB", "0416"), L("Portuguese", "0816"), L("Japanese", "0011"), L("Catalan", "0003"),
-            L("Chinese2", "0404"), L("Chinese1", "0804"), L("Arabic", "0001"), L("Hebrew", "000D"), L("Korean", "0012"),
-            L("Malay", "003e"), L("Vietnamese", "002a")
-        };
-
-        static KeyValuePair<string, string> L(string name, string id)
-        {
-            return new KeyValuePair<string, string>(name, id);
+            get
+            {
+                if (0 == CCommonLanguageBaseInstaller.LanguageNames.Count)
+                {
+                    CCommonLanguageBaseInstaller.InitializeIDLanguages();
+                }
+                return CCommonLanguageBaseInstaller.LanguageNames;
+            }
         }
 
         public CPackage()
@@ -353,7 +349,7 @@ namespace InstallerBuildTool
             foreach (string language in languages)
             {
                 List<string> emulations = new List<string>();
-                string languageID = LanguageIDs.Where(p => p.Key == language).Select(p => p.Value).FirstOrDefault();
+                string languageID = (LanguageIDs.ContainsKey(language) ? LanguageIDs[language] : null);
                 string languagePath = modulePath + "\\" + language;
                 if (!Directory.Exists(languagePath) && languageID != null && Directory.Exists(modulePath + "\\" + languageID))
                     languagePath = modulePath + "\\" + languageID;
@@ -600,7 +596,7 @@ namespace InstallerBuildTool
 
             //setup.ini: languages, supported OS and the installer settings file
             string setupIni = imagePath + "\\setup.ini";
-            List<string> languageIDs = languages.Select(language => "0x" + LanguageIDs.Where(p => p.Key == language).Select(p => p.Value).DefaultIfEmpty("0009").First()).ToList();
+            List<string> languageIDs = languages.Select(language => "0x" + (LanguageIDs.ContainsKey(language) ? LanguageIDs[language] : "0009")).ToList();
             NativeMethods.WritePrivateProfileSection(CCommonConstants.strsecLanguages, string.Empty, setupIni);
             CCommonConstants.WriteINISetting(setupIni, CCommonConstants.strsecLanguages, CCommonConstants.strkeyDefault, languageIDs.FirstOrDefault());
             CCommonConstants.WriteINISetting(setupIni, CCommonConstants.strsecLanguages, "Count", languageIDs.Count.ToString());
