@@ -26,7 +26,7 @@ namespace InstallerBuildTool.Tests
 
         // A Printer software folder: setup files in the module folder, one folder per language
         // with a PCL6 emulation for both architectures and, if asked, 32-bit PPD files.
-        string MakeSoftwareFolder(bool withPpd, params string[] languages)
+        internal static string MakeSoftwareFolder(string temp, bool withPpd, params string[] languages)
         {
             string drv = Path.Combine(temp, "drv");
             Write(Path.Combine(drv, "Printer", "setup.exe"));
@@ -75,7 +75,7 @@ namespace InstallerBuildTool.Tests
         [Fact]
         public void BuildsPrinterPackageFromSoftwareFolder()
         {
-            string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(false, "EnglishA"), "32bit", true, "EnglishA");
+            string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(temp, false, "EnglishA"), "32bit", true, "EnglishA");
 
             string package = Path.Combine(output, "ABC_1.0_EnglishA.exe");
             List<string> entries = Entries(package);
@@ -97,7 +97,7 @@ namespace InstallerBuildTool.Tests
         public void BuildsOnePackagePerLanguageAndArchitecture()
         {
             string[] languages = { "EnglishA", "French" };
-            string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(false, languages), CCommonConstants.str32bitand64bit, false, languages);
+            string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(temp, false, languages), CCommonConstants.str32bitand64bit, false, languages);
 
             Assert.Equal(4, Directory.GetFiles(output, "ABC_*.exe", SearchOption.AllDirectories).Length);
             foreach (string lang in languages)
@@ -115,7 +115,7 @@ namespace InstallerBuildTool.Tests
         [Fact]
         public void PpdFilesGoToTheirOwnPackage()
         {
-            string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(true, "EnglishA"), "32bit", true, "EnglishA");
+            string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(temp, true, "EnglishA"), "32bit", true, "EnglishA");
 
             List<string> main = Entries(Path.Combine(output, "ABC_1.0_EnglishA.exe"));
             List<string> ppd = Entries(Path.Combine(output, "ABC_1.0_EnglishA_PPD.exe"));
@@ -131,7 +131,7 @@ namespace InstallerBuildTool.Tests
         public void ExistingPackageFollowsTheAnswerToIsFileExist(EnumConfirmationType answer, bool firstKept, bool secondBuilt)
         {
             string[] languages = { "EnglishA", "French" };
-            string drv = MakeSoftwareFolder(false, languages);
+            string drv = MakeSoftwareFolder(temp, false, languages);
             string output = Path.Combine(temp, "out", "ABC_1.0_EXE");
             Write(Path.Combine(output, "ABC_1.0_EnglishA.exe"), "old");
             CPrinterDriverEXE exe = new CPrinterDriverEXE();
