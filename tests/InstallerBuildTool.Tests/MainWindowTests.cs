@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Reflection;
 using System.Text;
@@ -42,9 +43,10 @@ namespace InstallerBuildTool.Tests
             Directory.Delete(temp, true);
         }
 
-        T Get<T>(string field)
+        T Get<T>(string field, object target = null)
         {
-            return (T)typeof(InstallerBuildToolForm).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+            target = target ?? form;
+            return (T)target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
         }
 
         static object Call(object target, string method, params object[] args)
@@ -57,6 +59,44 @@ namespace InstallerBuildTool.Tests
         {
             File.WriteAllText(settingsXml, "<BuildTool><Package><SoftwareFolder>" + software + "</SoftwareFolder>" + package + "</Package></BuildTool>");
             form.Show();
+        }
+
+        // Answers the installer settings dialog the form opens: company, sii name, one OS, then OK.
+        void EnterInstallerSettings()
+        {
+            using (System.Windows.Forms.Timer answer = new System.Windows.Forms.Timer() { Interval = 50 })
+            {
+                answer.Tick += delegate
+                {
+                    InstallerSettings dialog = Application.OpenForms.OfType<InstallerSettings>().FirstOrDefault(open => open.Visible);
+                    if (dialog == null)
+                        return;
+                    answer.Stop();
+                    Get<TextBox>("txt_CompanyName", dialog).Text = "Acme";
+                    Get<TextBox>("txt_SiiFileName", dialog).Text = "ACM";
+                    CheckedListBox systems = Get<CheckedListBox>("chkLst_OS_Support", dialog);
+                    systems.SetItemChecked(systems.Items.IndexOf(CCommonConstants.strWin10x64), true);
+                    // OK on invalid input would open a message box
+                    if (string.Empty == (string)Call(dialog, "ValidateControls"))
+                        Call(dialog, "btn_OK_Click", null, EventArgs.Empty);
+                    else
+                        dialog.Close();
+                };
+                answer.Start();
+                Call(form, "btn_Installer_Settings_Click", null, EventArgs.Empty);
+            }
+        }
+
+        // Clicks Generate and pumps messages until the form's worker has completed (it is then set to null).
+        void Generate()
+        {
+            Call(form, "btn_GeneratePackage_Click", null, EventArgs.Empty);
+            DateTime end = DateTime.Now.AddMinutes(2);
+            while (Get<BackgroundWorker>("backgroundWrkerBuildTool") != null && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                Thread.Sleep(10);
+            }
         }
 
         const string LastRun = "<Type><Option>EXE</Option></Type><OutputFolder>{0}</OutputFolder><SilentInstaller>false</SilentInstaller>"
@@ -122,6 +162,49 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(expected, Get<TextBox>(box).Text);
             CInstallerBuildToolData packageData = Get<CInstallerBuildToolData>("packageData");
             Assert.Equal(expected, typeof(CInstallerBuildToolData).GetProperty(property).GetValue(packageData));
+        }
+
+        [Fact]
+        public void InstallerSettings_OkSavesThemIntoTheFormsImageData()
+        {
+            Start(string.Format(LastRun, output));
+
+            EnterInstallerSettings();
+
+            CCommonImageData imageData = Get<CCommonImageData>("commonImageData");
+            Assert.Equal("Acme|ACM", imageData.CompanyName + "|" + imageData.SiiFileName);
+            Assert.Equal(new[] { CCommonConstants.strWin10x64 }, imageData.SupportOS.Where(os => os.Value).Select(os => os.Key));
+        }
+
+        [Fact]
+        public void GeneratePackage_BuildsTheExeAndSavesTheSettings()
+        {
+            Start(string.Format(LastRun, output));
+
+            Generate();
+
+            string folder = Path.Combine(output, "AB_2.0_EXE");
+            Assert.Equal(CCommonConstants.strLabelPackageStatusMsg, Get<Label>("lbl_Status").Text);
+            Assert.Equal(new[] { "AB_2.0_French.exe" }, Directory.GetFiles(folder, "*.exe").Select(Path.GetFileName));
+            // the restored language and system type reached the package
+            using (ZipArchive package = new ZipArchive(File.OpenRead(Path.Combine(folder, "AB_2.0_French.exe"))))
+                Assert.Equal(new[] { "French/PCL6/64bit/drv64.dll" }, package.Entries.Select(entry => entry.FullName).Where(name => name.EndsWith(".dll")));
+            Assert.Contains("<SelectModule>Printer</SelectModule>", File.ReadAllText(Path.Combine(folder, "_XML", "Settings.xml")));
+        }
+
+        [Fact]
+        public void GenerateInstaller_MakesTheCdImage()
+        {
+            Start(string.Format(LastRun, output));
+            Get<ComboBox>("cmb_OutputType").SelectedItem = CCommonConstants.strGenerateInstaller;
+            EnterInstallerSettings();
+
+            Generate();
+
+            string image = Path.Combine(output, CCommonConstants.dirSharpDriverInstaller);
+            Assert.Equal(CCommonConstants.strCreateImageSuccessMsg, Get<Label>("lbl_Status").Text);
+            Assert.Equal(File.ReadAllBytes(Path.Combine(CCommonConstants.GetApplicationPath(), "Installer", "setup.exe")), File.ReadAllBytes(Path.Combine(image, "setup.exe")));
+            Assert.True(File.Exists(Path.Combine(image, "_XML", "Settings.xml")));
         }
     }
 }
