@@ -184,7 +184,7 @@ namespace InstallerBuildTool.Tests
             Generate();
 
             string folder = Path.Combine(output, "AB_2.0_EXE");
-            Assert.Equal(CCommonConstants.strLabelPackageStatusMsg, Get<Label>("lbl_Status").Text);
+            Assert.Equal(CCommonConstants.strLabelSuccessMessage, Get<Label>("lbl_Status").Text);
             Assert.Equal(new[] { "AB_2.0_French.exe" }, Directory.GetFiles(folder, "*.exe").Select(Path.GetFileName));
             // the restored language and system type reached the package
             using (ZipArchive package = new ZipArchive(File.OpenRead(Path.Combine(folder, "AB_2.0_French.exe"))))
