@@ -260,15 +260,11 @@ namespace InstallerBuildTool
             UpdateDialogWxsInWixProj();
         }
 
-        /// Installs into outDirPath\folderName on the target PC
+        /// Installs into outDirPath\folderName on the target PC, or \Drivers\folderName on the system drive when outDirPath is empty
         protected void UpdateOutdirPathInWxs(string folderName)
         {
-            if (string.Empty == outDirPath)
-            {
-                return;
-            }
             xmldoc.Load(GetWixBuildMSI());
-            FindElement("CustomAction", "SetINSTALLDIR").SetAttribute("Value", outDirPath.TrimEnd('\\') + "\\" + folderName);
+            FindElement("CustomAction", "SetINSTALLDIR").SetAttribute("Value", (string.Empty == outDirPath ? "[WindowsVolume]Drivers" : outDirPath.TrimEnd('\\')) + "\\" + folderName);
             xmldoc.Save(GetWixBuildMSI());
         }
 
