@@ -188,7 +188,7 @@ namespace InstallerBuildTool
             }
         }
 
-        /// Adds the setup folder of Smon / Button Manager (at the root, else under the module)
+        /// Adds the setup folder of Smon / Button Manager (at the root, else under the module) and the language-ID folder at the root
         protected void UpdateFilesForBM(string rootDirPath, string parentDirId, string language)
         {
             if (Directory.Exists(rootDirPath + "\\" + CCommonConstants.strSetupdir))
@@ -198,6 +198,10 @@ namespace InstallerBuildTool
             else
             {
                 AddFolderTree(rootDirPath + "\\" + SelectedModule + "\\" + CCommonConstants.strSetupdir, parentDirId, null);
+            }
+            if (CCommonLanguageBaseInstaller.LanguageNames.ContainsKey(language))
+            {
+                AddFolderTree(rootDirPath + "\\" + CCommonLanguageBaseInstaller.LanguageNames[language], parentDirId, null);
             }
         }
 
