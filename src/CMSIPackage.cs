@@ -377,7 +377,7 @@ namespace InstallerBuildTool
         {
             string name = LastName(dirPath);
             xmldoc.Load(GetWixBuildMSI());
-            string parentId = ResolveDirId(parentDirId, null);
+            string parentId = ResolveDirId(parentDirId, Path.GetDirectoryName(dirPath));
             XmlElement parent = FindElement("Directory", parentId);
             XmlElement dir = parent.ChildNodes.OfType<XmlElement>().FirstOrDefault(e => e.LocalName == "Directory" && e.GetAttribute("Name") == name);
             if (null == dir)
