@@ -513,15 +513,21 @@ namespace InstallerBuildTool
         }
 
         /// <summary>
-        /// Builds the MSI packages from the language trees in OutputFolderPath\_EXPAND.
+        /// Builds the MSI packages from the language trees in OutputFolderPath\_EXPAND. Button
+        /// Manager's MSI class takes a language only from a one-item list, so its separate
+        /// packages are built one language at a time.
         /// </summary>
         public void GenerateMSIPackage()
         {
             if (CCommonLanguageBaseInstaller.IsCancel)
                 return;
-            msiPackage.UpdatePackageInformationInWix(packageData.OutputFolderPath + "\\_EXPAND", packageData.ModuleName, packageData.SelectedArchitecture,
-                packageData.PackageName, packageData.SeriesName, packageData.SinglePkg, packageData.SelectedLanguagesList, packageData.CompanyName,
-                packageData.UnZipPath, packageData.OutputFolderPath, packageData.CommandLineEXEFileName, packageData.CommandLineArg);
+            List<List<string>> languageLists = new List<List<string>>() { packageData.SelectedLanguagesList };
+            if (CCommonConstants.strBtnManager == packageData.ModuleName && !packageData.SinglePkg)
+                languageLists = packageData.SelectedLanguagesList.Select(language => new List<string>() { language }).ToList();
+            foreach (List<string> languages in languageLists)
+                msiPackage.UpdatePackageInformationInWix(packageData.OutputFolderPath + "\\_EXPAND", packageData.ModuleName, packageData.SelectedArchitecture,
+                    packageData.PackageName, packageData.SeriesName, packageData.SinglePkg, languages, packageData.CompanyName,
+                    packageData.UnZipPath, packageData.OutputFolderPath, packageData.CommandLineEXEFileName, packageData.CommandLineArg);
         }
 
         /// <summary>
