@@ -130,7 +130,7 @@ namespace InstallerBuildTool
                 }
 
                 //Add Files from /common folder in Wxs
-                UpdateCommonFolderFiles(rootDirPath, parentNode);
+                UpdateCommonFolderFiles(moduleDirPath, parentNode);
 
                 //Update the wix msi package name in wixproj file
                 UpdateSmonPackgeNameInWixproj(pkgname, seriesname);
