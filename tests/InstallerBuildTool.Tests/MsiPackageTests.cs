@@ -107,6 +107,45 @@ namespace InstallerBuildTool.Tests
             }
         }
 
+        // A language tree's folders keep their place: the common walk's nesting (all languages in one package),
+        // Pcfax's language-ID folder, Smon's common folders; with no install location the package installs
+        // into \Drivers\<package> on the system drive, as the EXE packages do
+        [Theory]
+        [InlineData("Printer", "Printer/EnglishA/PCL6/32bit/d.dll", "EnglishA/PCL6/32bit/d.dll")]
+        [InlineData("Pcfax", "Pcfax/0009/d.inf", "0009/d.inf")]
+        [InlineData("Smon", "Smon/bin/d.dll", "bin/d.dll")]
+        public void PackageKeepsTheFoldersOfTheTree(string module, string source, string installed)
+        {
+            Touch("drv/" + module + "/setup.exe", "drv/" + source);
+            string outDir = temp + "/out";
+            List<string> languages = new List<string> { "EnglishA" };
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(temp + "/drv", outDir, module, languages, "32bit", false, false, CCommonConstants.strGeneratePackage, null);
+            CMSIPackage pkg = "Printer" == module ? new CCommonMSIPackage() : "Pcfax" == module ? (CMSIPackage)new CPcfaxMSI() : new CSmonMSI();
+
+            pkg.UpdatePackageInformationInWix(outDir + "\\_EXPAND", module, "32bit", "Pkg", "", false, languages, "Company", "", outDir, "setup.exe", "");
+
+            string msi = Directory.GetFiles(outDir, "*.msi").Single();
+            Assert.Equal(new[] { installed, "setup.exe" }, MsiFiles(msi).OrderBy(f => f, StringComparer.Ordinal));
+            Assert.Contains("[WindowsVolume]Drivers\\" + Path.GetFileNameWithoutExtension(msi), Run("msiinfo", "export \"" + msi + "\" CustomAction"));
+        }
+
+        // Button Manager, all languages each in its own package: one package per language
+        [Fact]
+        public void ButtonManagerBuildsOnePackagePerLanguage()
+        {
+            Touch("out/_EXPAND/EnglishA_32bit/a.txt", "out/_EXPAND/French_32bit/f.txt");
+            CCommonLanguageBaseInstaller.IsCancel = false;
+            CInstallerBuildToolData packageData = new CInstallerBuildToolData() { ModuleName = CCommonConstants.strBtnManager, OutputFolderPath = temp + "/out",
+                SelectedArchitecture = "32bit", SeriesName = "Series", SelectedLanguagesList = new List<string> { "EnglishA", "French" } };
+            CPackage package = new CPackage(packageData, new CCommonImageData());
+            package.InitializeObjects(packageData.ModuleName);
+
+            package.GenerateMSIPackage();
+
+            Assert.Equal(new[] { "a.txt" }, MsiFiles(temp + "/out/Series_EnglishA.msi"));
+            Assert.Equal(new[] { "f.txt" }, MsiFiles(temp + "/out/Series_French.msi"));
+        }
+
         // An existing package is kept on No (the next one is still built) and on No to all (nothing more is built)
         [Theory]
         [InlineData(EnumConfirmationType.No, true)]
