@@ -278,8 +278,10 @@ namespace InstallerBuildTool
                         "_BASE", moduleName + "_" + language);
                     }
 
-                    // Example: "EnglishA" and "32bit" give _EXPAND\EnglishA_32bit.
-                    subFolderPath = language + "_" + architecture_Type; //EnglishA_32bit - 2 sub_folders
+                    // Example: "EnglishA" and "32bit" give _EXPAND\EnglishA_32bit. One package with
+                    // several languages gathers them all in one tree named after the module, as
+                    // _EXPAND\Printer_32bit, which the common package classes read first.
+                    subFolderPath = (isSinglepkg && languageLst.Count > 1 ? moduleName.Replace("/", "") : language) + "_" + architecture_Type; //EnglishA_32bit - 2 sub_folders
                     banner_bd_expand_path = Path.Combine(outputFolderPath, "_EXPAND", subFolderPath);
 
                     if (!Directory.Exists(banner_bd_expand_path))
@@ -340,16 +342,12 @@ namespace InstallerBuildTool
                     // full language list. Otherwise setup.ini is narrowed to one language.
                     if (isSinglepkg && languageLst.Count > 1)
                     {
-                        // strSubFolderPath is empty, and Path.Combine skips empty parts, so this
-                        // is outputFolder\_EXPAND\language_arch.
-                        UpdateSetupINIFile(Path.Combine(outputFolderPath, strSubFolderPath,
-                            "_EXPAND", language + "_" + architecture_Type), language,
+                        UpdateSetupINIFile(banner_bd_expand_path, language,
                             moduleName, languageLst.Count);
                     }
                     else
                     {
-                        UpdateSetupINIFile(Path.Combine(outputFolderPath, strSubFolderPath,
-                            "_EXPAND", language + "_" + architecture_Type), language,
+                        UpdateSetupINIFile(banner_bd_expand_path, language,
                             moduleName, 1);
                     }
                 }

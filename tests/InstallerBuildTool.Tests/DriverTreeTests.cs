@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace InstallerBuildTool.Tests
@@ -101,14 +102,16 @@ namespace InstallerBuildTool.Tests
             CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(PathOf(""), output, "Printer", new List<string> { "EnglishA", "German" },
                 CCommonConstants.str32bitand64bit, false, true, CCommonConstants.strGeneratePackage);
 
-            foreach (string tree in new[] { "EnglishA_32bit", "EnglishA_64bit", "German_32bit", "German_64bit" })
+            Assert.Equal(new[] { "Printer_32bit", "Printer_64bit" }, Directory.GetDirectories(Path.Combine(output, "_EXPAND")).Select(Path.GetFileName).OrderBy(d => d));
+            foreach (string tree in new[] { "Printer_32bit", "Printer_64bit" })
             {
                 string setupIni = Path.Combine(output, "_EXPAND", tree, "setup.ini");
                 Assert.Equal("Y", Ini(setupIni, "Startup", "EnableLangDlg"));
                 Assert.Equal("0x0009", Ini(setupIni, "Languages", "key1"));
             }
-            Assert.True(File.Exists(Path.Combine(output, "_EXPAND", "German_64bit", "German", "PCL6", "64bit", "pcl64.inf")));
-            Assert.Equal("", Ini(Path.Combine(output, "_EXPAND", "German_64bit", "setup.ini"), "SupportOS", "7x86"));
+            Assert.True(File.Exists(Path.Combine(output, "_EXPAND", "Printer_64bit", "German", "PCL6", "64bit", "pcl64.inf")));
+            Assert.True(File.Exists(Path.Combine(output, "_EXPAND", "Printer_64bit", "EnglishA", "PCL6", "64bit", "pcl64.inf")));
+            Assert.Equal("", Ini(Path.Combine(output, "_EXPAND", "Printer_64bit", "setup.ini"), "SupportOS", "7x86"));
         }
     }
 }

@@ -113,6 +113,20 @@ namespace InstallerBuildTool.Tests
         }
 
         [Fact]
+        public void OnePackageHoldsEveryChosenLanguage()
+        {
+            string[] languages = { "German", "French" };
+            string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "64bit", true, languages);
+
+            List<string> entries = Entries(Directory.GetFiles(output, "ABC_*.exe", SearchOption.AllDirectories).Single());
+            foreach (string lang in languages)
+            {
+                Assert.Contains(lang + "/" + lang + ".sii", entries);
+                Assert.Contains(lang + "/PCL6/64bit/drv64.dll", entries);
+            }
+        }
+
+        [Fact]
         public void PpdFilesGoToTheirOwnPackage()
         {
             string output = Build(new CPrinterDriverEXE(), MakeSoftwareFolder(temp, true, "EnglishA"), "32bit", true, "EnglishA");
