@@ -189,7 +189,7 @@ namespace InstallerBuildTool
                 CheckSystemArchNameForPackage(rootDirPath);
 
                 //for filling the data under the [Setup] sessions.
-                AddPackageInformationInScript(pkgname, seriesname, SelectedLanguage, SelectedArchitecture);
+                AddPackageInformationInScript(pkgname, seriesname, SelectedLanguagetemp, SelectedArchitecture);
 
                 AddLanguageID(SelectedLanguage);
 

@@ -46,6 +46,7 @@ namespace InstallerBuildTool
         // Output of the next compile, as written to [Setup].
         string outputFolder = string.Empty;
         string outputName = string.Empty;
+        string selectedLanguagetemp = string.Empty;
 
         // Language folder ID (as in the setup language folders) of each language name.
         static Dictionary<string, string> LanguageIDs
@@ -72,8 +73,10 @@ namespace InstallerBuildTool
         // Set once per language; reported to the caller as the language in progress.
         protected string SelectedLanguagetemp
         {
+            get { return selectedLanguagetemp; }
             set
             {
+                selectedLanguagetemp = value;
                 if (LanguageSelected != null)
                 {
                     LanguageSelected(value);
@@ -260,7 +263,7 @@ namespace InstallerBuildTool
         protected void AddPackageInformationInScript(string pkgname, string seriesname, string language, string arch)
         {
             string appName = string.Empty != seriesname ? seriesname : pkgname;
-            outputName = (string.Empty == appName ? language : appName + "_" + language) + (IsSingleArch ? string.Empty : "_" + arch);
+            outputName = (string.Empty == appName || string.Empty == language ? appName + language : appName + "_" + language) + (IsSingleArch ? string.Empty : "_" + arch);
             if (string.Empty == appName)
             {
                 appName = outputName;

@@ -145,5 +145,14 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(secondBuilt, File.Exists(Path.Combine(output, "ABC_1.0_French.exe")));
             Assert.Equal(EnumConfirmationType.None, exe.OverWriteConfirmationType);
         }
+
+        [Fact]
+        public void OnePackageForAllLanguagesIsNamedWithoutALanguage()
+        {
+            string[] languages = { "EnglishA", "French" };
+            string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "32bit", true, languages);
+
+            Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
+        }
     }
 }
