@@ -405,6 +405,10 @@ namespace InstallerBuildTool
                 {
                     AddFolderInScript(subDir, true);
                 }
+                else if (!IsArchitectureFolder(name))
+                {
+                    UpdateFilesSectionInScript(CCommonConstants.secFiles, subDir, arch);
+                }
             }
         }
 
