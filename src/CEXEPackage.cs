@@ -102,6 +102,8 @@ namespace InstallerBuildTool
             {
                 tmpAppDestPath = string.Empty;
                 appDestDirPath = szApp;
+                CCommonConstants.WriteINISetting(GetInnoSetupBuildScriptPath(), CCommonConstants.secSetup, "ArchitecturesAllowed", string.Empty);
+                CCommonConstants.WriteINISetting(GetInnoSetupBuildScriptPath(), CCommonConstants.secSetup, "ArchitecturesInstallIn64BitMode", string.Empty);
             }
         }
 

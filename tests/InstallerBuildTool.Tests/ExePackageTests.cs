@@ -12,6 +12,7 @@ namespace InstallerBuildTool.Tests
     public class ExePackageTests : IDisposable
     {
         readonly string temp = Path.Combine(Path.GetTempPath(), "exepkg_" + Guid.NewGuid().ToString("N"));
+        string module = "Printer";
 
         public void Dispose()
         {
@@ -49,8 +50,8 @@ namespace InstallerBuildTool.Tests
         {
             string output = Path.Combine(temp, "out", "ABC_1.0_EXE");
             List<string> langs = languages.ToList();
-            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(drv, output, "Printer", langs, arch, false, singlePkg, CCommonConstants.strGeneratePackage);
-            exe.UpdatePackageInformationInInnoScript(output + "\\_EXPAND", "Printer", arch, "Pkg", "ABC_1.0", singlePkg, langs,
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(drv, output, module, langs, arch, false, singlePkg, CCommonConstants.strGeneratePackage);
+            exe.UpdatePackageInformationInInnoScript(output + "\\_EXPAND", module, arch, "Pkg", "ABC_1.0", singlePkg, langs,
                 "Company", "C:\\Drivers", output, "setup.exe", "USB SILENT");
             return output;
         }
@@ -153,6 +154,22 @@ namespace InstallerBuildTool.Tests
             string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "32bit", true, languages);
 
             Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
+        }
+
+        // A Pcfax package after a 64-bit one: not 64-bit, as it holds 32-bit drivers too; nested non-architecture folders packed
+        [Fact]
+        public void PcfaxPackageAfterA64BitPackage()
+        {
+            Build(new CPrinterDriverEXE(), MakeSoftwareFolder(temp, false, "EnglishA"), "64bit", true, "EnglishA");
+            string drv = Path.Combine(temp, "fax");
+            foreach (string file in new[] { "setup.exe", "EnglishA/FAX/32bit/fax32.dll", "EnglishA/FAX/64bit/fax64.dll", "EnglishA/FAX/Help/fax.chm" })
+                Write(Path.Combine(drv, "Pcfax", file));
+            module = "Pcfax";
+
+            string package = Path.Combine(Build(new CPcfaxEXE(), drv, CCommonConstants.str32bit64bit, true, "EnglishA"), "ABC_1.0_EnglishA.exe");
+
+            Assert.Contains("EnglishA/FAX/Help/fax.chm", Entries(package));
+            Assert.DoesNotContain("=x64", SetupValues(package));
         }
     }
 }
