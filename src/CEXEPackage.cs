@@ -360,6 +360,10 @@ namespace InstallerBuildTool
             {
                 CLogger.ReportToLogFile("ISCC.exe could not be run: " + ex.Message);
             }
+            if (!bProcessCheck)
+            {
+                CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
+            }
             CLogger.ReportToLogFile((bProcessCheck ? "Created " : "Failed to create ") + exePath);
         }
 

@@ -171,5 +171,18 @@ namespace InstallerBuildTool.Tests
             Assert.Contains("EnglishA/FAX/Help/fax.chm", Entries(package));
             Assert.DoesNotContain("=x64", SetupValues(package));
         }
+
+        [Fact]
+        public void FailedCompileSetsTheFailureStatus()
+        {
+            string drv = MakeSoftwareFolder(temp, false, "EnglishA");
+            // a quote in a folder name makes a malformed [Files] line
+            Write(Path.Combine(drv, "Printer", "EnglishA", "Read\"me", "r.txt"));
+            CCommonConstants.strLabelPackageStatusMsg = " ";
+
+            Build(new CPrinterDriverEXE(), drv, CCommonConstants.str32bit64bit, true, "EnglishA");
+
+            Assert.Equal(CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure, CCommonConstants.strLabelPackageStatusMsg);
+        }
     }
 }
