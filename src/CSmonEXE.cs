@@ -107,7 +107,7 @@ namespace InstallerBuildTool
                         // The comparison is a case-insensitive match on the full path. Every
                         // subfolder that does not match calls UpdateFilesForBM, once per such
                         // subfolder.
-                        if (string.Compare(strSubDir, tempRootFolderPath + "\\" + strLanguage, true) == 0)
+                        if (string.Compare(strSubDir, Path.Combine(tempRootFolderPath, strLanguage), true) == 0)
                         {
                             UpdateLanguageFilesInScript(CCommonConstants.secFiles, tempRootFolderPath, strLanguage, SelectedArchitecture);
                             UpdateEmulationFilesInInnoScript(tempRootFolderPath + "\\" + SelectedLanguage, SelectedArchitecture);

@@ -173,6 +173,19 @@ namespace InstallerBuildTool.Tests
         }
 
         [Fact]
+        public void SmonPackageHoldsItsLanguageFolder()
+        {
+            string drv = Path.Combine(temp, "smon");
+            foreach (string file in new[] { "setup.exe", "EnglishA/smon.dll", "French/smon.dll" })
+                Write(Path.Combine(drv, "Smon", file));
+            module = "Smon";
+
+            string output = Build(new CSmonEXE(), drv, CCommonConstants.str32bit64bit, true, "EnglishA", "French");
+
+            Assert.Equal(new[] { "French/smon.dll" }, Entries(Path.Combine(output, "ABC_1.0_French_Euro2.exe")).Where(e => e.EndsWith(".dll")));
+        }
+
+        [Fact]
         public void FailedCompileSetsTheFailureStatus()
         {
             string drv = MakeSoftwareFolder(temp, false, "EnglishA");
