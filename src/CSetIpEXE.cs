@@ -120,7 +120,6 @@ namespace InstallerBuildTool
                             UpdateDirectoryFoldersAndFilesInScript(CCommonConstants.secFiles, loc_dirName);
                         }
                     }
-                    UpdateCommonFolders(rootDirPath);
 
                     // appDirPath is left at its previous value when the exe is in neither place,
                     // so a later pass can reuse an earlier pass's path.
