@@ -46,6 +46,7 @@ namespace InstallerBuildTool
         // Output of the next compile, as written to [Setup].
         string outputFolder = string.Empty;
         string outputName = string.Empty;
+        string selectedLanguagetemp = string.Empty;
 
         // Language folder ID (as in the setup language folders) of each language name.
         static Dictionary<string, string> LanguageIDs
@@ -72,8 +73,10 @@ namespace InstallerBuildTool
         // Set once per language; reported to the caller as the language in progress.
         protected string SelectedLanguagetemp
         {
+            get { return selectedLanguagetemp; }
             set
             {
+                selectedLanguagetemp = value;
                 if (LanguageSelected != null)
                 {
                     LanguageSelected(value);
@@ -99,6 +102,8 @@ namespace InstallerBuildTool
             {
                 tmpAppDestPath = string.Empty;
                 appDestDirPath = szApp;
+                CCommonConstants.WriteINISetting(GetInnoSetupBuildScriptPath(), CCommonConstants.secSetup, "ArchitecturesAllowed", string.Empty);
+                CCommonConstants.WriteINISetting(GetInnoSetupBuildScriptPath(), CCommonConstants.secSetup, "ArchitecturesInstallIn64BitMode", string.Empty);
             }
         }
 
@@ -260,7 +265,7 @@ namespace InstallerBuildTool
         protected void AddPackageInformationInScript(string pkgname, string seriesname, string language, string arch)
         {
             string appName = string.Empty != seriesname ? seriesname : pkgname;
-            outputName = (string.Empty == appName ? language : appName + "_" + language) + (IsSingleArch ? string.Empty : "_" + arch);
+            outputName = (string.Empty == appName || string.Empty == language ? appName + language : appName + "_" + language) + (IsSingleArch ? string.Empty : "_" + arch);
             if (string.Empty == appName)
             {
                 appName = outputName;
@@ -355,6 +360,10 @@ namespace InstallerBuildTool
             {
                 CLogger.ReportToLogFile("ISCC.exe could not be run: " + ex.Message);
             }
+            if (!bProcessCheck)
+            {
+                CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
+            }
             CLogger.ReportToLogFile((bProcessCheck ? "Created " : "Failed to create ") + exePath);
         }
 
@@ -401,6 +410,10 @@ namespace InstallerBuildTool
                 if (CCommonConstants.strBin == name || (IsArchitectureFolder(name) && IsFolderForArchitecture(name, arch)))
                 {
                     AddFolderInScript(subDir, true);
+                }
+                else if (!IsArchitectureFolder(name))
+                {
+                    UpdateFilesSectionInScript(CCommonConstants.secFiles, subDir, arch);
                 }
             }
         }
