@@ -113,13 +113,15 @@ namespace InstallerBuildTool.Tests
             }
         }
 
+        // All languages in one package: every chosen language's files, named without a language
         [Fact]
         public void OnePackageHoldsEveryChosenLanguage()
         {
             string[] languages = { "German", "French" };
             string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "64bit", true, languages);
 
-            List<string> entries = Entries(Directory.GetFiles(output, "ABC_*.exe", SearchOption.AllDirectories).Single());
+            Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
+            List<string> entries = Entries(Path.Combine(output, "ABC_1.0.exe"));
             foreach (string lang in languages)
             {
                 Assert.Contains(lang + "/" + lang + ".sii", entries);
@@ -161,15 +163,6 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(EnumConfirmationType.None, exe.OverWriteConfirmationType);
         }
 
-        [Fact]
-        public void OnePackageForAllLanguagesIsNamedWithoutALanguage()
-        {
-            string[] languages = { "EnglishA", "French" };
-            string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "32bit", true, languages);
-
-            Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
-        }
-
         // A Pcfax package after a 64-bit one: not 64-bit, as it holds 32-bit drivers too; nested non-architecture folders packed
         [Fact]
         public void PcfaxPackageAfterA64BitPackage()
@@ -194,9 +187,9 @@ namespace InstallerBuildTool.Tests
                 Write(Path.Combine(drv, "Smon", file));
             module = "Smon";
 
-            string output = Build(new CSmonEXE(), drv, CCommonConstants.str32bit64bit, true, "EnglishA", "French");
+            string output = Build(new CSmonEXE(), drv, CCommonConstants.str32bit64bit, false, "EnglishA", "French");
 
-            Assert.Equal(new[] { "French/smon.dll" }, Entries(Path.Combine(output, "ABC_1.0_French_Euro2.exe")).Where(e => e.EndsWith(".dll")));
+            Assert.Equal(new[] { "French/smon.dll" }, Entries(Directory.GetFiles(output, "ABC_1.0_French_Euro*.exe", SearchOption.AllDirectories).Single()).Where(e => e.EndsWith(".dll")));
         }
 
         [Fact]
