@@ -1523,11 +1523,11 @@ namespace InstallerBuildTool
         }
 
         /// <summary>
-        /// Spins with no sleep while IsWait is true, so a pause holds the build at the next copy or
-        /// INI step. It does not look at IsCancel, so every caller checks IsCancel right after it
-        /// returns.
+        /// Spins with no sleep while IsWait is true, so a pause holds the build at the next copy,
+        /// INI or package step. It does not look at IsCancel, so every caller checks IsCancel (or
+        /// the package's IsCancelled) right after it returns.
         /// </summary>
-        private static void WaitProcess()
+        internal static void WaitProcess()
         {
             do
             {

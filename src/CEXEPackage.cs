@@ -335,6 +335,11 @@ namespace InstallerBuildTool
         protected void CreateEXE()
         {
             bProcessCheck = false;
+            CCommonLanguageBaseInstaller.WaitProcess();
+            if (IsCancelled)
+            {
+                return;
+            }
             string exePath = outputFolder + "\\" + outputName + ".exe";
             ProcessStartInfo psiCompiler = new ProcessStartInfo(CCommonConstants.GetApplicationPath() + "\\BuildEXE\\Inno Setup 5\\ISCC.exe", "\"" + GetInnoSetupBuildScriptPath() + "\"");
             psiCompiler.CreateNoWindow = true;

@@ -336,6 +336,7 @@ namespace InstallerBuildTool
         protected void CreateMSI()
         {
             bProcessCheck = false;
+            CCommonLanguageBaseInstaller.WaitProcess();
             if (IsCancelled)
             {
                 return;

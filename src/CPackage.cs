@@ -696,16 +696,17 @@ namespace InstallerBuildTool
         }
 
         /// <summary>
-        /// Cancels the build. The pause is released, else the build would wait forever.
+        /// Cancels the build. The pause is released (else the build would wait forever), and last,
+        /// so the paused build sees every cancel flag set.
         /// </summary>
         public void DeleteObjects()
         {
             CCommonLanguageBaseInstaller.IsCancel = true;
-            CCommonLanguageBaseInstaller.IsWait = false;
             if (exePackage != null)
                 exePackage.IsCancelled = true;
             if (msiPackage != null)
                 msiPackage.IsCancelled = true;
+            CCommonLanguageBaseInstaller.IsWait = false;
             CLogger.ReportToLogFile("Package build cancelled.");
         }
 

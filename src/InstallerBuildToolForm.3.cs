@@ -547,8 +547,8 @@ namespace InstallerBuildTool
         
         /// <summary>
         /// Exit with no worker closes the form. With a busy worker, the build is paused while the
-        /// user confirms, and on Yes its objects are deleted and cancellation is requested. The
-        /// form is not closed here in either case. On No the build resumes.
+        /// user confirms, and on Yes cancellation is requested before its objects are deleted (which
+        /// ends the pause). The form is not closed here in either case. On No the build resumes.
         /// </summary>
         private void btn_Exit_Click(object sender, EventArgs e)
         {
@@ -560,11 +560,11 @@ namespace InstallerBuildTool
                     DialogResult DiaResult = MessageBox.Show(this, CCommonConstants.strExitMsg, CCommonConstants.strWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                     if (DiaResult == DialogResult.Yes)
                     {
-                        insBuild.DeleteObjects();
                         if (backgroundWrkerBuildTool != null)
                         {
                             backgroundWrkerBuildTool.CancelAsync();
                         }
+                        insBuild.DeleteObjects();
                     }
                     else
                     {

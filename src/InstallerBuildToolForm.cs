@@ -214,6 +214,8 @@ namespace InstallerBuildTool
             progressDlg = new ProgressDialog("");
             progressDlg.Show();
             Thread.Sleep(100);
+            // a cancel left by an earlier build (Exit or close answered Yes) is not carried into this one
+            CCommonLanguageBaseInstaller.IsCancel = false;
             backgroundWrkerBuildTool = new BackgroundWorker();
             backgroundWrkerBuildTool.WorkerReportsProgress = true;
             backgroundWrkerBuildTool.WorkerSupportsCancellation = true;

@@ -193,6 +193,19 @@ namespace InstallerBuildTool.Tests
         }
 
         [Fact]
+        public void GeneratePackage_AfterACancelledBuild_Builds()
+        {
+            Start(string.Format(LastRun, output));
+            // Exit answered Yes after the build had ended: the cancel reaches no worker
+            Get<CPackage>("insBuild").DeleteObjects();
+
+            Generate();
+
+            Assert.Equal(CCommonConstants.strLabelSuccessMessage, Get<Label>("lbl_Status").Text);
+            Assert.True(File.Exists(Path.Combine(output, "AB_2.0_EXE", "AB_2.0_French.exe")));
+        }
+
+        [Fact]
         public void GenerateInstaller_MakesTheCdImage()
         {
             Start(string.Format(LastRun, output));
