@@ -1,4 +1,4 @@
-; Inno Setup script the program rewrites for each EXE package (keep no blank lines above [Files]).
+; Inno Setup script the program rewrites for each EXE package.
 [Setup]
 AppName=Driver
 AppVersion=1.0

@@ -387,10 +387,10 @@ namespace InstallerBuildTool
 
                 if (lines[i] == "[" + sectionName + "]")
                 {
-                    // Blank lines are removed before the insert. That shifts indices, so i+1 lines
-                    // up with the header only when there are no blank lines above it.
+                    // Blank lines are removed before the insert, so the header is looked up again
+                    // in the shortened list.
                     linesList.RemoveAll(string.IsNullOrWhiteSpace);
-                    linesList.Insert(i + 1, strAppend.ToString());
+                    linesList.Insert(linesList.IndexOf(lines[i]) + 1, strAppend.ToString());
                 }
             } 
 

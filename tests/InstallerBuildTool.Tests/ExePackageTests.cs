@@ -118,6 +118,9 @@ namespace InstallerBuildTool.Tests
         public void OnePackageHoldsEveryChosenLanguage()
         {
             string[] languages = { "German", "French" };
+            // a blank line above each section header, as between the sections of most scripts
+            string script = CCommonConstants.GetApplicationPath() + "/BuildEXE/setup.iss";
+            File.WriteAllText(script, File.ReadAllText(script).Replace("\n[", "\n\n["));
             string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "64bit", true, languages);
 
             Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
