@@ -283,7 +283,7 @@ namespace InstallerBuildTool
         private void UpdateScannerEmulationFilesInInnoScript(string rootDir, string ArchName)
         {
             DirectoryInfo oRootDirInfo = new DirectoryInfo(rootDir);
-            DirectoryInfo[] arrSubDirs = oRootDirInfo.GetDirectories();
+            DirectoryInfo[] arrSubDirs = oRootDirInfo.Exists ? oRootDirInfo.GetDirectories() : new DirectoryInfo[0];
 
             if (arrSubDirs.Count() != 0)
             {

@@ -195,6 +195,21 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(new[] { "French/smon.dll" }, Entries(Directory.GetFiles(output, "ABC_1.0_French_Euro*.exe", SearchOption.AllDirectories).Single()).Where(e => e.EndsWith(".dll")));
         }
 
+        // Printer (SPLC)/Scanner: the scanner has no folder for the language
+        [Theory]
+        [InlineData("Scanner/bin/b.dll", "32bit", "ABC_1.0_EnglishA.exe", "Scanner/bin/b.dll")]
+        public void PrinterScannerPackageHoldsTheScannerFiles(string scannerFiles, string arch, string package, string expected)
+        {
+            string drv = Path.Combine(temp, "drv");
+            foreach (string file in ("setup.exe;Printer/EnglishA/SPLC/32bit/p.inf;" + scannerFiles).Split(';'))
+                Write(Path.Combine(drv, file));
+            module = CCommonConstants.strPrnScanner;
+
+            string output = Build(new CPrinterScannerEXE(), drv, arch, true, "EnglishA");
+
+            Assert.Equal(expected.Split(';'), Entries(Path.Combine(output, package)).Where(e => e.StartsWith("Scanner/")).OrderBy(e => e, StringComparer.Ordinal));
+        }
+
         [Fact]
         public void FailedCompileSetsTheFailureStatus()
         {
