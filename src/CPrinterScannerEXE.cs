@@ -294,18 +294,15 @@ namespace InstallerBuildTool
                         return;
                     }
 
-                    // A 32-bit selection also accepts the 2k/XP/Vista folder. SelectedArchitecture
-                    // is then replaced by the folder name, so later subfolders are compared
-                    // against that new value.
+                    // A 32-bit selection also accepts the 2k/XP/Vista folder, a 64-bit one the
+                    // XP/Vista x64 folder; SelectedArchitecture itself is left as chosen.
                     if (oSubDir.Name == SelectedArchitecture || (CCommonConstants.strArch2kXPVista == oSubDir.Name && CCommonConstants.strArch32bit == SelectedArchitecture))
                     {
-                        SelectedArchitecture = oSubDir.Name;
-                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + SelectedArchitecture, false);
+                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + oSubDir.Name, false);
                     }
                     else if (oSubDir.Name == SelectedArchitecture || (CCommonConstants.strArchXPVistax64 == oSubDir.Name && CCommonConstants.strArch64bit == SelectedArchitecture))
                     {
-                        SelectedArchitecture = oSubDir.Name;
-                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + SelectedArchitecture, false);
+                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + oSubDir.Name, false);
                     }
                     else if (oSubDir.Name == "bin")
                     {
