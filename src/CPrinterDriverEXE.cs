@@ -68,8 +68,10 @@ namespace InstallerBuildTool
                     SelectedArchitecture = archName;
                     tempSelectedArchitecture = archName;
                     // Set again for each pass and read after the main EXE is built to decide
-                    // whether a separate PPD package follows.
+                    // whether a separate PPD package follows. bProcessCheck is cleared so that no
+                    // earlier pass's build counts as this pass's success.
                     ppdCount = false;
+                    bProcessCheck = false;
                     // The Languages and Files sections are cleared before they are refilled, so
                     // entries from the previous pass are not kept.
                     CleanInformationInScript(CCommonConstants.secLanguages);

@@ -71,8 +71,10 @@ namespace InstallerBuildTool
                     strModuleName = DrvModuleName;
                     rootDirPath = strRootPath;
                     // ppdCount is cleared every pass. It decides whether a separate PPD package
-                    // follows this EXE.
+                    // follows this EXE. bProcessCheck is cleared so that no earlier pass's build
+                    // counts as this pass's success.
                     ppdCount = false;
+                    bProcessCheck = false;
 
                     // The Languages and Files sections are rebuilt for each pass so no entries
                     // from the previous pair remain.
