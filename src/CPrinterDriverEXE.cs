@@ -145,7 +145,8 @@ namespace InstallerBuildTool
 
                     // Looks for the executable using the full given name, then the name without
                     // its folder, at the root and then in the module folder; the first hit sets
-                    // appDirPath. With no hit, appDirPath keeps its earlier value.
+                    // appDirPath. With no hit, nothing is run after the install.
+                    appDirPath = string.Empty;
                     if (File.Exists(rootDirPath + System.IO.Path.DirectorySeparatorChar + exeFileName))
                     {
                         appDirPath = appDestDirPath + CCommonConstants.strBackSlash + exeFileName;

@@ -101,8 +101,9 @@ namespace InstallerBuildTool
                     UpdateToolFolderandFiles(rootDirPath);
 
                     // Lookup order: the bare name at the root, then the bare and full names under
-                    // Printer, then the full name at the root. If nothing matches, appDirPath
-                    // keeps its earlier value.
+                    // Printer, then the full name at the root. If nothing matches, nothing is run
+                    // after the install.
+                    appDirPath = string.Empty;
                     if (File.Exists(rootDirPath + "\\" + EXEFileName))
                     {
                         appDirPath = szApp + "\\" + EXEFileName;
@@ -129,13 +130,13 @@ namespace InstallerBuildTool
                         {
                             UpdateLanguageFilesInScript(CCommonConstants.secFiles, rootDirPath, strLanguage, SelectedArchitecture);
                             // appPath is read after the branches by CheckSystemArchNameForPackage.
-                            // On the UpdateFilesForBM path it is not set, so it keeps its earlier
-                            // value.
+                            // On the UpdateFilesForBM path it is cleared, so the root is checked.
                             appPath = "\\" + strLanguage;
                             UpdateEmulationFilesInInnoScript(rootDirPath + appPath, SelectedArchitecture);
                         }
                         else
                         {
+                            appPath = string.Empty;
                             UpdateFilesForBM(rootDirPath, SelectedArchitecture, strLanguage);
                         }
                     }
