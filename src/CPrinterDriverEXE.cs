@@ -68,8 +68,10 @@ namespace InstallerBuildTool
                     SelectedArchitecture = archName;
                     tempSelectedArchitecture = archName;
                     // Set again for each pass and read after the main EXE is built to decide
-                    // whether a separate PPD package follows.
+                    // whether a separate PPD package follows. bProcessCheck is cleared so that no
+                    // earlier pass's build counts as this pass's success.
                     ppdCount = false;
+                    bProcessCheck = false;
                     // The Languages and Files sections are cleared before they are refilled, so
                     // entries from the previous pass are not kept.
                     CleanInformationInScript(CCommonConstants.secLanguages);
@@ -143,7 +145,8 @@ namespace InstallerBuildTool
 
                     // Looks for the executable using the full given name, then the name without
                     // its folder, at the root and then in the module folder; the first hit sets
-                    // appDirPath. With no hit, appDirPath keeps its earlier value.
+                    // appDirPath. With no hit, nothing is run after the install.
+                    appDirPath = string.Empty;
                     if (File.Exists(rootDirPath + System.IO.Path.DirectorySeparatorChar + exeFileName))
                     {
                         appDirPath = appDestDirPath + CCommonConstants.strBackSlash + exeFileName;

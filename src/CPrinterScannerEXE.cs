@@ -71,8 +71,10 @@ namespace InstallerBuildTool
                     strModuleName = DrvModuleName;
                     rootDirPath = strRootPath;
                     // ppdCount is cleared every pass. It decides whether a separate PPD package
-                    // follows this EXE.
+                    // follows this EXE. bProcessCheck is cleared so that no earlier pass's build
+                    // counts as this pass's success.
                     ppdCount = false;
+                    bProcessCheck = false;
 
                     // The Languages and Files sections are rebuilt for each pass so no entries
                     // from the previous pair remain.
@@ -99,8 +101,9 @@ namespace InstallerBuildTool
                     UpdateToolFolderandFiles(rootDirPath);
 
                     // Lookup order: the bare name at the root, then the bare and full names under
-                    // Printer, then the full name at the root. If nothing matches, appDirPath
-                    // keeps its earlier value.
+                    // Printer, then the full name at the root. If nothing matches, nothing is run
+                    // after the install.
+                    appDirPath = string.Empty;
                     if (File.Exists(rootDirPath + "\\" + EXEFileName))
                     {
                         appDirPath = szApp + "\\" + EXEFileName;
@@ -127,13 +130,13 @@ namespace InstallerBuildTool
                         {
                             UpdateLanguageFilesInScript(CCommonConstants.secFiles, rootDirPath, strLanguage, SelectedArchitecture);
                             // appPath is read after the branches by CheckSystemArchNameForPackage.
-                            // On the UpdateFilesForBM path it is not set, so it keeps its earlier
-                            // value.
+                            // On the UpdateFilesForBM path it is cleared, so the root is checked.
                             appPath = "\\" + strLanguage;
                             UpdateEmulationFilesInInnoScript(rootDirPath + appPath, SelectedArchitecture);
                         }
                         else
                         {
+                            appPath = string.Empty;
                             UpdateFilesForBM(rootDirPath, SelectedArchitecture, strLanguage);
                         }
                     }
@@ -283,7 +286,7 @@ namespace InstallerBuildTool
         private void UpdateScannerEmulationFilesInInnoScript(string rootDir, string ArchName)
         {
             DirectoryInfo oRootDirInfo = new DirectoryInfo(rootDir);
-            DirectoryInfo[] arrSubDirs = oRootDirInfo.GetDirectories();
+            DirectoryInfo[] arrSubDirs = oRootDirInfo.Exists ? oRootDirInfo.GetDirectories() : new DirectoryInfo[0];
 
             if (arrSubDirs.Count() != 0)
             {
@@ -294,18 +297,15 @@ namespace InstallerBuildTool
                         return;
                     }
 
-                    // A 32-bit selection also accepts the 2k/XP/Vista folder. SelectedArchitecture
-                    // is then replaced by the folder name, so later subfolders are compared
-                    // against that new value.
+                    // A 32-bit selection also accepts the 2k/XP/Vista folder, a 64-bit one the
+                    // XP/Vista x64 folder; SelectedArchitecture itself is left as chosen.
                     if (oSubDir.Name == SelectedArchitecture || (CCommonConstants.strArch2kXPVista == oSubDir.Name && CCommonConstants.strArch32bit == SelectedArchitecture))
                     {
-                        SelectedArchitecture = oSubDir.Name;
-                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + SelectedArchitecture, false);
+                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + oSubDir.Name, false);
                     }
                     else if (oSubDir.Name == SelectedArchitecture || (CCommonConstants.strArchXPVistax64 == oSubDir.Name && CCommonConstants.strArch64bit == SelectedArchitecture))
                     {
-                        SelectedArchitecture = oSubDir.Name;
-                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + SelectedArchitecture, false);
+                        UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + oSubDir.Name, false);
                     }
                     else if (oSubDir.Name == "bin")
                     {

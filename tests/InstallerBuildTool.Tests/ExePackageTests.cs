@@ -118,6 +118,9 @@ namespace InstallerBuildTool.Tests
         public void OnePackageHoldsEveryChosenLanguage()
         {
             string[] languages = { "German", "French" };
+            // a blank line above each section header, as between the sections of most scripts
+            string script = CCommonConstants.GetApplicationPath() + "/BuildEXE/setup.iss";
+            File.WriteAllText(script, File.ReadAllText(script).Replace("\n[", "\n\n["));
             string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "64bit", true, languages);
 
             Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
@@ -190,6 +193,24 @@ namespace InstallerBuildTool.Tests
             string output = Build(new CSmonEXE(), drv, CCommonConstants.str32bit64bit, false, "EnglishA", "French");
 
             Assert.Equal(new[] { "French/smon.dll" }, Entries(Directory.GetFiles(output, "ABC_1.0_French_Euro*.exe", SearchOption.AllDirectories).Single()).Where(e => e.EndsWith(".dll")));
+        }
+
+        // Printer (SPLC)/Scanner: the scanner has no folder for the language, or its language folder
+        // holds the 2k/XP/Vista and XP/Vista x64 folders beside the 32bit and 64bit ones
+        [Theory]
+        [InlineData("Scanner/bin/b.dll", "32bit", "ABC_1.0_EnglishA.exe", "Scanner/bin/b.dll")]
+        [InlineData("Scanner/EnglishA/2kXPVista/a.dll;Scanner/EnglishA/32bit/b.dll;Scanner/EnglishA/64bit/c.dll;Scanner/EnglishA/XPVistax64/d.dll",
+            "32bit and 64bit", "ABC_1.0_EnglishA_32bit.exe", "Scanner/EnglishA/2kXPVista/a.dll;Scanner/EnglishA/32bit/b.dll")]
+        public void PrinterScannerPackageHoldsTheScannerFiles(string scannerFiles, string arch, string package, string expected)
+        {
+            string drv = Path.Combine(temp, "drv");
+            foreach (string file in ("setup.exe;Printer/EnglishA/SPLC/32bit/p.inf;" + scannerFiles).Split(';'))
+                Write(Path.Combine(drv, file));
+            module = CCommonConstants.strPrnScanner;
+
+            string output = Build(new CPrinterScannerEXE(), drv, arch, true, "EnglishA");
+
+            Assert.Equal(expected.Split(';'), Entries(Path.Combine(output, package)).Where(e => e.StartsWith("Scanner/")).OrderBy(e => e, StringComparer.Ordinal));
         }
 
         [Fact]
