@@ -308,8 +308,16 @@ namespace InstallerBuildTool
                     tempRootDirName = szInstallDir;
                 }              
                
+                // A folder meant for the opposite architecture is left out with its subfolders; a 64
+                // bit pass takes a PPD folder's 32 bit files into its 64 bit folder below
+                bool bOtherArch = (CCommonConstants.strArch32bit == SelectedArchitecture && (CCommonConstants.strArch64bit == dir.Name || CCommonConstants.strArchXPVistax64 == dir.Name || CCommonConstants.strArchVista64 == dir.Name)) ||
+                                  (CCommonConstants.strArch64bit == SelectedArchitecture && (CCommonConstants.strArch32bit == dir.Name || CCommonConstants.strArch2kXPVista == dir.Name || CCommonConstants.strArchVista32 == dir.Name));
+
                 //////////////Addding Nodes For Directory ////////
-                AddCommonDirectoryInWxs(dir.FullName, tempRootDirName);
+                if (!bOtherArch)
+                {
+                    AddCommonDirectoryInWxs(dir.FullName, tempRootDirName);
+                }
 
                 ////////////Add Node for files /////
                 string dirname = tempRootDirName + dir.FullName.Split(Path.DirectorySeparatorChar).Last();
@@ -323,9 +331,7 @@ namespace InstallerBuildTool
                 else if (CCommonConstants.strArch32bit == SelectedArchitecture)
                 {
                     //Skip folders meant for the opposite architecture
-                    if (CCommonConstants.strArch64bit != (dir.ToString()) &&
-                        CCommonConstants.strArchXPVistax64 != (dir.ToString()) &&
-                        CCommonConstants.strArchVista64 != (dir.ToString()))
+                    if (!bOtherArch)
                     {
                         UpdateCommonFilesDataInWxs(dir.FullName, dirname);
                     }                    
@@ -335,9 +341,7 @@ namespace InstallerBuildTool
                     string pName = System.IO.Directory.GetParent(dir.FullName).ToString();
 
                     //Skip folders meant for the opposite architecture
-                    if (CCommonConstants.strArch32bit != (dir.ToString()) &&
-                        CCommonConstants.strArch2kXPVista != (dir.ToString()) &&
-                        CCommonConstants.strArchVista32 != (dir.ToString()))
+                    if (!bOtherArch)
                     {
                         UpdateCommonFilesDataInWxs(dir.FullName, dirname);
                     }
@@ -370,6 +374,11 @@ namespace InstallerBuildTool
                     UpdateCommonFilesDataInWxs(dir.FullName, dirname);
                 }
             
+                if (bOtherArch)
+                {
+                    continue;
+                }
+
                 DirectoryInfo directorysubFolder = new DirectoryInfo(dir.FullName);
                 DirectoryInfo[] subsubDir = directorysubFolder.GetDirectories();
 
