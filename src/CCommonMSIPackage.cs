@@ -98,6 +98,10 @@ namespace InstallerBuildTool
                planguage = CCommonConstants.strINSTALLDIR;
 
                szInstallDir = CCommonConstants.strINSTALLDIR;
+               // The module and Printer/Scanner folders an earlier pass found are not this pass's
+               szRootInstallDir = string.Empty;
+               szPrnScnInstallDir = string.Empty;
+               bCheckPrnScn = false;
                rootDirName = rootDirPath.Split(Path.DirectorySeparatorChar).Last();
 
                 // A "<module>_<arch>" folder takes priority over "<language>_<arch>". Slashes are
@@ -149,8 +153,6 @@ namespace InstallerBuildTool
                     {
                         //device/Printer, device/Scanner
                         rootDriverDirPath = rootDirPath;
-                        // Once set, this field is never reset, so it stays true for every later
-                        // architecture pass on this object.
                         bCheckPrnScn = true;
                     }
                 }

@@ -107,6 +107,23 @@ namespace InstallerBuildTool.Tests
             }
         }
 
+        // The common class with both architectures: each package from its own tree, the 32-bit one without a
+        // 64bit folder's subfolders, the 64-bit one with no directory named after the 32-bit tree's module folders
+        [Theory]
+        [InlineData("Printer (SPLC)/Scanner", "Scanner/s.inf")]
+        [InlineData("Printer", "Printer/EnglishA/PCL6/32bit/d.dll")]
+        public void CommonPackageTakesEachArchitectureFromItsTree(string module, string file)
+        {
+            Touch("out/_EXPAND/EnglishA_32bit/Printer/p.inf", "out/_EXPAND/EnglishA_32bit/" + file, "out/_EXPAND/EnglishA_32bit/Printer/bin/64bit/x/x.dll",
+                "out/_EXPAND/EnglishA_64bit/EnglishA/PCL6/64bit/d.dll");
+
+            Build(new CCommonMSIPackage(), temp + "/out", module, "32bit and 64bit", "EnglishA");
+
+            Assert.Equal(new[] { "Printer/p.inf", file }.OrderBy(f => f, StringComparer.Ordinal), MsiFiles(temp + "/out/Series_EnglishA_32bit.msi").OrderBy(f => f, StringComparer.Ordinal));
+            Assert.Equal(new[] { "EnglishA/PCL6/64bit/d.dll" }, MsiFiles(temp + "/out/Series_EnglishA_64bit.msi"));
+            Assert.DoesNotMatch("Printer|Scanner", Run("msiinfo", "export \"" + temp + "/out/Series_EnglishA_64bit.msi\" Directory"));
+        }
+
         // A language tree's folders keep their place: the common walk's nesting (all languages in one package),
         // Pcfax's language-ID folder, Smon's common folders; with no install location the package installs
         // into \Drivers\<package> on the system drive, as the EXE packages do
