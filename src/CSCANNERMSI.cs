@@ -148,7 +148,7 @@ namespace InstallerBuildTool
         }
         /// <summary>
         /// Adds each subfolder of rootDir as a directory under the module name plus language, then
-        /// each of their subfolders under "bin". A subfolder named "bin" is added a second time
+        /// each of their subfolders under it. A subfolder named "bin" is added a second time
         /// with its own name as the parent.
         /// </summary>
         private void UpdateScannerFilesInWix(string rootDir, string archDirName, string moduleName)
@@ -180,9 +180,9 @@ namespace InstallerBuildTool
                     {
                         break;
                     }
-                    // These paths are built from rootDir, not from the current subfolder.
-                    AddDirectoryInWxs(rootDir + CCommonConstants.strValBackSlash + cmnFiles.Name, "bin");
-                    UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + "bin" + CCommonConstants.strValBackSlash + cmnFiles.Name, cmnFiles.Name);
+                    // Registered under the current subfolder, with their own files.
+                    AddDirectoryInWxs(cmnFiles.FullName, moduleName + SelectedLanguage + langDirInfo.Name);
+                    UpdateFilesDataInWxs(cmnFiles.FullName, moduleName + SelectedLanguage + langDirInfo.Name + cmnFiles.Name);
 
                 }
 
