@@ -107,6 +107,7 @@ namespace InstallerBuildTool
                     // folder, including ones that are not languages.
                     dirLst = Directory.GetDirectories(moduleDirPath);
                     LangCount = dirLst.Count();
+                    bool bFilesForBMAdded = false;
                     foreach (string dirPath in dirLst)
                     {
                         // Case-insensitive path match picks the selected language's folder.
@@ -120,11 +121,12 @@ namespace InstallerBuildTool
                             //Update emulation files information in MSI package
                             UpdateEmulationFilesInWix(System.IO.Path.Combine(moduleDirPath, SelectedLanguage), SelectedArchitecture);
                         }
-                        else
+                        else if (!bFilesForBMAdded)
                         {
-                            // This runs once for every non-matching subfolder, so the per-language
-                            // files are added as many times as there are such folders.
+                            // The per-language files are added once, at the first non-matching
+                            // subfolder.
                             UpdateFilesForBM(rootDirPath, parentNode, langName);
+                            bFilesForBMAdded = true;
                         }
                     }
                 }
