@@ -125,7 +125,7 @@ namespace InstallerBuildTool
                         {
                             // The per-language files are added once, at the first non-matching
                             // subfolder.
-                            UpdateFilesForBM(rootDirPath, parentNode, langName);
+                            UpdateFilesForBM(rootDriverDirPath, parentNode, langName);
                             bFilesForBMAdded = true;
                         }
                     }

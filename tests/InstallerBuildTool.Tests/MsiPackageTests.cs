@@ -146,6 +146,19 @@ namespace InstallerBuildTool.Tests
             Assert.Contains("[WindowsVolume]Drivers\\" + Path.GetFileNameWithoutExtension(msi), Run("msiinfo", "export \"" + msi + "\" CustomAction"));
         }
 
+        // Smon without a Setupdir: the language-ID folder at the root of the language tree goes in
+        [Fact]
+        public void SmonPackageHoldsTheLanguageIdFolder()
+        {
+            Touch("drv/setup.ini", "drv/Smon/setup.exe", "drv/Smon/bin/b.dll", "drv/0009/d.inf");
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(temp + "/drv", temp + "/out", "Smon", new List<string> { "EnglishA" }, "32bit", false, false, CCommonConstants.strGeneratePackage, null);
+
+            Build(new CSmonMSI(), temp + "/out", "Smon", "32bit", "EnglishA");
+
+            Assert.Equal(new[] { "Smon/0009/d.inf", "Smon/bin/b.dll", "Smon/setup.exe", "setup.ini" },
+                MsiFiles(Directory.GetFiles(temp + "/out", "*.msi").Single()).OrderBy(f => f, StringComparer.Ordinal));
+        }
+
         // Button Manager, all languages each in its own package: one package per language
         [Fact]
         public void ButtonManagerBuildsOnePackagePerLanguage()
