@@ -221,6 +221,11 @@ namespace InstallerBuildTool
         {
             // Adds subfolders that match the architecture, plus "bin". A 32-bit selection also
             // accepts the 2k/XP/Vista folder, and 64-bit accepts the XP/Vista x64 folder.
+            // A Scanner folder need not have a folder for every language.
+            if (!Directory.Exists(rootDir))
+            {
+                return;
+            }
             DirectoryInfo oRootDirInfo = new DirectoryInfo(rootDir);
             DirectoryInfo[] arrSubDirs = oRootDirInfo.GetDirectories();
 

@@ -86,6 +86,11 @@ namespace InstallerBuildTool.Tests
 
             Assert.Equal(new[] { "Printer/EnglishA/p.inf", "Scanner/EnglishA/32bit/s32.dll", "Scanner/EnglishA/32bit/x/s.dat", "Scanner/EnglishA/s.inf", "setup.exe" },
                 MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
+
+            // a Scanner folder without the language's folder
+            Directory.Delete(temp + "/out/_EXPAND/" + archFolder + "Scanner/EnglishA", true);
+            Build(new CPrinterScannerMSI(), temp + "/out", CCommonConstants.strPrnScanner, "32bit", "EnglishA");
+            Assert.Equal(new[] { "Printer/EnglishA/p.inf", "setup.exe" }, MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
         }
 
         // "32bit and 64bit" with two languages gives four packages, each from its own <Language>_<arch> folder;
