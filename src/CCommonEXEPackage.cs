@@ -295,6 +295,11 @@ namespace InstallerBuildTool
                      }
                  }
 
+                // A folder meant for the opposite architecture is left out with its subfolders; a 64
+                // bit pass takes a PPD folder's 32 bit files below
+                bool bOtherArch = (CCommonConstants.strArch32bit == SelectedArchitecture && (CCommonConstants.strArch64bit == dir.Name || CCommonConstants.strArchXPVistax64 == dir.Name || CCommonConstants.strArchVista64 == dir.Name)) ||
+                                  (CCommonConstants.strArch64bit == SelectedArchitecture && (CCommonConstants.strArch32bit == dir.Name || CCommonConstants.strArch2kXPVista == dir.Name || CCommonConstants.strArchVista32 == dir.Name));
+
                 // Folders with no files of their own add no [Files] line, but they are still
                 // walked below.
                 if (temp.Count() != 0)
@@ -303,9 +308,7 @@ namespace InstallerBuildTool
                          //Skip folders meant for the opposite architecture
                          if (CCommonConstants.strArch32bit == (SelectedArchitecture))
                          {
-                             if (CCommonConstants.strArch64bit != (dir.ToString()) &&
-                                 CCommonConstants.strArchXPVistax64 != (dir.ToString()) &&
-                                 CCommonConstants.strArchVista64 != (dir.ToString()))
+                             if (!bOtherArch)
                              {
                                  UpdateFolderFilesSectionInScript(CCommonConstants.secFiles, dir.FullName, SelectedArchitecture, appDestPath);
                              }
@@ -313,9 +316,7 @@ namespace InstallerBuildTool
                          //Skip folders meant for the opposite architecture
                        else if (CCommonConstants.strArch64bit == (SelectedArchitecture))
                          {
-                             if (CCommonConstants.strArch32bit != (dir.ToString()) &&
-                                 CCommonConstants.strArch2kXPVista != (dir.ToString()) &&
-                                 CCommonConstants.strArchVista32 != (dir.ToString()))
+                             if (!bOtherArch)
                              {
                                  UpdateFolderFilesSectionInScript(CCommonConstants.secFiles, dir.FullName, SelectedArchitecture, appDestPath);
                              }
@@ -355,7 +356,10 @@ namespace InstallerBuildTool
                     }
                 }
 
-                RecursiveAddingFolderFiles(dir.FullName);
+                if (!bOtherArch)
+                {
+                    RecursiveAddingFolderFiles(dir.FullName);
+                }
             }
         }
         

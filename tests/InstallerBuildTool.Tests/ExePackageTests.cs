@@ -113,12 +113,15 @@ namespace InstallerBuildTool.Tests
             }
         }
 
-        // All languages in one package: every chosen language's files, named without a language
+        // All languages in one package: every chosen language's files, named without a language; no
+        // 32bit folder of the module's bin folder, nor what it holds
         [Fact]
         public void OnePackageHoldsEveryChosenLanguage()
         {
             string[] languages = { "German", "French" };
-            string output = Build(new CCommonEXEPackage(), MakeSoftwareFolder(temp, false, languages), "64bit", true, languages);
+            string drv = MakeSoftwareFolder(temp, false, languages);
+            Write(Path.Combine(drv, "Printer", "bin", "32bit", "x", "x.dll"));
+            string output = Build(new CCommonEXEPackage(), drv, "64bit", true, languages);
 
             Assert.Equal(new[] { "ABC_1.0.exe" }, Directory.GetFiles(output, "*.exe").Select(Path.GetFileName));
             List<string> entries = Entries(Path.Combine(output, "ABC_1.0.exe"));
@@ -127,6 +130,7 @@ namespace InstallerBuildTool.Tests
                 Assert.Contains(lang + "/" + lang + ".sii", entries);
                 Assert.Contains(lang + "/PCL6/64bit/drv64.dll", entries);
             }
+            Assert.DoesNotContain(entries, e => e.EndsWith("x.dll"));
         }
 
         [Fact]
