@@ -86,6 +86,11 @@ namespace InstallerBuildTool.Tests
 
             Assert.Equal(new[] { "Printer/EnglishA/p.inf", "Scanner/EnglishA/32bit/s32.dll", "Scanner/EnglishA/32bit/x/s.dat", "Scanner/EnglishA/s.inf", "setup.exe" },
                 MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
+
+            // a Scanner folder without the language's folder
+            Directory.Delete(temp + "/out/_EXPAND/" + archFolder + "Scanner/EnglishA", true);
+            Build(new CPrinterScannerMSI(), temp + "/out", CCommonConstants.strPrnScanner, "32bit", "EnglishA");
+            Assert.Equal(new[] { "Printer/EnglishA/p.inf", "setup.exe" }, MsiFiles(temp + "/out/Series_EnglishA.msi").OrderBy(f => f, StringComparer.Ordinal));
         }
 
         // "32bit and 64bit" with two languages gives four packages, each from its own <Language>_<arch> folder;
@@ -105,6 +110,23 @@ namespace InstallerBuildTool.Tests
             {
                 Assert.Equal(new[] { name + ".txt", toolFile }, MsiFiles(temp + "/out/Series_" + name + ".msi"));
             }
+        }
+
+        // The common class with both architectures: each package from its own tree, the 32-bit one without a
+        // 64bit folder's subfolders, the 64-bit one with no directory named after the 32-bit tree's module folders
+        [Theory]
+        [InlineData("Printer (SPLC)/Scanner", "Scanner/s.inf")]
+        [InlineData("Printer", "Printer/EnglishA/PCL6/32bit/d.dll")]
+        public void CommonPackageTakesEachArchitectureFromItsTree(string module, string file)
+        {
+            Touch("out/_EXPAND/EnglishA_32bit/Printer/p.inf", "out/_EXPAND/EnglishA_32bit/" + file, "out/_EXPAND/EnglishA_32bit/Printer/bin/64bit/x/x.dll",
+                "out/_EXPAND/EnglishA_64bit/EnglishA/PCL6/64bit/d.dll");
+
+            Build(new CCommonMSIPackage(), temp + "/out", module, "32bit and 64bit", "EnglishA");
+
+            Assert.Equal(new[] { "Printer/p.inf", file }.OrderBy(f => f, StringComparer.Ordinal), MsiFiles(temp + "/out/Series_EnglishA_32bit.msi").OrderBy(f => f, StringComparer.Ordinal));
+            Assert.Equal(new[] { "EnglishA/PCL6/64bit/d.dll" }, MsiFiles(temp + "/out/Series_EnglishA_64bit.msi"));
+            Assert.DoesNotMatch("Printer|Scanner", Run("msiinfo", "export \"" + temp + "/out/Series_EnglishA_64bit.msi\" Directory"));
         }
 
         // A language tree's folders keep their place: the common walk's nesting (all languages in one package),
@@ -127,6 +149,19 @@ namespace InstallerBuildTool.Tests
             string msi = Directory.GetFiles(outDir, "*.msi").Single();
             Assert.Equal(new[] { installed, "setup.exe" }, MsiFiles(msi).OrderBy(f => f, StringComparer.Ordinal));
             Assert.Contains("[WindowsVolume]Drivers\\" + Path.GetFileNameWithoutExtension(msi), Run("msiinfo", "export \"" + msi + "\" CustomAction"));
+        }
+
+        // Smon without a Setupdir: the language-ID folder at the root of the language tree goes in
+        [Fact]
+        public void SmonPackageHoldsTheLanguageIdFolder()
+        {
+            Touch("drv/setup.ini", "drv/Smon/setup.exe", "drv/Smon/bin/b.dll", "drv/0009/d.inf");
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(temp + "/drv", temp + "/out", "Smon", new List<string> { "EnglishA" }, "32bit", false, false, CCommonConstants.strGeneratePackage, null);
+
+            Build(new CSmonMSI(), temp + "/out", "Smon", "32bit", "EnglishA");
+
+            Assert.Equal(new[] { "Smon/0009/d.inf", "Smon/bin/b.dll", "Smon/setup.exe", "setup.ini" },
+                MsiFiles(Directory.GetFiles(temp + "/out", "*.msi").Single()).OrderBy(f => f, StringComparer.Ordinal));
         }
 
         // Button Manager, all languages each in its own package: one package per language
