@@ -904,36 +904,29 @@ namespace InstallerBuildTool
         /// <param name="destPath"></param>
         private static void CopyFiles(string srcPath, string destPath)
         {
-            // Any I/O error is swallowed. Files copied before the error stay, and the rest are
-            // skipped without notice.
-            try
+            // An I/O error is passed to the caller, so the build stops and reports the failure.
+            if (!Directory.Exists(srcPath))
             {
-                if (!Directory.Exists(srcPath))
-                {
-                    return;
-                }
-                else
-                {
-                    //if the dirPath is not exist
-                    DirectoryInfo sourceDirInfo = new DirectoryInfo(srcPath);
-                    FileInfo[] fileInfo = sourceDirInfo.GetFiles();
-
-                    foreach (FileInfo file in fileInfo)
-                    {
-                        WaitProcess();
-
-                        if (IsCancel)
-                            break;
-
-                        string destinationFilePath = Path.Combine(destPath, file.Name);
-                        // Existing destination files are overwritten.
-                        file.CopyTo(destinationFilePath, true);
-                    }
-                    return;
-                }
+                return;
             }
-            catch (Exception)
+            else
             {
+                //if the dirPath is not exist
+                DirectoryInfo sourceDirInfo = new DirectoryInfo(srcPath);
+                FileInfo[] fileInfo = sourceDirInfo.GetFiles();
+
+                foreach (FileInfo file in fileInfo)
+                {
+                    WaitProcess();
+
+                    if (IsCancel)
+                        break;
+
+                    string destinationFilePath = Path.Combine(destPath, file.Name);
+                    // Existing destination files are overwritten.
+                    file.CopyTo(destinationFilePath, true);
+                }
+                return;
             }
         }
 
@@ -944,54 +937,47 @@ namespace InstallerBuildTool
         /// <param name="destPath"></param>
         private static void CopyDirectory(string srcPath, string destPath)
         {
-            // Errors are swallowed as in CopyFiles, including in nested folders, so a copy can end
-            // partway through with no error raised.
-            try
+            // Errors, also in nested folders, are passed to the caller as in CopyFiles.
+            if (!Directory.Exists(srcPath))
             {
-                if (!Directory.Exists(srcPath))
-                {
-                    return;
-                }
-                else
-                {
-                    //to check if last charater in destpath is '/' (or) not and add '/'
-                    if (destPath[destPath.Length - 1] != Path.DirectorySeparatorChar)
-                        destPath = destPath + Path.DirectorySeparatorChar;
-
-
-                    //to check destpath exiting 
-                    if (!Directory.Exists(destPath))
-                    {
-                        Directory.CreateDirectory(destPath);
-                    }
-
-                    // Returns files and folders together. Folders recurse and files overwrite
-                    // existing copies.
-                    string[] dirlist = Directory.GetFileSystemEntries(srcPath);
-
-                    foreach (string filepath in dirlist)
-                    {
-                        WaitProcess();
-
-                        if (IsCancel)
-                            break;
-
-                        //to check in fileslist if it has folder
-                        if (Directory.Exists(filepath))
-                        {
-                            //  recursive call to check 
-                            CopyDirectory(filepath, destPath + Path.GetFileName(filepath));
-                        }
-                        else
-                        {
-                            //copy the files from source folder to destination folder
-                            File.Copy(filepath, destPath + Path.GetFileName(filepath), true);
-                        }
-                    }
-                }
+                return;
             }
-            catch (Exception)
+            else
             {
+                //to check if last charater in destpath is '/' (or) not and add '/'
+                if (destPath[destPath.Length - 1] != Path.DirectorySeparatorChar)
+                    destPath = destPath + Path.DirectorySeparatorChar;
+
+
+                //to check destpath exiting 
+                if (!Directory.Exists(destPath))
+                {
+                    Directory.CreateDirectory(destPath);
+                }
+
+                // Returns files and folders together. Folders recurse and files overwrite
+                // existing copies.
+                string[] dirlist = Directory.GetFileSystemEntries(srcPath);
+
+                foreach (string filepath in dirlist)
+                {
+                    WaitProcess();
+
+                    if (IsCancel)
+                        break;
+
+                    //to check in fileslist if it has folder
+                    if (Directory.Exists(filepath))
+                    {
+                        //  recursive call to check 
+                        CopyDirectory(filepath, destPath + Path.GetFileName(filepath));
+                    }
+                    else
+                    {
+                        //copy the files from source folder to destination folder
+                        File.Copy(filepath, destPath + Path.GetFileName(filepath), true);
+                    }
+                }
             }
         }
 

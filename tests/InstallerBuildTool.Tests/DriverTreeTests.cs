@@ -94,6 +94,18 @@ namespace InstallerBuildTool.Tests
             Assert.Equal("", Ini(setupIni, "SupportOS", "7x64"));
         }
 
+        [Theory]
+        [InlineData(@"Printer\setup.exe")]
+        [InlineData(@"Printer\EnglishA\PCL6\32bit\pcl32.inf")]
+        public void AFileThatCannotBeCopiedFailsTheBuild(string lockedFile)
+        {
+            using (new FileStream(PathOf(lockedFile.Split('\\')), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.ThrowsAny<IOException>(() => CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(PathOf(""), PathOf("out"), "Printer",
+                    new List<string> { "EnglishA" }, "32bit", false, true, CCommonConstants.strGeneratePackage));
+            }
+        }
+
         [Fact]
         public void SeveralLanguagesInOnePackageKeepTheLanguageDialog()
         {
