@@ -26,9 +26,7 @@ namespace InstallerBuildTool
         public Dictionary<string, string> EmulationNames;
 
         /// <summary>
-        /// This is a field, not a local, so entries build up over repeated GetModelDictionary
-        /// calls. Reading the same model twice without a suffix hits Add again and throws
-        /// ArgumentException.
+        /// Refilled on each GetModelDictionary call, one entry per base model name.
         /// </summary>
         private Dictionary<string, List<string>> EmulationInfoForModel = new Dictionary<string, List<string>>();
         
@@ -66,6 +64,7 @@ namespace InstallerBuildTool
             companyName = sbCompanyName.ToString();
             int intModelcount = NativeMethods.GetPrivateProfileInt(CCommonConstants.iniSecModelName, CCommonConstants.keynModelNum,
                                                                        0, siiFile);
+            EmulationInfoForModel.Clear();
 
             // The only exit is an empty value. The >= 1 test stops only if the counter overflows.
             for (int modelCounter = 1; modelCounter >= 1; modelCounter++)
@@ -139,8 +138,8 @@ namespace InstallerBuildTool
                         }
                     }
                     // A model with no recognised suffix still gets an entry with an empty
-                    // emulation list.
-                    if (!found)
+                    // emulation list, unless a suffixed name already gave it one.
+                    if (!found && !EmulationInfoForModel.ContainsKey(modelName))
                     {
                         EmulationInfoForModel.Add(modelName, new List<string>());
                     }
