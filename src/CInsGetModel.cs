@@ -219,6 +219,7 @@ namespace InstallerBuildTool
             List<string> tempEml;
             string infTempPath = string.Empty;
             EmulationForModelDictionary.Clear();
+            emulationsList = null;
             // get the driver count from PSDRV.ini
             StringBuilder sbPFilePath = new StringBuilder(256);
             int driverCount = 0;
@@ -377,7 +378,7 @@ namespace InstallerBuildTool
             #endregion
 
             // Keys are matched with Contains, so a stored key only needs to include modelname as a
-            // substring. If no key matches, the value left by an earlier call is returned.
+            // substring. If no key matches, null is returned.
             foreach (KeyValuePair<string, List<string>> item in EmulationForModelDictionary)
             {
                 if (item.Key.Contains(modelname))
@@ -405,6 +406,7 @@ namespace InstallerBuildTool
             StringBuilder sbPFilePath = new StringBuilder(256);
             int driverCount = 0;
             List<string> tempEml;
+            emulationsList = null;
             // get the driver count from PSDRV.ini
             GetDriverCount(isFilePath, out driverCount);
             string emulation = string.Empty;

@@ -67,6 +67,7 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(new List<string> { "AB-1000", "AB-2000" }, reader.GetModelNames(sii));
             Assert.Equal(2, drivers);
             Assert.Equal(new List<string> { "PCL6", "PS" }, reader.GetEmulations("AB-1000", sii, PathOf("Printer", "EnglishA")));
+            Assert.Null(reader.GetEmulations("AB-3000", sii, PathOf("Printer", "EnglishA")));
             Assert.Equal(new List<string> { "PS" }, new CInsGetModel().GetEmulations("AB-2000", sii, PathOf("Printer", "EnglishA")));
             // a plain name after its suffixed one, read twice
             string plain = Write("Plain.sii", "[ModelName]\nModel1=AB-1000 PCL6\nModel2=AB-1000\n");
