@@ -258,7 +258,6 @@ namespace InstallerBuildTool
                     string banner_bd_expand_path = string.Empty;
                     string subFolderPath = string.Empty;
                     string strSubFolderPath = string.Empty;
-                    banner_bd_base_path = Path.Combine(outputFolderPath, "_BASE");
                     strSubFolderPath = string.Empty;
 
                     WaitProcess();
@@ -267,16 +266,6 @@ namespace InstallerBuildTool
                     // pass checks cancel again and breaks.
                     if (IsCancel)
                         break;
-
-                    // A prebuilt module_language folder copied in package mode becomes the source
-                    // for that language, in place of the shared _BASE root.
-                    if (!isSinglepkg && CCommonConstants.strGeneratePackageInstaller == outputType &&
-                        Directory.Exists(Path.Combine(outputFolderPath,
-                        "_BASE", moduleName + "_" + language)))
-                    {
-                        banner_bd_base_path = Path.Combine(outputFolderPath,
-                        "_BASE", moduleName + "_" + language);
-                    }
 
                     // Example: "EnglishA" and "32bit" give _EXPAND\EnglishA_32bit. One package with
                     // several languages gathers them all in one tree named after the module, as
@@ -296,6 +285,18 @@ namespace InstallerBuildTool
 
                         if (IsCancel)
                             break;
+
+                        banner_bd_base_path = Path.Combine(outputFolderPath, "_BASE");
+                        // A prebuilt module_language folder copied in package mode becomes the source
+                        // for that module and language, in place of the shared _BASE root. The
+                        // combined modules have one such folder per module, as the base phase copied.
+                        if (!isSinglepkg && CCommonConstants.strGeneratePackageInstaller == outputType &&
+                            Directory.Exists(Path.Combine(outputFolderPath,
+                            "_BASE", moduleTempName + "_" + language)))
+                        {
+                            banner_bd_base_path = Path.Combine(outputFolderPath,
+                            "_BASE", moduleTempName + "_" + language);
+                        }
 
                         // Top-level files in the base folder mean the root-file layout. Otherwise
                         // each module's files are read from its own sub-folder under the base.

@@ -99,6 +99,21 @@ namespace InstallerBuildTool.Tests
             Assert.Equal("", Ini(setupIni, "SupportOS", "7x64"));
         }
 
+        [Fact]
+        public void PrebuiltModuleLanguageFoldersFeedTheCombinedModulesTree()
+        {
+            Write(@"image\Printer_EnglishA\setup.exe", "exe");
+            Write(@"image\Printer_EnglishA\EnglishA\PCL6\32bit\pcl32.inf", "inf");
+            Write(@"image\Scanner_EnglishA\scan.exe", "exe");
+
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(PathOf("image"), PathOf("out"), CCommonConstants.strPrnScanner,
+                new List<string> { "EnglishA" }, "32bit", false, false, CCommonConstants.strGeneratePackageInstaller);
+
+            string tree = PathOf("out", "_EXPAND", "EnglishA_32bit");
+            Assert.True(File.Exists(Path.Combine(tree, "EnglishA", "PCL6", "32bit", "pcl32.inf")));
+            Assert.True(File.Exists(Path.Combine(tree, "scan.exe")));
+        }
+
         [Theory]
         [InlineData(@"Printer\setup.exe")]
         [InlineData(@"Printer\EnglishA\PCL6\32bit\pcl32.inf")]
