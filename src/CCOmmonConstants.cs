@@ -739,6 +739,7 @@ namespace InstallerBuildTool
             // Blocks until expand.exe exits, so the returned file is complete when it exists. The
             // exit code is not inspected, so orgFilePath is returned even if expansion failed.
             Process.WaitForExit();
+            Process.Dispose();
             return orgFilePath;
         }
         #endregion
