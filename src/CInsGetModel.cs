@@ -26,9 +26,7 @@ namespace InstallerBuildTool
         public Dictionary<string, string> EmulationNames;
 
         /// <summary>
-        /// This is a field, not a local, so entries build up over repeated GetModelDictionary
-        /// calls. Reading the same model twice without a suffix hits Add again and throws
-        /// ArgumentException.
+        /// Refilled on each GetModelDictionary call, one entry per base model name.
         /// </summary>
         private Dictionary<string, List<string>> EmulationInfoForModel = new Dictionary<string, List<string>>();
         
@@ -66,6 +64,7 @@ namespace InstallerBuildTool
             companyName = sbCompanyName.ToString();
             int intModelcount = NativeMethods.GetPrivateProfileInt(CCommonConstants.iniSecModelName, CCommonConstants.keynModelNum,
                                                                        0, siiFile);
+            EmulationInfoForModel.Clear();
 
             // The only exit is an empty value. The >= 1 test stops only if the counter overflows.
             for (int modelCounter = 1; modelCounter >= 1; modelCounter++)
@@ -139,8 +138,8 @@ namespace InstallerBuildTool
                         }
                     }
                     // A model with no recognised suffix still gets an entry with an empty
-                    // emulation list.
-                    if (!found)
+                    // emulation list, unless a suffixed name already gave it one.
+                    if (!found && !EmulationInfoForModel.ContainsKey(modelName))
                     {
                         EmulationInfoForModel.Add(modelName, new List<string>());
                     }
@@ -220,6 +219,7 @@ namespace InstallerBuildTool
             List<string> tempEml;
             string infTempPath = string.Empty;
             EmulationForModelDictionary.Clear();
+            emulationsList = null;
             // get the driver count from PSDRV.ini
             StringBuilder sbPFilePath = new StringBuilder(256);
             int driverCount = 0;
@@ -378,7 +378,7 @@ namespace InstallerBuildTool
             #endregion
 
             // Keys are matched with Contains, so a stored key only needs to include modelname as a
-            // substring. If no key matches, the value left by an earlier call is returned.
+            // substring. If no key matches, null is returned.
             foreach (KeyValuePair<string, List<string>> item in EmulationForModelDictionary)
             {
                 if (item.Key.Contains(modelname))
@@ -406,6 +406,7 @@ namespace InstallerBuildTool
             StringBuilder sbPFilePath = new StringBuilder(256);
             int driverCount = 0;
             List<string> tempEml;
+            emulationsList = null;
             // get the driver count from PSDRV.ini
             GetDriverCount(isFilePath, out driverCount);
             string emulation = string.Empty;

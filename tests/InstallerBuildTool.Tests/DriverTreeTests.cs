@@ -67,7 +67,12 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(new List<string> { "AB-1000", "AB-2000" }, reader.GetModelNames(sii));
             Assert.Equal(2, drivers);
             Assert.Equal(new List<string> { "PCL6", "PS" }, reader.GetEmulations("AB-1000", sii, PathOf("Printer", "EnglishA")));
+            Assert.Null(reader.GetEmulations("AB-3000", sii, PathOf("Printer", "EnglishA")));
             Assert.Equal(new List<string> { "PS" }, new CInsGetModel().GetEmulations("AB-2000", sii, PathOf("Printer", "EnglishA")));
+            // a plain name after its suffixed one, read twice
+            string plain = Write("Plain.sii", "[ModelName]\nModel1=AB-1000 PCL6\nModel2=AB-1000\n");
+            reader.GetModelDictionary(plain);
+            Assert.Equal(new List<string> { "PCL6" }, reader.GetModelDictionary(plain)["AB-1000"]);
         }
 
         [Fact]
@@ -92,6 +97,33 @@ namespace InstallerBuildTool.Tests
             Assert.Equal("", Ini(setupIni, "Startup", "EnableLangDlg"));
             Assert.Equal("Y", Ini(setupIni, "SupportOS", "7x86"));
             Assert.Equal("", Ini(setupIni, "SupportOS", "7x64"));
+        }
+
+        [Fact]
+        public void PrebuiltModuleLanguageFoldersFeedTheCombinedModulesTree()
+        {
+            Write(@"image\Printer_EnglishA\setup.exe", "exe");
+            Write(@"image\Printer_EnglishA\EnglishA\PCL6\32bit\pcl32.inf", "inf");
+            Write(@"image\Scanner_EnglishA\scan.exe", "exe");
+
+            CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(PathOf("image"), PathOf("out"), CCommonConstants.strPrnScanner,
+                new List<string> { "EnglishA" }, "32bit", false, false, CCommonConstants.strGeneratePackageInstaller);
+
+            string tree = PathOf("out", "_EXPAND", "EnglishA_32bit");
+            Assert.True(File.Exists(Path.Combine(tree, "EnglishA", "PCL6", "32bit", "pcl32.inf")));
+            Assert.True(File.Exists(Path.Combine(tree, "scan.exe")));
+        }
+
+        [Theory]
+        [InlineData(@"Printer\setup.exe")]
+        [InlineData(@"Printer\EnglishA\PCL6\32bit\pcl32.inf")]
+        public void AFileThatCannotBeCopiedFailsTheBuild(string lockedFile)
+        {
+            using (new FileStream(PathOf(lockedFile.Split('\\')), FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Assert.ThrowsAny<IOException>(() => CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(PathOf(""), PathOf("out"), "Printer",
+                    new List<string> { "EnglishA" }, "32bit", false, true, CCommonConstants.strGeneratePackage));
+            }
         }
 
         [Fact]
