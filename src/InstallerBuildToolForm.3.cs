@@ -546,13 +546,13 @@ namespace InstallerBuildTool
         }
         
         /// <summary>
-        /// Exit with no worker closes the form. With a busy worker, the build is paused while the
+        /// Exit with no busy worker closes the form. With a busy worker, the build is paused while the
         /// user confirms, and on Yes cancellation is requested before its objects are deleted (which
         /// ends the pause). The form is not closed here in either case. On No the build resumes.
         /// </summary>
         private void btn_Exit_Click(object sender, EventArgs e)
         {
-            if (backgroundWrkerBuildTool != null)
+            if (backgroundWrkerBuildTool != null && backgroundWrkerBuildTool.IsBusy)
             {
                 if (backgroundWrkerBuildTool.IsBusy)
                 {

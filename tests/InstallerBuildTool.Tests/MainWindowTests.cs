@@ -206,6 +206,18 @@ namespace InstallerBuildTool.Tests
         }
 
         [Fact]
+        public void Exit_AfterABuildWhoseWorkerWasKept_Closes()
+        {
+            Start(string.Format(LastRun, output));
+            // an idle worker, as left by a completion handler that threw before dropping it
+            typeof(InstallerBuildToolForm).GetField("backgroundWrkerBuildTool", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new BackgroundWorker());
+
+            Call(form, "btn_Exit_Click", null, EventArgs.Empty);
+
+            Assert.True(form.IsDisposed);
+        }
+
+        [Fact]
         public void GenerateInstaller_MakesTheCdImage()
         {
             Start(string.Format(LastRun, output));
