@@ -202,6 +202,13 @@ namespace InstallerBuildTool
                         {
                             chk_TandemSupport.Checked = xml1.QueryBool(CCommonConstants.cmdxmlTandemSupport);
                         }
+                        // A box that already held the file's value raised no CheckedChanged, and a
+                        // disabled one stays unchecked, so imageData takes each flag from its box.
+                        imageData.NetworkSupport = chk_Network_Support.Checked;
+                        imageData.IppSupport = chk_IppSupport.Checked;
+                        imageData.UsbSupport = chk_UsbSupport.Checked;
+                        imageData.TandemSupport = chk_TandemSupport.Checked;
+                        imageData.FontSupport = chk_FontSupport.Checked;
                         int count = xml1.QueryCount(CCommonConstants.cmdxmlOS);
                         // Element positions in the query are 1-based, so the loop runs from 1 to
                         // count inclusive.

@@ -177,6 +177,20 @@ namespace InstallerBuildTool.Tests
         }
 
         [Fact]
+        public void InstallerSettings_LoadedFromTheFileReachTheImageData()
+        {
+            File.WriteAllText(settingsXml, "<BuildTool><Package><InstallerSettings><NetworkSupport>false</NetworkSupport><IPPSupport>true</IPPSupport></InstallerSettings></Package></BuildTool>");
+            // as the start does: the dialog's copy loads the file over the form's image data
+            using (InstallerSettings dialog = new InstallerSettings("Printer", new CCommonImageData() { SourcePath = software, NetworkSupport = true, IppSupport = true }))
+            {
+                dialog.FillDefaultSettings(true);
+
+                // the network box was already off, and the folder has no IPP port folder
+                Assert.Equal("False|False", dialog.ImageData.NetworkSupport + "|" + dialog.ImageData.IppSupport);
+            }
+        }
+
+        [Fact]
         public void GeneratePackage_BuildsTheExeAndSavesTheSettings()
         {
             Start(string.Format(LastRun, output));
