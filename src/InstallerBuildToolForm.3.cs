@@ -833,9 +833,10 @@ namespace InstallerBuildTool
                 {
                     if (folderChangeDialog.SelectedPath.Length > txt_OutputFolder_Path.MaxLength)
                     {
-                        // Paths longer than the box's MaxLength are cut down rather than rejected,
-                        // so the saved path can point to a different folder than the one chosen.
-                        txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath.Substring(0, txt_OutputFolder_Path.MaxLength);
+                        // A path longer than the box's MaxLength is kept whole and the limit raised
+                        // to it: a cut path would name a different folder than the one chosen.
+                        txt_OutputFolder_Path.MaxLength = folderChangeDialog.SelectedPath.Length;
+                        txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath;
                     }
                     else
                     {
@@ -865,7 +866,9 @@ namespace InstallerBuildTool
                 {
                     if (folderChangebd.SelectedPath.Length > txt_DestinationPath.MaxLength)
                     {
-                        txt_DestinationPath.Text = folderChangebd.SelectedPath.Substring(0, txt_DestinationPath.MaxLength);
+                        // kept whole, as the output folder above
+                        txt_DestinationPath.MaxLength = folderChangebd.SelectedPath.Length;
+                        txt_DestinationPath.Text = folderChangebd.SelectedPath;
                     }
                     else
                     {
