@@ -857,28 +857,30 @@ namespace InstallerBuildTool
         {
             try
             {
-                FolderBrowserDialog folderChangebd = new FolderBrowserDialog();
-                folderChangebd.RootFolder = System.Environment.SpecialFolder.Desktop;
-                folderChangebd.SelectedPath = txt_DestinationPath.Text;
-
-                CLogger.ReportToLogFile("Select folder directory path to unzip location using Change...");
-                if (DialogResult.OK == folderChangebd.ShowDialog())
+                using (FolderBrowserDialog folderChangebd = new FolderBrowserDialog())
                 {
-                    if (folderChangebd.SelectedPath.Length > txt_DestinationPath.MaxLength)
-                    {
-                        // kept whole, as the output folder above
-                        txt_DestinationPath.MaxLength = folderChangebd.SelectedPath.Length;
-                        txt_DestinationPath.Text = folderChangebd.SelectedPath;
-                    }
-                    else
-                    {
-                        txt_DestinationPath.Text = folderChangebd.SelectedPath;
-                    }
+                    folderChangebd.RootFolder = System.Environment.SpecialFolder.Desktop;
+                    folderChangebd.SelectedPath = txt_DestinationPath.Text;
 
+                    CLogger.ReportToLogFile("Select folder directory path to unzip location using Change...");
+                    if (DialogResult.OK == folderChangebd.ShowDialog())
+                    {
+                        if (folderChangebd.SelectedPath.Length > txt_DestinationPath.MaxLength)
+                        {
+                            // kept whole, as the output folder above
+                            txt_DestinationPath.MaxLength = folderChangebd.SelectedPath.Length;
+                            txt_DestinationPath.Text = folderChangebd.SelectedPath;
+                        }
+                        else
+                        {
+                            txt_DestinationPath.Text = folderChangebd.SelectedPath;
+                        }
+
+                    }
+                    // This is stored even when the dialog is cancelled, so manual edits in the
+                    // destination box also reach packageData.
+                    packageData.UnZipPath = txt_DestinationPath.Text;
                 }
-                // This is stored even when the dialog is cancelled, so manual edits in the
-                // destination box also reach packageData.
-                packageData.UnZipPath = txt_DestinationPath.Text;
             }
             catch (Exception exception)
             {
