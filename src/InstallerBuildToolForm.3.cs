@@ -156,6 +156,8 @@ namespace InstallerBuildTool
             catch (Exception ex)
             {
                 CLogger.ReportToLogFile(ex.Message.ToString());
+                MessageBox.Show(null, ex.Message, CCommonConstants.strErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                lbl_Status.Text = CCommonConstants.strLabelMessage1;
             }
         }
       
