@@ -555,9 +555,7 @@ namespace InstallerBuildTool
                 ("\"" == e.KeyChar.ToString()) || ("&" == e.KeyChar.ToString()) || (";" == e.KeyChar.ToString())))
             {
                 Tooltip_Information.InitialDelay = 1000;
-                // This empties the tooltip on the series box, although the balloon is shown on the
-                // version box.
-                Tooltip_Information.SetToolTip(txt_SeriesName, "");
+                Tooltip_Information.SetToolTip(txt_Package_Version, "");
                 Tooltip_Information.AutoPopDelay = 1000;
                 Tooltip_Information.Active = false;
                 Tooltip_Information.Active = false;
