@@ -667,13 +667,12 @@ namespace InstallerBuildTool
         {
             if (CCommonConstants.strCmbAllLanguageEachPackage == cmb_LanguageList.SelectedItem.ToString())
             {
-                // FindStringExact returns 0 for the first item and -1 when there is no match, so
-                // the test "> 0" also skips a match in the first position.
-                if (cmb_LanguageList.FindStringExact("EnglishA") > 0)
+                // FindStringExact returns 0 for the first item and -1 when there is no match.
+                if (cmb_LanguageList.FindStringExact("EnglishA") >= 0)
                     installationSettingsData.EmuLanguageName = "EnglishA";
-                else if (cmb_LanguageList.FindStringExact("English") > 0)
+                else if (cmb_LanguageList.FindStringExact("English") >= 0)
                     installationSettingsData.EmuLanguageName = "English";
-                else if (cmb_LanguageList.FindStringExact("Japanese") > 0)
+                else if (cmb_LanguageList.FindStringExact("Japanese") >= 0)
                     installationSettingsData.EmuLanguageName = "Japanese";
                 else
                     installationSettingsData.EmuLanguageName = string.Empty;

@@ -266,16 +266,16 @@ namespace InstallerBuildTool
             if (cmb_LanguageList.Items.Count != 0)
             {
                 // Preference order is EnglishA, then English, then Japanese, then the first entry;
-                // as above, a match at index 0 falls through to the next check.
-                if (cmb_LanguageList.FindStringExact("EnglishA") > 0)
+                // FindStringExact gives 0 for a match at the first entry and -1 for none.
+                if (cmb_LanguageList.FindStringExact("EnglishA") >= 0)
                 {
                     cmb_LanguageList.SelectedIndex = cmb_LanguageList.FindStringExact("EnglishA");
                 }
-                else if (cmb_LanguageList.FindStringExact("English") > 0)
+                else if (cmb_LanguageList.FindStringExact("English") >= 0)
                 {
                     cmb_LanguageList.SelectedIndex = cmb_LanguageList.FindStringExact("English");
                 }
-                else if (cmb_LanguageList.FindStringExact("Japanese") > 0)
+                else if (cmb_LanguageList.FindStringExact("Japanese") >= 0)
                 {
                     cmb_LanguageList.SelectedIndex = cmb_LanguageList.FindStringExact("Japanese");
                 }
