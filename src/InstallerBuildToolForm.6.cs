@@ -352,154 +352,161 @@ namespace InstallerBuildTool
                 strpath = Path.Combine(packageData.OutputFolderPath,"_XML", CCommonConstants.strBuildToolSettingsXml);
             }
 
-            // Opens the document
-            textWriter.Formatting = Formatting.Indented;
-            // Each WriteStartElement below must be matched by a WriteEndElement in the same order,
-            // or the later elements end up nested wrongly.
-            textWriter.WriteStartDocument();
-
-            // Comments
-            textWriter.WriteComment("This is 'Settings.XML' file created by Build Tool during package creation.");
-            textWriter.WriteComment("BuildToolSettings.xml in root dir");
-            // Opens the root element. It is closed by the second-to-last WriteEndElement.
-            textWriter.WriteStartElement(CCommonConstants.xmlBuildTool); //excluding xmlns attribute in root tag
-            // Opens the package element. Every element up to the target system sits inside it, and
-            // it is closed just after the optional installer and silent-install sections.
-            textWriter.WriteStartElement(CCommonConstants.xmlPackage);
-
-            // The type element gets one option per artefact: the package kind, the installer, or
-            // both.
-            textWriter.WriteStartElement(CCommonConstants.xmlType);
-
-            // Read again because outputType must hold the output type for the branches below.
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlOutputType, out outputType);
-            //for generate package
-            if (outputType == CCommonConstants.strGeneratePackage)
+            try
             {
-                textWriter.WriteStartElement(CCommonConstants.xmlOption);
-                string strType = string.Empty;
-                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageType, out strType);
-                // Package type "1" maps to MSI and "2" maps to EXE. Any other value, including "",
-                // is written as is.
-                strType = "1" == strType ? CCommonConstants.strMSI : "2" == strType ? CCommonConstants.strEXE : strType;
-                textWriter.WriteString(strType);
+                // Opens the document
+                textWriter.Formatting = Formatting.Indented;
+                // Each WriteStartElement below must be matched by a WriteEndElement in the same order,
+                // or the later elements end up nested wrongly.
+                textWriter.WriteStartDocument();
+
+                // Comments
+                textWriter.WriteComment("This is 'Settings.XML' file created by Build Tool during package creation.");
+                textWriter.WriteComment("BuildToolSettings.xml in root dir");
+                // Opens the root element. It is closed by the second-to-last WriteEndElement.
+                textWriter.WriteStartElement(CCommonConstants.xmlBuildTool); //excluding xmlns attribute in root tag
+                // Opens the package element. Every element up to the target system sits inside it, and
+                // it is closed just after the optional installer and silent-install sections.
+                textWriter.WriteStartElement(CCommonConstants.xmlPackage);
+
+                // The type element gets one option per artefact: the package kind, the installer, or
+                // both.
+                textWriter.WriteStartElement(CCommonConstants.xmlType);
+
+                // Read again because outputType must hold the output type for the branches below.
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlOutputType, out outputType);
+                //for generate package
+                if (outputType == CCommonConstants.strGeneratePackage)
+                {
+                    textWriter.WriteStartElement(CCommonConstants.xmlOption);
+                    string strType = string.Empty;
+                    CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageType, out strType);
+                    // Package type "1" maps to MSI and "2" maps to EXE. Any other value, including "",
+                    // is written as is.
+                    strType = "1" == strType ? CCommonConstants.strMSI : "2" == strType ? CCommonConstants.strEXE : strType;
+                    textWriter.WriteString(strType);
+                    textWriter.WriteEndElement();
+                }
+                //for package and installer
+                else if (outputType == CCommonConstants.strGeneratePackageInstaller)
+                {
+                    string packageOp = string.Empty;
+                    CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageType, out packageOp);
+                    textWriter.WriteStartElement(CCommonConstants.xmlOption);
+                    packageOp = "1" == packageOp ? CCommonConstants.strMSI : "2" == packageOp ? CCommonConstants.strEXE : packageOp;
+                    textWriter.WriteString(packageOp);
+                    textWriter.WriteEndElement();
+                    textWriter.WriteStartElement(CCommonConstants.xmlOption);
+                    textWriter.WriteString(CCommonConstants.strInstaller);
+                    textWriter.WriteEndElement();
+                }
+                //for installer directory
+                else if (outputType == CCommonConstants.strGenerateInstaller)
+                {
+                    textWriter.WriteStartElement(CCommonConstants.xmlOption);
+                    textWriter.WriteString(CCommonConstants.strInstaller);
+                    textWriter.WriteEndElement();
+                }
+
+                // Closes the type element.
                 textWriter.WriteEndElement();
-            }
-            //for package and installer
-            else if (outputType == CCommonConstants.strGeneratePackageInstaller)
-            {
-                string packageOp = string.Empty;
-                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageType, out packageOp);
-                textWriter.WriteStartElement(CCommonConstants.xmlOption);
-                packageOp = "1" == packageOp ? CCommonConstants.strMSI : "2" == packageOp ? CCommonConstants.strEXE : packageOp;
-                textWriter.WriteString(packageOp);
+
+                // TryGetValue leaves the value null for a missing key, and WriteString(null) writes an
+                // empty element.
+                textWriter.WriteStartElement(CCommonConstants.xmlSoftwareFolder);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSoftwareFolder, out outputType);
+                textWriter.WriteString(outputType);
                 textWriter.WriteEndElement();
-                textWriter.WriteStartElement(CCommonConstants.xmlOption);
-                textWriter.WriteString(CCommonConstants.strInstaller);
+
+
+                textWriter.WriteStartElement(CCommonConstants.xmlOutputFolder);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlOutputFolder, out outputType);
+                textWriter.WriteString(outputType);
                 textWriter.WriteEndElement();
-            }
-            //for installer directory
-            else if (outputType == CCommonConstants.strGenerateInstaller)
-            {
-                textWriter.WriteStartElement(CCommonConstants.xmlOption);
-                textWriter.WriteString(CCommonConstants.strInstaller);
+
+
+                textWriter.WriteStartElement(CCommonConstants.xmlDestinationPath);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlDestinationPath, out outputType);
+                textWriter.WriteString(outputType);
                 textWriter.WriteEndElement();
+
+                // Installer type "1" (normal) is written as false and "2" as true. Other values pass
+                // through unchanged.
+                textWriter.WriteStartElement(CCommonConstants.xmlSilentInstaller);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlInstallerType, out outputType);
+                outputType = "1" == outputType ? "false" : "2" == outputType ? "true" : outputType;
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+
+                textWriter.WriteStartElement(CCommonConstants.xmlPackageInformation);
+
+                textWriter.WriteStartElement(CCommonConstants.xmlSelectModule);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSelectModule, out outputType);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+
+                textWriter.WriteStartElement(CCommonConstants.xmlComapanyNameForProperties);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlComapanyNameForProperties, out outputType);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+
+                textWriter.WriteStartElement(CCommonConstants.xmlSeriesSoftwareName);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSeriesSoftwareName, out outputType);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+
+                textWriter.WriteStartElement(CCommonConstants.xmlPackageVersion);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageVersion, out outputType);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+
+                textWriter.WriteStartElement(CCommonConstants.xmlPackageName);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageName, out outputType);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+
+                // Closes the package information element.
+                textWriter.WriteEndElement();
+
+                textWriter.WriteStartElement(CCommonConstants.xmlSupportedLanguages);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSupportedLanguages, out outputType);
+                textWriter.WriteStartElement(CCommonConstants.xmlLanguage);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+                textWriter.WriteEndElement();
+
+
+                textWriter.WriteStartElement(CCommonConstants.xmlTargetSystem);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSystemType, out outputType);
+                textWriter.WriteStartElement(CCommonConstants.xmlSystemType);
+                textWriter.WriteString(outputType);
+                textWriter.WriteEndElement();
+                textWriter.WriteEndElement();
+
+                // Installer settings are only written when an installer is part of the output.
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlOutputType, out outputType);
+                if (CCommonConstants.strGenerateInstaller == outputType || CCommonConstants.strGeneratePackageInstaller == outputType)
+                {
+                    WriteInstallerSettingsToXML(textWriter);
+                }
+
+                // Silent-install settings are written for every module except the SetIp one.
+                if (CCommonConstants.strSetIp != packageData.ModuleName)
+                {
+                    WriteSilentInstallationSettingToXML(textWriter);
+                }
+                // Closes the package element, then the root element.
+                textWriter.WriteEndElement();
+
+                textWriter.WriteEndElement();
+                textWriter.WriteEndDocument();
             }
-
-            // Closes the type element.
-            textWriter.WriteEndElement();
-
-            // TryGetValue leaves the value null for a missing key, and WriteString(null) writes an
-            // empty element.
-            textWriter.WriteStartElement(CCommonConstants.xmlSoftwareFolder);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSoftwareFolder, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-
-            textWriter.WriteStartElement(CCommonConstants.xmlOutputFolder);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlOutputFolder, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-
-            textWriter.WriteStartElement(CCommonConstants.xmlDestinationPath);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlDestinationPath, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            // Installer type "1" (normal) is written as false and "2" as true. Other values pass
-            // through unchanged.
-            textWriter.WriteStartElement(CCommonConstants.xmlSilentInstaller);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlInstallerType, out outputType);
-            outputType = "1" == outputType ? "false" : "2" == outputType ? "true" : outputType;
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            textWriter.WriteStartElement(CCommonConstants.xmlPackageInformation);
-
-            textWriter.WriteStartElement(CCommonConstants.xmlSelectModule);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSelectModule, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            textWriter.WriteStartElement(CCommonConstants.xmlComapanyNameForProperties);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlComapanyNameForProperties, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            textWriter.WriteStartElement(CCommonConstants.xmlSeriesSoftwareName);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSeriesSoftwareName, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            textWriter.WriteStartElement(CCommonConstants.xmlPackageVersion);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageVersion, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            textWriter.WriteStartElement(CCommonConstants.xmlPackageName);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlPackageName, out outputType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-
-            // Closes the package information element.
-            textWriter.WriteEndElement();
-
-            textWriter.WriteStartElement(CCommonConstants.xmlSupportedLanguages);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSupportedLanguages, out outputType);
-            textWriter.WriteStartElement(CCommonConstants.xmlLanguage);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-            textWriter.WriteEndElement();
-
-
-            textWriter.WriteStartElement(CCommonConstants.xmlTargetSystem);
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlSystemType, out outputType);
-            textWriter.WriteStartElement(CCommonConstants.xmlSystemType);
-            textWriter.WriteString(outputType);
-            textWriter.WriteEndElement();
-            textWriter.WriteEndElement();
-
-            // Installer settings are only written when an installer is part of the output.
-            CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlOutputType, out outputType);
-            if (CCommonConstants.strGenerateInstaller == outputType || CCommonConstants.strGeneratePackageInstaller == outputType)
+            finally
             {
-                WriteInstallerSettingsToXML(textWriter);
+                // The file has to be closed before it can be copied, and is closed also when
+                // writing throws.
+                textWriter.Close();
             }
-
-            // Silent-install settings are written for every module except the SetIp one.
-            if (CCommonConstants.strSetIp != packageData.ModuleName)
-            {
-                WriteSilentInstallationSettingToXML(textWriter);
-            }
-            // Closes the package element, then the root element.
-            textWriter.WriteEndElement();
-
-            textWriter.WriteEndElement();
-            textWriter.WriteEndDocument();
-            // The file has to be closed before it can be copied.
-            textWriter.Close();
 
             // copying the settings xml file to the root to the application
             // from the specific gerneration directory
