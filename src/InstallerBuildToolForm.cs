@@ -270,10 +270,9 @@ namespace InstallerBuildTool
         /// <param name="e"></param>
         private void backgroundWorkerBuildTool_ProgressChanged(object sender, ProgressChangedEventArgs e)
         {
-            // This handler runs on the UI thread and ignores the percentage. It shows whatever
-            // progressbarStatusMessage held when it runs, so each ReportProgress call must come
-            // after that field is set.
-            progressDlg.UpdateProgressBarStatus(progressbarStatusMessage);
+            // This handler runs on the UI thread and ignores the percentage. It shows the message
+            // passed with the report, as the worker may have set the next one by the time it runs.
+            progressDlg.UpdateProgressBarStatus((string)e.UserState);
             progressDlg.BringToFront();
         }
         #endregion
@@ -392,7 +391,7 @@ namespace InstallerBuildTool
             if (bSilent)
             {
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
-                backgroundWrkerBuildTool.ReportProgress(1);
+                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
 
                 // The two printer-scanner modules skip writing the config data in silent mode. All
                 // other modules write it before the build starts.
@@ -412,7 +411,7 @@ namespace InstallerBuildTool
             if (packageData.SelectedOutputType == CCommonConstants.strGeneratePackage)
             {
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
-                backgroundWrkerBuildTool.ReportProgress(1);
+                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
 
                 CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(packageData.DriverPath, packageData.OutputFolderPath, packageData.ModuleName,
                                                                          packageData.SelectedLanguagesList, packageData.SelectedArchitecture, bSilent, packageData.SinglePkg, packageData.SelectedOutputType,
@@ -431,20 +430,20 @@ namespace InstallerBuildTool
                 progressbarStatusMessage = string.Format(CCommonConstants.strInstallerProgressMsg, packageData.ModuleName);
                 // Progress values are fixed numbers rather than a real percentage, because the
                 // dialog shows only the message text.
-                backgroundWrkerBuildTool.ReportProgress(1);
+                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
                 insBuild.GenerateCDImage(SettingsDialogForm.DriverInfoData);
             }
             else if (packageData.SelectedOutputType == CCommonConstants.strGeneratePackageInstaller)
             {
                 progressbarStatusMessage = string.Format(CCommonConstants.strInstallerProgressMsg, packageData.ModuleName);
-                backgroundWrkerBuildTool.ReportProgress(1);
+                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
                 insBuild.GenerateCDImage(SettingsDialogForm.DriverInfoData);
                 //update destination driver path after creating CD image to generate package
                 string softwareFolderPath = packageData.DriverPath;
                 packageData.DriverPath = Path.Combine(commonImageData.DestinationPath, CCommonConstants.dirSharpDriverInstaller);
 
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
-                backgroundWrkerBuildTool.ReportProgress(1);
+                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
                 CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(packageData.DriverPath, packageData.OutputFolderPath, packageData.ModuleName, 
                                                         packageData.SelectedLanguagesList, packageData.SelectedArchitecture, bSilent, packageData.SinglePkg,
                                                         packageData.SelectedOutputType, SettingsDialogForm.DriverInfoData);
@@ -459,7 +458,7 @@ namespace InstallerBuildTool
             progressbarStatusMessage = CCommonConstants.strLabelPackageStatusMsg;
             // A final report is sent so the dialog shows the finished message before the
             // completion handler closes it.
-            backgroundWrkerBuildTool.ReportProgress(10);
+            backgroundWrkerBuildTool.ReportProgress(10, progressbarStatusMessage);
         }
         #endregion
 
@@ -469,7 +468,7 @@ namespace InstallerBuildTool
             // This runs on the worker thread for each language CPackage handles. It sets the
             // message first so the ProgressChanged handler shows the current language.
             progressbarStatusMessage = string.Format(CCommonConstants.strPackageProgressMsg, languageName);
-            backgroundWrkerBuildTool.ReportProgress(10);
+            backgroundWrkerBuildTool.ReportProgress(10, progressbarStatusMessage);
         }
 
         /// <summary>
