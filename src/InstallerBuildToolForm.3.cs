@@ -156,6 +156,8 @@ namespace InstallerBuildTool
             catch (Exception ex)
             {
                 CLogger.ReportToLogFile(ex.Message.ToString());
+                MessageBox.Show(null, ex.Message, CCommonConstants.strErrorText, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                lbl_Status.Text = CCommonConstants.strLabelMessage1;
             }
         }
       
@@ -546,13 +548,13 @@ namespace InstallerBuildTool
         }
         
         /// <summary>
-        /// Exit with no worker closes the form. With a busy worker, the build is paused while the
+        /// Exit with no busy worker closes the form. With a busy worker, the build is paused while the
         /// user confirms, and on Yes cancellation is requested before its objects are deleted (which
         /// ends the pause). The form is not closed here in either case. On No the build resumes.
         /// </summary>
         private void btn_Exit_Click(object sender, EventArgs e)
         {
-            if (backgroundWrkerBuildTool != null)
+            if (backgroundWrkerBuildTool != null && backgroundWrkerBuildTool.IsBusy)
             {
                 if (backgroundWrkerBuildTool.IsBusy)
                 {
@@ -833,9 +835,10 @@ namespace InstallerBuildTool
                 {
                     if (folderChangeDialog.SelectedPath.Length > txt_OutputFolder_Path.MaxLength)
                     {
-                        // Paths longer than the box's MaxLength are cut down rather than rejected,
-                        // so the saved path can point to a different folder than the one chosen.
-                        txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath.Substring(0, txt_OutputFolder_Path.MaxLength);
+                        // A path longer than the box's MaxLength is kept whole and the limit raised
+                        // to it: a cut path would name a different folder than the one chosen.
+                        txt_OutputFolder_Path.MaxLength = folderChangeDialog.SelectedPath.Length;
+                        txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath;
                     }
                     else
                     {
@@ -856,26 +859,30 @@ namespace InstallerBuildTool
         {
             try
             {
-                FolderBrowserDialog folderChangebd = new FolderBrowserDialog();
-                folderChangebd.RootFolder = System.Environment.SpecialFolder.Desktop;
-                folderChangebd.SelectedPath = txt_DestinationPath.Text;
-
-                CLogger.ReportToLogFile("Select folder directory path to unzip location using Change...");
-                if (DialogResult.OK == folderChangebd.ShowDialog())
+                using (FolderBrowserDialog folderChangebd = new FolderBrowserDialog())
                 {
-                    if (folderChangebd.SelectedPath.Length > txt_DestinationPath.MaxLength)
-                    {
-                        txt_DestinationPath.Text = folderChangebd.SelectedPath.Substring(0, txt_DestinationPath.MaxLength);
-                    }
-                    else
-                    {
-                        txt_DestinationPath.Text = folderChangebd.SelectedPath;
-                    }
+                    folderChangebd.RootFolder = System.Environment.SpecialFolder.Desktop;
+                    folderChangebd.SelectedPath = txt_DestinationPath.Text;
 
+                    CLogger.ReportToLogFile("Select folder directory path to unzip location using Change...");
+                    if (DialogResult.OK == folderChangebd.ShowDialog())
+                    {
+                        if (folderChangebd.SelectedPath.Length > txt_DestinationPath.MaxLength)
+                        {
+                            // kept whole, as the output folder above
+                            txt_DestinationPath.MaxLength = folderChangebd.SelectedPath.Length;
+                            txt_DestinationPath.Text = folderChangebd.SelectedPath;
+                        }
+                        else
+                        {
+                            txt_DestinationPath.Text = folderChangebd.SelectedPath;
+                        }
+
+                    }
+                    // This is stored even when the dialog is cancelled, so manual edits in the
+                    // destination box also reach packageData.
+                    packageData.UnZipPath = txt_DestinationPath.Text;
                 }
-                // This is stored even when the dialog is cancelled, so manual edits in the
-                // destination box also reach packageData.
-                packageData.UnZipPath = txt_DestinationPath.Text;
             }
             catch (Exception exception)
             {

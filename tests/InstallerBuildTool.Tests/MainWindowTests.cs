@@ -177,6 +177,20 @@ namespace InstallerBuildTool.Tests
         }
 
         [Fact]
+        public void InstallerSettings_LoadedFromTheFileReachTheImageData()
+        {
+            File.WriteAllText(settingsXml, "<BuildTool><Package><InstallerSettings><NetworkSupport>false</NetworkSupport><IPPSupport>true</IPPSupport></InstallerSettings></Package></BuildTool>");
+            // as the start does: the dialog's copy loads the file over the form's image data
+            using (InstallerSettings dialog = new InstallerSettings("Printer", new CCommonImageData() { SourcePath = software, NetworkSupport = true, IppSupport = true }))
+            {
+                dialog.FillDefaultSettings(true);
+
+                // the network box was already off, and the folder has no IPP port folder
+                Assert.Equal("False|False", dialog.ImageData.NetworkSupport + "|" + dialog.ImageData.IppSupport);
+            }
+        }
+
+        [Fact]
         public void GeneratePackage_BuildsTheExeAndSavesTheSettings()
         {
             Start(string.Format(LastRun, output));
@@ -203,6 +217,18 @@ namespace InstallerBuildTool.Tests
 
             Assert.Equal(CCommonConstants.strLabelSuccessMessage, Get<Label>("lbl_Status").Text);
             Assert.True(File.Exists(Path.Combine(output, "AB_2.0_EXE", "AB_2.0_French.exe")));
+        }
+
+        [Fact]
+        public void Exit_AfterABuildWhoseWorkerWasKept_Closes()
+        {
+            Start(string.Format(LastRun, output));
+            // an idle worker, as left by a completion handler that threw before dropping it
+            typeof(InstallerBuildToolForm).GetField("backgroundWrkerBuildTool", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new BackgroundWorker());
+
+            Call(form, "btn_Exit_Click", null, EventArgs.Empty);
+
+            Assert.True(form.IsDisposed);
         }
 
         [Fact]
