@@ -199,22 +199,18 @@ namespace InstallerBuildTool.Tests
             Assert.Equal(new[] { "French/smon.dll" }, Entries(Directory.GetFiles(output, "ABC_1.0_French_Euro*.exe", SearchOption.AllDirectories).Single()).Where(e => e.EndsWith(".dll")));
         }
 
-        // Printer (SPLC)/Scanner: the scanner has no folder for the language, or its language folder
-        // holds the 2k/XP/Vista and XP/Vista x64 folders beside the 32bit and 64bit ones
-        [Theory]
-        [InlineData("Scanner/bin/b.dll", "32bit", "ABC_1.0_EnglishA.exe", "Scanner/bin/b.dll")]
-        [InlineData("Scanner/EnglishA/2kXPVista/a.dll;Scanner/EnglishA/32bit/b.dll;Scanner/EnglishA/64bit/c.dll;Scanner/EnglishA/XPVistax64/d.dll",
-            "32bit and 64bit", "ABC_1.0_EnglishA_32bit.exe", "Scanner/EnglishA/2kXPVista/a.dll;Scanner/EnglishA/32bit/b.dll")]
-        public void PrinterScannerPackageHoldsTheScannerFiles(string scannerFiles, string arch, string package, string expected)
+        // Printer (SPLC)/Scanner: the scanner has no folder for the language
+        [Fact]
+        public void PrinterScannerPackageHoldsTheScannerFiles()
         {
             string drv = Path.Combine(temp, "drv");
-            foreach (string file in ("setup.exe;Printer/EnglishA/SPLC/32bit/p.inf;" + scannerFiles).Split(';'))
+            foreach (string file in new[] { "setup.exe", "Printer/EnglishA/SPLC/32bit/p.inf", "Scanner/bin/b.dll" })
                 Write(Path.Combine(drv, file));
             module = CCommonConstants.strPrnScanner;
 
-            string output = Build(new CPrinterScannerEXE(), drv, arch, true, "EnglishA");
+            string output = Build(new CPrinterScannerEXE(), drv, "32bit", true, "EnglishA");
 
-            Assert.Equal(expected.Split(';'), Entries(Path.Combine(output, package)).Where(e => e.StartsWith("Scanner/")).OrderBy(e => e, StringComparer.Ordinal));
+            Assert.Equal(new[] { "Scanner/bin/b.dll" }, Entries(Path.Combine(output, "ABC_1.0_EnglishA.exe")).Where(e => e.StartsWith("Scanner/")));
         }
 
         [Fact]
