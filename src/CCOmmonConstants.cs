@@ -712,6 +712,14 @@ namespace InstallerBuildTool
         public static string ConfirmPkgName = string.Empty;
 
        
+        // A folder named for the architecture other than arch: 64bit, XPVistax64 and Vista64 for 32bit;
+        // 32bit, 2kXPVista and Vista32 for 64bit; none for any other value
+        public static bool IsOtherArchitectureFolder(string name, string arch)
+        {
+            return (strArch32bit == arch && (strArch64bit == name || strArchXPVistax64 == name || strArchVista64 == name)) ||
+                   (strArch64bit == arch && (strArch32bit == name || strArch2kXPVista == name || strArchVista32 == name));
+        }
+
         #region decompress iso_REDIST.sii file
 
         public static string GetUnCompressedFilePath(string unCompfilePath, string orgFilePath)

@@ -297,8 +297,7 @@ namespace InstallerBuildTool
 
                 // A folder meant for the opposite architecture is left out with its subfolders; a 64
                 // bit pass takes a PPD folder's 32 bit files below
-                bool bOtherArch = (CCommonConstants.strArch32bit == SelectedArchitecture && (CCommonConstants.strArch64bit == dir.Name || CCommonConstants.strArchXPVistax64 == dir.Name || CCommonConstants.strArchVista64 == dir.Name)) ||
-                                  (CCommonConstants.strArch64bit == SelectedArchitecture && (CCommonConstants.strArch32bit == dir.Name || CCommonConstants.strArch2kXPVista == dir.Name || CCommonConstants.strArchVista32 == dir.Name));
+                bool bOtherArch = CCommonConstants.IsOtherArchitectureFolder(dir.Name, SelectedArchitecture);
 
                 // Folders with no files of their own add no [Files] line, but they are still
                 // walked below.

@@ -413,9 +413,7 @@ namespace InstallerBuildTool
         private void AddFolderTree(string dirPath, string parentDirId, string archName)
         {
             string name = LastName(dirPath);
-            if (IsCancelled || !Directory.Exists(dirPath) ||
-                (CCommonConstants.strArch32bit == archName && (CCommonConstants.strArch64bit == name || CCommonConstants.strArchXPVistax64 == name || CCommonConstants.strArchVista64 == name)) ||
-                (CCommonConstants.strArch64bit == archName && (CCommonConstants.strArch32bit == name || CCommonConstants.strArch2kXPVista == name || CCommonConstants.strArchVista32 == name)))
+            if (IsCancelled || !Directory.Exists(dirPath) || CCommonConstants.IsOtherArchitectureFolder(name, archName))
             {
                 return;
             }
