@@ -81,8 +81,8 @@ namespace InstallerBuildTool
                 // "<language>_<arch>" folder lookup below.
                 if (1 == languagesLst.Count)
                 {
-                    SelectedLanguagetemp = languagesLst[0].ToString();
-                    SelectedLanguage = languagesLst[0].ToString();
+                    SelectedLanguagetemp = languagesLst[0];
+                    SelectedLanguage = languagesLst[0];
                 }
                 else
                 {

@@ -53,7 +53,7 @@ namespace InstallerBuildTool
                     break;
                 // A "No to all" answer from an earlier language ends all remaining languages and
                 // marks the run as failed.
-                if (((int)EnumConfirmationType.NotoAll) == ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                 {
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     break;
@@ -153,11 +153,11 @@ namespace InstallerBuildTool
 
                     // After "Yes to all" the existence prompt is skipped, so later packages are
                     // overwritten without asking.
-                    if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                    if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                     {
                         IsMSIfileExist();
                     }
-                    if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                    if (EnumConfirmationType.No == OverWriteConfirmationType)
                     {
                         // A single "No" skips only this package; the answer is reset so the next
                         // package is asked again.
@@ -165,7 +165,7 @@ namespace InstallerBuildTool
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                         CLogger.ReportToLogFile(SelectedLanguage + " package creation cancelled by the user.");
                     }
-                    else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                    else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                         CLogger.ReportToLogFile("Package creation cancelled by the user.");

@@ -160,17 +160,17 @@ namespace InstallerBuildTool
                 if (IsCancelled)
                     return;
 
-                if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                 {
                     IsMSIfileExist();
                 }
-                if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.No == OverWriteConfirmationType)
                 {
                     OverWriteConfirmationType = EnumConfirmationType.None;
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     CLogger.ReportToLogFile(SelectedLanguage + " package creation cancelled by the user.");
                 }
-                else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                 {
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     CLogger.ReportToLogFile("Package creation cancelled by the user.");
