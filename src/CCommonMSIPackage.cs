@@ -346,7 +346,7 @@ namespace InstallerBuildTool
                     {
                         UpdateCommonFilesDataInWxs(dir.FullName, dirname);
                     }
-                    else if ("PPD" == pName.Split(Path.DirectorySeparatorChar).Last())
+                    else if (CCommonConstants.dirPPD == pName.Split(Path.DirectorySeparatorChar).Last())
                     {
                         //Add the 32 bit PPD files under the 64 bit folder names
                         if (Directory.Exists(pName + "\\" + CCommonConstants.strArch32bit))

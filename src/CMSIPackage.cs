@@ -220,7 +220,7 @@ namespace InstallerBuildTool
                 {
                     return;
                 }
-                if ("PPD" == LastName(emuDir))
+                if (CCommonConstants.dirPPD == LastName(emuDir))
                 {
                     ppdCount = true;
                 }

@@ -236,7 +236,7 @@ namespace InstallerBuildTool
                     return;
                 }
 
-                if (oSubDir.Name == archDirName || oSubDir.Name == "bin" ||
+                if (oSubDir.Name == archDirName || oSubDir.Name == CCommonConstants.strBin ||
                     (archDirName == CCommonConstants.strArch32bit && oSubDir.Name == CCommonConstants.strArch2kXPVista) ||
                     (archDirName == CCommonConstants.strArch64bit && oSubDir.Name == CCommonConstants.strArchXPVistax64))
                 {

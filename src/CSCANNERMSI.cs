@@ -167,7 +167,7 @@ namespace InstallerBuildTool
                 AddDirectoryInWxs(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name, moduleName + SelectedLanguage);
                 UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name, moduleName + SelectedLanguage+langDirInfo.Name);
                 // "bin" is the only name given this extra file pass.
-                if (langDirInfo.Name == "bin")
+                if (langDirInfo.Name == CCommonConstants.strBin)
                 {
                     UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name, langDirInfo.Name);
 
