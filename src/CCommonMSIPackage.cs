@@ -380,8 +380,7 @@ namespace InstallerBuildTool
                     continue;
                 }
 
-                DirectoryInfo directorysubFolder = new DirectoryInfo(dir.FullName);
-                DirectoryInfo[] subsubDir = directorysubFolder.GetDirectories();
+                DirectoryInfo[] subsubDir = dir.GetDirectories();
 
                 //Sends the parent node name to the recursive call
                 tempRootDirName = szInstallDir + dir.FullName.Substring(rootDriverDirPath.Length + 1, dir.FullName.Length - (rootDriverDirPath.Length + 1));
