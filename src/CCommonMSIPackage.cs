@@ -23,13 +23,13 @@ namespace InstallerBuildTool
         {
             CLogger.ReportToLogFile("UpdatePackageInformationInWix is started");
             SelectedModule = DrvModuleName;
-            string tempdir = string.Empty;
+            string initialRootDirPath = string.Empty;
             string szCompDrvModuleName = string.Empty;
             SelectedLanguage = "EnglishA";
-            tempdir = rootDirPath;
+            initialRootDirPath = rootDirPath;
 
             string szDrvModName = string.Empty;
-            string planguage = string.Empty;
+            string parentNode = string.Empty;
 
             // Only the last path segment is kept as the EXE name, so "tools\setup.exe" becomes
             // "setup.exe". The full path is kept separately in exeFile.
@@ -37,18 +37,18 @@ namespace InstallerBuildTool
             exeFile = exeFileName;
             CmdArg = cmdArgument;
 
-            List<string> strlstTest = new List<string>();
+            List<string> archLst = new List<string>();
             // With the combined 32/64 choice the loop runs twice, first for 32 bit and then for 64
             // bit, and each pass builds its own package.
             if (ArchName == CCommonConstants.str32bitand64bit)
             {
-                strlstTest.Add(CCommonConstants.strArch32bit);
-                strlstTest.Add(CCommonConstants.strArch64bit);
+                archLst.Add(CCommonConstants.strArch32bit);
+                archLst.Add(CCommonConstants.strArch64bit);
                 IsSingleArch = false;
             }
             else
             {
-                strlstTest.Add(ArchName);
+                archLst.Add(ArchName);
             }
 
             if (CCommonConstants.strBtnManager == DrvModuleName)
@@ -59,7 +59,7 @@ namespace InstallerBuildTool
             ExeModuleName = DrvModuleName;
             szCompDrvModuleName = DrvModuleName;
 
-            foreach (string tempArchName in strlstTest)
+            foreach (string tempArchName in archLst)
             {
                 if (IsCancelled)
                 {
@@ -69,7 +69,7 @@ namespace InstallerBuildTool
                 // rootDirPath is narrowed further down in each pass, so it is reset to the
                 // starting folder here. Without this reset the second architecture would look
                 // inside the first one's subfolder.
-                rootDirPath = tempdir;
+                rootDirPath = initialRootDirPath;
                 rootDriverDirPath = rootDirPath;
 
                 tempSelectedArchitecture = tempArchName;
@@ -95,7 +95,7 @@ namespace InstallerBuildTool
                // The earlier file entries under the install directory are cleared first, so that a
                // second pass does not add the same entries again.
                CleanFilesDataInWxs(CCommonConstants.strINSTALLDIR);
-               planguage = CCommonConstants.strINSTALLDIR;
+               parentNode = CCommonConstants.strINSTALLDIR;
 
                szInstallDir = CCommonConstants.strINSTALLDIR;
                // The module and Printer/Scanner folders an earlier pass found are not this pass's
@@ -145,7 +145,7 @@ namespace InstallerBuildTool
                     szRootInstallDir = szInstallDir + szDrvModName;
                     
                     UpdateCommonFilesDataInWxs(rootDriverDirPath, szRootInstallDir); //Copying Root files.
-                    planguage = szRootInstallDir;
+                    parentNode = szRootInstallDir;
                 }
                 else if (CCommonConstants.strPrnScanner == DrvModuleName)
                 {
@@ -178,7 +178,7 @@ namespace InstallerBuildTool
                 }
                 else
                 {
-                    RecursiveAddingFolderFiles(rootDriverDirPath, planguage);
+                    RecursiveAddingFolderFiles(rootDriverDirPath, parentNode);
                 }
 
                 if (IsCancelled)
@@ -257,50 +257,50 @@ namespace InstallerBuildTool
                 {
                     if (CCommonConstants.strPrnScanner == SelectedModule)
                     {                        
-                        string parentfolderMame = System.IO.Directory.GetParent(dir.FullName).ToString();
-                        // temp is the length of the parent path relative to rootDriverDirPath. It
+                        string parentDirPath = System.IO.Directory.GetParent(dir.FullName).ToString();
+                        // relativeLength is the length of the parent path relative to rootDriverDirPath. It
                         // is -1 when the parent is rootDriverDirPath itself, because there is no
                         // trailing separator to skip. For example, with root "C:\d" (length 4),
                         // parent "C:\d\A\B" gives 8-5=3, which is "A\B" and becomes "AB".
-                        int temp = parentfolderMame.Length - (rootDriverDirPath.Length + 1);
+                        int relativeLength = parentDirPath.Length - (rootDriverDirPath.Length + 1);
 
-                        if (-1 == temp)
+                        if (-1 == relativeLength)
                         {
                             tempRootDirName = szPrnScnInstallDir;
                         }
                         else
                         {
-                            tempRootDirName = szPrnScnInstallDir + parentfolderMame.Substring(rootDriverDirPath.Length + 1, temp);
+                            tempRootDirName = szPrnScnInstallDir + parentDirPath.Substring(rootDriverDirPath.Length + 1, relativeLength);
                             tempRootDirName = tempRootDirName.Replace("\\", "");                            
                         }
                     }
                     else if (string.Empty != szRootInstallDir)
                     {                        
-                        string parentfolderMame = System.IO.Directory.GetParent(dir.FullName).ToString();
-                        int temp = parentfolderMame.Length - (rootDriverDirPath.Length + 1);
+                        string parentDirPath = System.IO.Directory.GetParent(dir.FullName).ToString();
+                        int relativeLength = parentDirPath.Length - (rootDriverDirPath.Length + 1);
 
-                        if (-1 == temp)
+                        if (-1 == relativeLength)
                         {
                             tempRootDirName = szRootInstallDir;
                         }
                         else
                         {
-                            tempRootDirName = szRootInstallDir + parentfolderMame.Substring(rootDriverDirPath.Length + 1, temp);
+                            tempRootDirName = szRootInstallDir + parentDirPath.Substring(rootDriverDirPath.Length + 1, relativeLength);
                             tempRootDirName = tempRootDirName.Replace("\\", "");
                         }                        
                     }
                     else
                     {                        
-                        string parentfolderMame = System.IO.Directory.GetParent(dir.FullName).ToString();
-                        int temp = parentfolderMame.Length - (rootDriverDirPath.Length + 1);
+                        string parentDirPath = System.IO.Directory.GetParent(dir.FullName).ToString();
+                        int relativeLength = parentDirPath.Length - (rootDriverDirPath.Length + 1);
 
-                        if (-1 == temp)
+                        if (-1 == relativeLength)
                         {
                             tempRootDirName = szInstallDir;
                         }
                         else
                         {
-                            tempRootDirName = szInstallDir + parentfolderMame.Substring(rootDriverDirPath.Length + 1, temp);
+                            tempRootDirName = szInstallDir + parentDirPath.Substring(rootDriverDirPath.Length + 1, relativeLength);
                             tempRootDirName = tempRootDirName.Replace("\\", "");
                         }
                     }
@@ -391,16 +391,16 @@ namespace InstallerBuildTool
                 // szRootInstallDir, which is still empty when no module subfolder was found.
                 if (subsubDir.Count() == 0)
                 {                
-                    string parentfolderMame = System.IO.Directory.GetParent(dir.FullName).ToString();
-                    int temp = parentfolderMame.Length - (rootDriverDirPath.Length + 1);
+                    string parentDirPath = System.IO.Directory.GetParent(dir.FullName).ToString();
+                    int relativeLength = parentDirPath.Length - (rootDriverDirPath.Length + 1);
 
-                    if (-1 == temp)
+                    if (-1 == relativeLength)
                     {
                         tempRootDirName = szRootInstallDir;
                     }
                     else
                     {
-                        tempRootDirName = szInstallDir + parentfolderMame.Substring(rootDriverDirPath.Length + 1, temp);
+                        tempRootDirName = szInstallDir + parentDirPath.Substring(rootDriverDirPath.Length + 1, relativeLength);
                         tempRootDirName = tempRootDirName.Replace("\\", "");
                     }
                 }
