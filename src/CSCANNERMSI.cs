@@ -153,10 +153,10 @@ namespace InstallerBuildTool
         /// </summary>
         private void UpdateScannerFilesInWix(string rootDir, string archDirName, string moduleName)
         {
-            DirectoryInfo directoryInfo1 = new DirectoryInfo(rootDir);
-            DirectoryInfo[] dirInfo = directoryInfo1.GetDirectories();
+            DirectoryInfo rootDirInfo = new DirectoryInfo(rootDir);
+            DirectoryInfo[] subDirs = rootDirInfo.GetDirectories();
 
-            foreach (DirectoryInfo langDirInfo in dirInfo)
+            foreach (DirectoryInfo subDir in subDirs)
             {
                 if (IsCancelled)
                 {
@@ -164,25 +164,25 @@ namespace InstallerBuildTool
                 }
                 // The parent directory ID is built by joining strings with no separator, for
                 // example "Scan" + "en" gives "Scanen".
-                AddDirectoryInWxs(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name, moduleName + SelectedLanguage);
-                UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name, moduleName + SelectedLanguage+langDirInfo.Name);
+                AddDirectoryInWxs(rootDir + CCommonConstants.strValBackSlash + subDir.Name, moduleName + SelectedLanguage);
+                UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + subDir.Name, moduleName + SelectedLanguage+subDir.Name);
                 // "bin" is the only name given this extra file pass.
-                if (langDirInfo.Name == CCommonConstants.strBin)
+                if (subDir.Name == CCommonConstants.strBin)
                 {
-                    UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name, langDirInfo.Name);
+                    UpdateFilesDataInWxs(rootDir + CCommonConstants.strValBackSlash + subDir.Name, subDir.Name);
 
                 }
-                DirectoryInfo directoryInfo2 = new DirectoryInfo(rootDir + CCommonConstants.strValBackSlash + langDirInfo.Name);
-                DirectoryInfo[] dirInfoD2 = directoryInfo2.GetDirectories();
-                foreach (DirectoryInfo cmnFiles in dirInfoD2)
+                DirectoryInfo subDirInfo = new DirectoryInfo(rootDir + CCommonConstants.strValBackSlash + subDir.Name);
+                DirectoryInfo[] innerDirs = subDirInfo.GetDirectories();
+                foreach (DirectoryInfo innerDir in innerDirs)
                 {
                     if (IsCancelled)
                     {
                         break;
                     }
                     // Registered under the current subfolder, with their own files.
-                    AddDirectoryInWxs(cmnFiles.FullName, moduleName + SelectedLanguage + langDirInfo.Name);
-                    UpdateFilesDataInWxs(cmnFiles.FullName, moduleName + SelectedLanguage + langDirInfo.Name + cmnFiles.Name);
+                    AddDirectoryInWxs(innerDir.FullName, moduleName + SelectedLanguage + subDir.Name);
+                    UpdateFilesDataInWxs(innerDir.FullName, moduleName + SelectedLanguage + subDir.Name + innerDir.Name);
 
                 }
 
