@@ -17,7 +17,7 @@ namespace InstallerBuildTool
         public override void UpdatePackageInformationInWix(string rootDirPath, string DrvModuleName, string ArchName, string pkgname, string seriesname, bool singlePkg, List<string> languagesLst, string cmpnyName, string outputDirPath, string destinationPath, string exeFileName, string cmdArgument)
         {
             CLogger.ReportToLogFile("UpdatePackageInformationInWix is started");
-            string temp = string.Empty, rootFolder = string.Empty, msiCabLang = string.Empty, initialRootDirPath = rootDirPath;
+            string moduleDirPath = string.Empty, rootFolder = string.Empty, msiCabLang = string.Empty, initialRootDirPath = rootDirPath;
 
             rootDriverDirPath = rootDirPath;
             SelectedArchitecture = ArchName;
@@ -82,17 +82,17 @@ namespace InstallerBuildTool
                             rootFolder = DrvModuleName;
                         }
                         UpdateFilesDataInWxs(rootDirPath + '\\' + DrvModuleName, rootFolder);
-                        temp = rootDirPath + '\\' + DrvModuleName;
+                        moduleDirPath = rootDirPath + '\\' + DrvModuleName;
                     }
                     else
                     {
-                        temp = rootDirPath;
+                        moduleDirPath = rootDirPath;
                     }
                     //if exists main folder details to include
 
-                    if (Directory.Exists(temp))
+                    if (Directory.Exists(moduleDirPath))
                     {
-                        string[] mainDirLst = Directory.GetDirectories(temp);
+                        string[] mainDirLst = Directory.GetDirectories(moduleDirPath);
 
                         foreach (string mainDir in mainDirLst)
                         {

@@ -135,7 +135,7 @@ namespace InstallerBuildTool
                 UpdateCommonFolderFiles(moduleDirPath, parentNode);
 
                 //Update the wix msi package name in wixproj file
-                UpdateSmonPackgeNameInWixproj(pkgname, seriesname);
+                UpdateSmonPackageNameInWixproj(pkgname, seriesname);
 
                 //Update the MSI package name in Product.wxs file
                 UpdateSmonPackageNameInWxs(pkgname, seriesname);
@@ -191,7 +191,7 @@ namespace InstallerBuildTool
         }
 
         //Update the wix msi package name in wixproj file
-        private void UpdateSmonPackgeNameInWixproj(string pkgName, string seriesname)
+        private void UpdateSmonPackageNameInWixproj(string pkgName, string seriesname)
         {
             xmldoc.Load(GetWixBuildScriptPath());
             XmlNodeList nodeoutNameList = xmldoc.GetElementsByTagName("OutputName");
