@@ -135,7 +135,7 @@ namespace InstallerBuildTool
                 UpdateCommonFolderFiles(moduleDirPath, parentNode);
 
                 //Update the wix msi package name in wixproj file
-                UpdateSmonPackgeNameInWixproj(pkgname, seriesname);
+                UpdateSmonPackageNameInWixproj(pkgname, seriesname);
 
                 //Update the MSI package name in Product.wxs file
                 UpdateSmonPackageNameInWxs(pkgname, seriesname);
@@ -160,17 +160,17 @@ namespace InstallerBuildTool
                 if (IsCancelled)
                     return;
 
-                if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                 {
                     IsMSIfileExist();
                 }
-                if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.No == OverWriteConfirmationType)
                 {
                     OverWriteConfirmationType = EnumConfirmationType.None;
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     CLogger.ReportToLogFile(SelectedLanguage + " package creation cancelled by the user.");
                 }
-                else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                 {
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     CLogger.ReportToLogFile("Package creation cancelled by the user.");
@@ -191,7 +191,7 @@ namespace InstallerBuildTool
         }
 
         //Update the wix msi package name in wixproj file
-        private void UpdateSmonPackgeNameInWixproj(string pkgName, string seriesname)
+        private void UpdateSmonPackageNameInWixproj(string pkgName, string seriesname)
         {
             xmldoc.Load(GetWixBuildScriptPath());
             XmlNodeList nodeoutNameList = xmldoc.GetElementsByTagName("OutputName");
