@@ -42,8 +42,8 @@ namespace InstallerBuildTool
 
             if (1 == languagesLst.Count)
             {
-                SelectedLanguagetemp = languagesLst[0].ToString();
-                SelectedLanguage = languagesLst[0].ToString();
+                SelectedLanguagetemp = languagesLst[0];
+                SelectedLanguage = languagesLst[0];
             }
             else
             {

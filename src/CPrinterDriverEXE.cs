@@ -51,7 +51,7 @@ namespace InstallerBuildTool
                 if (IsCancelled)
                     break;
 
-                if (((int)EnumConfirmationType.NotoAll) == ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                 {
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     break;
@@ -203,11 +203,11 @@ namespace InstallerBuildTool
                     CLogger.ReportToLogFile("Creating " + langName + " EXE package...");
                     if (IsCancelled)
                         break;
-                    if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                    if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                     {
                         IsEXEfileExist();
                     }
-                    if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                    if (EnumConfirmationType.No == OverWriteConfirmationType)
                     {
                         OverWriteConfirmationType = EnumConfirmationType.None;
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
@@ -217,7 +217,7 @@ namespace InstallerBuildTool
                         if (!ppdCount)
                             continue;
                     }
-                    else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                    else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                         CLogger.ReportToLogFile("Package creation cancelled by the user.");
@@ -249,11 +249,11 @@ namespace InstallerBuildTool
 
                         //Ceneate output folder and update other information in script for .exe generation
                         CreateExeOutputFolder(pkgname, seriesname, destinationPath, singlePkg);
-                        if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                        if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                         {
                             IsEXEfileExist();
                         }
-                        if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                        if (EnumConfirmationType.No == OverWriteConfirmationType)
                         {
                             OverWriteConfirmationType = EnumConfirmationType.None;
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
@@ -261,7 +261,7 @@ namespace InstallerBuildTool
                             // Declining the PPD package skips to the next architecture.
                             continue;
                         }
-                        else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                        else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                             CLogger.ReportToLogFile("Package creation cancelled by the user.");

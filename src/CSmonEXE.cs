@@ -41,7 +41,7 @@ namespace InstallerBuildTool
                 SelectedLanguage = strLanguage;
                 if (1 == languagesLst.Count)
                 {
-                    SelectedLanguage = languagesLst[0].ToString();
+                    SelectedLanguage = languagesLst[0];
                 }
 
                 // The Files section is emptied before each language so entries from the previous
