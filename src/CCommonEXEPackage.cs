@@ -371,8 +371,6 @@ namespace InstallerBuildTool
             string[] lines = File.ReadAllLines(GetInnoSetupBuildScriptPath());
             List<string> linesList = lines.ToList();
 
-            List<string> filenames = Directory.GetFiles(driverPath).ToList<string>();
-
             string srcLine = "Source: \"" + driverPath + "\\*.*\"; DestDir: \"{app}\\" + destAppPath + "\\\"; Flags: ignoreversion;";
             strAppend.AppendLine(srcLine);
 
