@@ -52,17 +52,17 @@ namespace InstallerBuildTool
 
             #endregion
 
-            List<string> strlstTest = new List<string>();
+            List<string> architectures = new List<string>();
 
             if (ArchName == CCommonConstants.str32bitand64bit)
             {
-                strlstTest.Add(CCommonConstants.strArch32bit);
-                strlstTest.Add(CCommonConstants.strArch64bit);
+                architectures.Add(CCommonConstants.strArch32bit);
+                architectures.Add(CCommonConstants.strArch64bit);
                 IsSingleArch = false;
             }
             else
             {
-                strlstTest.Add(ArchName);
+                architectures.Add(ArchName);
             }
 
             if (CCommonConstants.strBtnManager == DrvModuleName)
@@ -72,7 +72,7 @@ namespace InstallerBuildTool
             
             szCompDrvModuleName = DrvModuleName;
 
-            foreach (string s in strlstTest)
+            foreach (string s in architectures)
             {
                 if (IsCancelled)
                 {
@@ -271,13 +271,13 @@ namespace InstallerBuildTool
 
             foreach (DirectoryInfo dir in subDirectory)
             {
-                string[] temp = Directory.GetFiles(dir.FullName);
+                string[] files = Directory.GetFiles(dir.FullName);
 
                 appDestPath = dir.FullName.Substring(tempRootDirPath.Length + 1, dir.FullName.Length - (tempRootDirPath.Length + 1));
 
                 if (!bCheck)
                 {
-                     foreach (string filename in temp)
+                     foreach (string filename in files)
                      {
                         string filenametemp = System.IO.Path.GetFileName(filename);
                         if (filenametemp == "setup.exe")
@@ -301,7 +301,7 @@ namespace InstallerBuildTool
 
                 // Folders with no files of their own add no [Files] line, but they are still
                 // walked below.
-                if (temp.Count() != 0)
+                if (files.Count() != 0)
                 {
                     string pName = System.IO.Directory.GetParent(dir.FullName).ToString();
                          //Skip folders meant for the opposite architecture

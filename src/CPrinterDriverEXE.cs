@@ -39,14 +39,14 @@ namespace InstallerBuildTool
             {
                 archLst.Add(ArchName);
             }
-            bool createPkg;
+            bool ppdPackageCreated;
 
             foreach (string langName in languagesLst)
             {
                 SelectedLanguagetemp = langName;
                 // Reset for each language, so only one extra PPD package is built per language
                 // across its architectures once a series name is given.
-                createPkg = false;
+                ppdPackageCreated = false;
 
                 if (IsCancelled)
                     break;
@@ -236,7 +236,7 @@ namespace InstallerBuildTool
 
                     // The second package reuses the script: Files is cleared and filled only from
                     // the PPD folder, then a separate EXE is built.
-                    if (ppdCount && !createPkg)
+                    if (ppdCount && !ppdPackageCreated)
                     {
                         //Update required information in script for PPD 
                         CleanInformationInScript(CCommonConstants.secFiles);
@@ -274,7 +274,7 @@ namespace InstallerBuildTool
                             // without one it is built again for every architecture.
                             if (string.Empty != seriesname)
                             {
-                                createPkg = true;
+                                ppdPackageCreated = true;
                             }
                         }
                     }
