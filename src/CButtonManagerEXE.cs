@@ -98,7 +98,7 @@ namespace InstallerBuildTool
                     appDirPath = szApp + "\\" + EXEFileName;
                 else if (File.Exists(commonFilelocation + "\\" + DrvModuleName + "\\" + EXEFileName))
                     appDirPath = szApp + "\\" + DrvModuleName + "\\" + EXEFileName;
-                ppdCount = false;
+                ppdFolderFound = false;
                 UpdateRunSectionInScript();
                 AddPackageInformationInScript(pkgname, seriesname, lang, ArchName);
                 AddLanguageID(lang);
@@ -136,7 +136,7 @@ namespace InstallerBuildTool
                     else
                     {
                         CreateEXE();
-                        if(bProcessCheck)
+                        if(packageCreated)
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
 
                     }

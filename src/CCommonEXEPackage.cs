@@ -143,14 +143,14 @@ namespace InstallerBuildTool
                 if (Directory.Exists(rootDirPath + "\\" + DrvModuleName))
                 {
                     // The module's root files go under {app}\<module> only when the folder has
-                    // files. bCheck then stops the walk from also adding a subfolder that holds a
+                    // files. setupFilesAdded then stops the walk from also adding a subfolder that holds a
                     // setup.exe.
                     if (Directory.GetFiles(rootDirPath + "\\" + DrvModuleName).Count() != 0)
                     {
                         //Check if setup for root folder will be copied or not.
                         appDirPath = @"{app}\" + DrvModuleName;                        
                         AddRootFilesinFilesSection(rootDirPath + "\\" + DrvModuleName, CCommonConstants.secFiles);
-                        bCheck = true;
+                        setupFilesAdded = true;
                     }
                     RecursiveAddingFolderFiles(rootDirPath + "\\" + DrvModuleName);
                     
@@ -215,7 +215,7 @@ namespace InstallerBuildTool
 
                 AddParametersInScript(CmdArg);
 
-                ppdCount = false;
+                ppdFolderFound = false;
 
                 UpdateRunSectionInScript();
 
@@ -251,7 +251,7 @@ namespace InstallerBuildTool
                 {
                     CreateEXE(); //To create EXE file
                     
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                     }
@@ -275,7 +275,7 @@ namespace InstallerBuildTool
 
                 appDestPath = dir.FullName.Substring(tempRootDirPath.Length + 1, dir.FullName.Length - (tempRootDirPath.Length + 1));
 
-                if (!bCheck)
+                if (!setupFilesAdded)
                 {
                      foreach (string filename in files)
                      {
@@ -284,12 +284,12 @@ namespace InstallerBuildTool
                         {
                              appDirPath = @"{app}\" + appDestPath;
                             AddRootFilesinFilesSection(dir.FullName, CCommonConstants.secFiles);
-                            bCheck = true;                            
+                            setupFilesAdded = true;                            
                          }
                      }
                      // tempRootDirPath is the root and is never a subfolder of itself, so this
                      // return is not reached for folders from GetDirectories.
-                     if (bCheck && tempRootDirPath == dir.FullName)
+                     if (setupFilesAdded && tempRootDirPath == dir.FullName)
                      {
                          return;
                      }

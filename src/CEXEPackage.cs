@@ -20,10 +20,10 @@ namespace InstallerBuildTool
         public event Action<string> LanguageSelected;
         public event Action<bool> isFileExist;
 
-        protected bool bProcessCheck = false;
-        protected bool ppdCount = false;
+        protected bool packageCreated = false;
+        protected bool ppdFolderFound = false;
         protected bool IsSingleArch = true;
-        protected bool bCheck = false;
+        protected bool setupFilesAdded = false;
         protected string SelectedLanguage = string.Empty;
         protected string SelectedArchitecture = string.Empty;
         protected string tempSelectedArchitecture = string.Empty;
@@ -33,10 +33,10 @@ namespace InstallerBuildTool
         protected string CmdArg = string.Empty;
         protected string appDirPath = string.Empty;
         protected string szApp = "{app}";
-        // DestDir of the folder given to UpdateRootFilesSectionInScript (tmpAppDestPath).
+        // DestDir of the folder given to UpdateRootFilesSectionInScript (appRootSourcePath).
         protected string appDestDirPath = "{app}";
         protected string appPath = string.Empty;
-        protected string tmpAppDestPath = string.Empty;
+        protected string appRootSourcePath = string.Empty;
         protected string tmpPPDPath = string.Empty;
         protected string rootDirName = string.Empty;
 
@@ -100,7 +100,7 @@ namespace InstallerBuildTool
             NativeMethods.WritePrivateProfileSection(sectionName, string.Empty, GetInnoSetupBuildScriptPath());
             if (CCommonConstants.secFiles == sectionName)
             {
-                tmpAppDestPath = string.Empty;
+                appRootSourcePath = string.Empty;
                 appDestDirPath = szApp;
                 CCommonConstants.WriteINISetting(GetInnoSetupBuildScriptPath(), CCommonConstants.secSetup, "ArchitecturesAllowed", string.Empty);
                 CCommonConstants.WriteINISetting(GetInnoSetupBuildScriptPath(), CCommonConstants.secSetup, "ArchitecturesInstallIn64BitMode", string.Empty);
@@ -124,7 +124,7 @@ namespace InstallerBuildTool
         // Top-level files of the folder go to {app}; later folders get DestDirs relative to it.
         protected void UpdateRootFilesSectionInScript(string sectionName, string dirPath)
         {
-            tmpAppDestPath = dirPath;
+            appRootSourcePath = dirPath;
             appDestDirPath = szApp;
             AddFolderInScript(dirPath, false);
         }
@@ -153,7 +153,7 @@ namespace InstallerBuildTool
                 string name = Path.GetFileName(emulationDir);
                 if (CCommonConstants.dirPPD == name)
                 {
-                    ppdCount = true;
+                    ppdFolderFound = true;
                     tmpPPDPath = languageDirPath;
                 }
                 else if (CCommonConstants.strBin == name)
@@ -221,7 +221,7 @@ namespace InstallerBuildTool
         // Files of the PPD package: the PPD folder's subfolders for the architecture, under {app}\PPD
         protected void UpdatePPDFilesInScript(string ppdDirPath)
         {
-            tmpAppDestPath = ppdDirPath.Substring(0, ppdDirPath.Replace('/', '\\').TrimEnd('\\').LastIndexOf('\\'));
+            appRootSourcePath = ppdDirPath.Substring(0, ppdDirPath.Replace('/', '\\').TrimEnd('\\').LastIndexOf('\\'));
             UpdateFilesSectionInScript(CCommonConstants.secFiles, ppdDirPath, tempSelectedArchitecture);
         }
 
@@ -238,7 +238,7 @@ namespace InstallerBuildTool
         // A PPD package runs nothing after install
         protected void UpdateRunSectionInScript()
         {
-            if (ppdCount)
+            if (ppdFolderFound)
             {
                 runFileName = string.Empty;
             }
@@ -339,7 +339,7 @@ namespace InstallerBuildTool
 
         protected void CreateEXE()
         {
-            bProcessCheck = false;
+            packageCreated = false;
             CCommonLanguageBaseInstaller.WaitProcess();
             if (IsCancelled)
             {
@@ -358,18 +358,18 @@ namespace InstallerBuildTool
                     string output = compiler.StandardOutput.ReadToEnd() + compiler.StandardError.ReadToEnd();
                     compiler.WaitForExit();
                     CLogger.ReportToLogFile(output);
-                    bProcessCheck = 0 == compiler.ExitCode && File.Exists(exePath);
+                    packageCreated = 0 == compiler.ExitCode && File.Exists(exePath);
                 }
             }
             catch (Exception ex)
             {
                 CLogger.ReportToLogFile("ISCC.exe could not be run: " + ex.Message);
             }
-            if (!bProcessCheck)
+            if (!packageCreated)
             {
                 CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
             }
-            CLogger.ReportToLogFile((bProcessCheck ? "Created " : "Failed to create ") + exePath);
+            CLogger.ReportToLogFile((packageCreated ? "Created " : "Failed to create ") + exePath);
         }
 
         #endregion
@@ -431,7 +431,7 @@ namespace InstallerBuildTool
                 return;
             }
             string sourceDir = dirPath.Replace('/', '\\').TrimEnd('\\');
-            string appRoot = tmpAppDestPath.Replace('/', '\\').TrimEnd('\\');
+            string appRoot = appRootSourcePath.Replace('/', '\\').TrimEnd('\\');
             string destDir = szApp + "\\" + sourceDir.Split('\\').Last();
             if (string.Compare(sourceDir, appRoot, true) == 0)
             {

@@ -133,7 +133,7 @@ namespace InstallerBuildTool
 
                 
                 // Reset for each language before the Run section is built.
-                ppdCount = false;
+                ppdFolderFound = false;
                 UpdateRunSectionInScript();
                
                 AddPackageInformationInScript(pkgname, seriesname, language, ArchName);
@@ -172,7 +172,7 @@ namespace InstallerBuildTool
                 else
                 {
                     CreateEXE();
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                     }

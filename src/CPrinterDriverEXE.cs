@@ -68,10 +68,10 @@ namespace InstallerBuildTool
                     SelectedArchitecture = archName;
                     tempSelectedArchitecture = archName;
                     // Set again for each pass and read after the main EXE is built to decide
-                    // whether a separate PPD package follows. bProcessCheck is cleared so that no
+                    // whether a separate PPD package follows. packageCreated is cleared so that no
                     // earlier pass's build counts as this pass's success.
-                    ppdCount = false;
-                    bProcessCheck = false;
+                    ppdFolderFound = false;
+                    packageCreated = false;
                     // The Languages and Files sections are cleared before they are refilled, so
                     // entries from the previous pass are not kept.
                     CleanInformationInScript(CCommonConstants.secLanguages);
@@ -214,7 +214,7 @@ namespace InstallerBuildTool
                         CLogger.ReportToLogFile(SelectedLanguage + " package creation cancelled by the user.");
                         // A declined package still goes on to the PPD step when PPD files were
                         // found; otherwise the next architecture starts.
-                        if (!ppdCount)
+                        if (!ppdFolderFound)
                             continue;
                     }
                     else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
@@ -226,7 +226,7 @@ namespace InstallerBuildTool
                     else
                     {
                         CreateEXE();
-                        if (bProcessCheck)
+                        if (packageCreated)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         }
@@ -236,7 +236,7 @@ namespace InstallerBuildTool
 
                     // The second package reuses the script: Files is cleared and filled only from
                     // the PPD folder, then a separate EXE is built.
-                    if (ppdCount && !ppdPackageCreated)
+                    if (ppdFolderFound && !ppdPackageCreated)
                     {
                         //Update required information in script for PPD 
                         CleanInformationInScript(CCommonConstants.secFiles);
@@ -279,7 +279,7 @@ namespace InstallerBuildTool
                         }
                     }
                     // Success is reported after each pass whether or not the PPD step ran.
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         CLogger.ReportToLogFile("Created " + langName + " EXE PPD package successfully...");

@@ -70,11 +70,11 @@ namespace InstallerBuildTool
                     tempSelectedArchitecture = strArch;
                     strModuleName = DrvModuleName;
                     rootDirPath = strRootPath;
-                    // ppdCount is cleared every pass. It decides whether a separate PPD package
-                    // follows this EXE. bProcessCheck is cleared so that no earlier pass's build
+                    // ppdFolderFound is cleared every pass. It decides whether a separate PPD package
+                    // follows this EXE. packageCreated is cleared so that no earlier pass's build
                     // counts as this pass's success.
-                    ppdCount = false;
-                    bProcessCheck = false;
+                    ppdFolderFound = false;
+                    packageCreated = false;
 
                     // The Languages and Files sections are rebuilt for each pass so no entries
                     // from the previous pair remain.
@@ -186,14 +186,14 @@ namespace InstallerBuildTool
                         IsEXEfileExist();
                     }
 
-                    // No skips this EXE. The PPD package is still attempted only when ppdCount is
+                    // No skips this EXE. The PPD package is still attempted only when ppdFolderFound is
                     // set.
                     if (EnumConfirmationType.No == OverWriteConfirmationType)
                     {
                         OverWriteConfirmationType = EnumConfirmationType.None;
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                         CLogger.ReportToLogFile(SelectedLanguage + " package creation cancelled by the user.");
-                        if (!ppdCount)
+                        if (!ppdFolderFound)
                         {
                             continue;
                         }
@@ -210,7 +210,7 @@ namespace InstallerBuildTool
                         }
 
                         CreateEXE();
-                        if (bProcessCheck)
+                        if (packageCreated)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         }
@@ -222,7 +222,7 @@ namespace InstallerBuildTool
                     }
 
                     // Separate package for the PPD files
-                    if (ppdCount && !bPpdPackageCreated)
+                    if (ppdFolderFound && !bPpdPackageCreated)
                     {
                         CleanInformationInScript(CCommonConstants.secFiles);
                         UpdatePPDFilesInScript(tmpPPDPath + "\\PPD");
@@ -263,8 +263,8 @@ namespace InstallerBuildTool
                         }
                     }
 
-                    // bProcessCheck reflects whichever CreateEXE ran last in this pass.
-                    if (bProcessCheck)
+                    // packageCreated reflects whichever CreateEXE ran last in this pass.
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         CLogger.ReportToLogFile("Created " + strLanguage + " EXE PPD package successfully...");

@@ -100,7 +100,7 @@ namespace InstallerBuildTool
                     appDirPath = appDestDirPath + Path.DirectorySeparatorChar + EXEFileName;
                 else if (File.Exists(rootDirPath + Path.DirectorySeparatorChar + DrvModuleName + Path.DirectorySeparatorChar + EXEFileName))
                     appDirPath = appDestDirPath + Path.DirectorySeparatorChar + EXEFileName;
-                ppdCount = false;
+                ppdFolderFound = false;
                 UpdateRunSectionInScript();
                 CheckSystemArchNameForPackage(rootDirPath + appPath);
                 AddPackageInformationInScript(pkgname, seriesname, language, SelectedArchitecture);
@@ -140,7 +140,7 @@ namespace InstallerBuildTool
                 else
                 {
                     CreateEXE();
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                     }

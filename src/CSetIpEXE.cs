@@ -211,7 +211,7 @@ namespace InstallerBuildTool
                         CreateEXE();
                         // The success message is set only when creation reports success, so an
                         // earlier failure message may remain.
-                        if (bProcessCheck)
+                        if (packageCreated)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         }

@@ -155,7 +155,7 @@ namespace InstallerBuildTool
                     appDirPath = szApp + "\\" + DrvModuleName + "\\" + EXEFileName;
                 }
 
-                ppdCount = false;
+                ppdFolderFound = false;
                 UpdateRunSectionInScript();
                 AddLanguageID(SelectedLanguage);
                 AddRootDirPathInScript(appDirPath);
@@ -196,7 +196,7 @@ namespace InstallerBuildTool
                     }
 
                     CreateEXE();
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         CLogger.ReportToLogFile("Created " + DrvModuleName + " " + CCommonConstants.strLabelSuccessMessage);
@@ -227,11 +227,11 @@ namespace InstallerBuildTool
             if (lstFiles.Count() != 0)
             {
                 string strLanguagePath = Path.Combine(driverPath, languageName);
-                // The destination is the folder path made relative to tmpAppDestPath and placed
-                // under szApp. The folder path must start with tmpAppDestPath plus a separator, or
+                // The destination is the folder path made relative to appRootSourcePath and placed
+                // under szApp. The folder path must start with appRootSourcePath plus a separator, or
                 // Substring fails. For example, "C:\\t" and "C:\\t\\Setupdir\\en" give szApp +
                 // "\\Setupdir\\en".
-                string strDestDir = Path.Combine(szApp, strLanguagePath.Substring(tmpAppDestPath.Length + 1));
+                string strDestDir = Path.Combine(szApp, strLanguagePath.Substring(appRootSourcePath.Length + 1));
                 // A single wildcard entry covers every file in the folder.
                 string strEntry = "Source: \"" + driverPath + "\\" + languageName + "\\*.*\"; DestDir: \"" + strDestDir + "\\\"; Flags: ignoreversion;";
                 sbFileEntries.AppendLine(strEntry);
