@@ -37,7 +37,7 @@ namespace InstallerBuildTool
         protected string appDestDirPath = "{app}";
         protected string appPath = string.Empty;
         protected string appRootSourcePath = string.Empty;
-        protected string tmpPPDPath = string.Empty;
+        protected string ppdLanguageDirPath = string.Empty;
         protected string rootDirName = string.Empty;
 
         // [Run] entry, kept so the path and the parameters can be set in either order.
@@ -154,7 +154,7 @@ namespace InstallerBuildTool
                 if (CCommonConstants.dirPPD == name)
                 {
                     ppdFolderFound = true;
-                    tmpPPDPath = languageDirPath;
+                    ppdLanguageDirPath = languageDirPath;
                 }
                 else if (CCommonConstants.strBin == name)
                 {

@@ -225,7 +225,7 @@ namespace InstallerBuildTool
                     if (ppdFolderFound && !bPpdPackageCreated)
                     {
                         CleanInformationInScript(CCommonConstants.secFiles);
-                        UpdatePPDFilesInScript(tmpPPDPath + "\\PPD");
+                        UpdatePPDFilesInScript(ppdLanguageDirPath + "\\PPD");
                         AddPpdPackageInformationInScript(pkgname, seriesname, strLanguage, SelectedArchitecture);
                         UpdateDefaultDirNameInScript(CCommonConstants.secSetup, CCommonConstants.keyDefaultDirName, UnzipPath);
                         UpdateRunSectionInScript();
