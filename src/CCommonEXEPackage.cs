@@ -42,8 +42,8 @@ namespace InstallerBuildTool
 
             if (1 == languagesLst.Count)
             {
-                SelectedLanguagetemp = languagesLst[0].ToString();
-                SelectedLanguage = languagesLst[0].ToString();
+                SelectedLanguagetemp = languagesLst[0];
+                SelectedLanguage = languagesLst[0];
             }
             else
             {
@@ -52,17 +52,17 @@ namespace InstallerBuildTool
 
             #endregion
 
-            List<string> strlstTest = new List<string>();
+            List<string> architectures = new List<string>();
 
             if (ArchName == CCommonConstants.str32bitand64bit)
             {
-                strlstTest.Add(CCommonConstants.strArch32bit);
-                strlstTest.Add(CCommonConstants.strArch64bit);
+                architectures.Add(CCommonConstants.strArch32bit);
+                architectures.Add(CCommonConstants.strArch64bit);
                 IsSingleArch = false;
             }
             else
             {
-                strlstTest.Add(ArchName);
+                architectures.Add(ArchName);
             }
 
             if (CCommonConstants.strBtnManager == DrvModuleName)
@@ -72,7 +72,7 @@ namespace InstallerBuildTool
             
             szCompDrvModuleName = DrvModuleName;
 
-            foreach (string s in strlstTest)
+            foreach (string s in architectures)
             {
                 if (IsCancelled)
                 {
@@ -143,14 +143,14 @@ namespace InstallerBuildTool
                 if (Directory.Exists(rootDirPath + "\\" + DrvModuleName))
                 {
                     // The module's root files go under {app}\<module> only when the folder has
-                    // files. bCheck then stops the walk from also adding a subfolder that holds a
+                    // files. setupFilesAdded then stops the walk from also adding a subfolder that holds a
                     // setup.exe.
                     if (Directory.GetFiles(rootDirPath + "\\" + DrvModuleName).Count() != 0)
                     {
                         //Check if setup for root folder will be copied or not.
                         appDirPath = @"{app}\" + DrvModuleName;                        
                         AddRootFilesinFilesSection(rootDirPath + "\\" + DrvModuleName, CCommonConstants.secFiles);
-                        bCheck = true;
+                        setupFilesAdded = true;
                     }
                     RecursiveAddingFolderFiles(rootDirPath + "\\" + DrvModuleName);
                     
@@ -215,7 +215,7 @@ namespace InstallerBuildTool
 
                 AddParametersInScript(CmdArg);
 
-                ppdCount = false;
+                ppdFolderFound = false;
 
                 UpdateRunSectionInScript();
 
@@ -251,7 +251,7 @@ namespace InstallerBuildTool
                 {
                     CreateEXE(); //To create EXE file
                     
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                     }
@@ -271,25 +271,25 @@ namespace InstallerBuildTool
 
             foreach (DirectoryInfo dir in subDirectory)
             {
-                string[] temp = Directory.GetFiles(dir.FullName);
+                string[] files = Directory.GetFiles(dir.FullName);
 
                 appDestPath = dir.FullName.Substring(tempRootDirPath.Length + 1, dir.FullName.Length - (tempRootDirPath.Length + 1));
 
-                if (!bCheck)
+                if (!setupFilesAdded)
                 {
-                     foreach (string filename in temp)
+                     foreach (string filename in files)
                      {
                         string filenametemp = System.IO.Path.GetFileName(filename);
                         if (filenametemp == "setup.exe")
                         {
                              appDirPath = @"{app}\" + appDestPath;
                             AddRootFilesinFilesSection(dir.FullName, CCommonConstants.secFiles);
-                            bCheck = true;                            
+                            setupFilesAdded = true;                            
                          }
                      }
                      // tempRootDirPath is the root and is never a subfolder of itself, so this
                      // return is not reached for folders from GetDirectories.
-                     if (bCheck && tempRootDirPath == dir.FullName)
+                     if (setupFilesAdded && tempRootDirPath == dir.FullName)
                      {
                          return;
                      }
@@ -301,7 +301,7 @@ namespace InstallerBuildTool
 
                 // Folders with no files of their own add no [Files] line, but they are still
                 // walked below.
-                if (temp.Count() != 0)
+                if (files.Count() != 0)
                 {
                     string pName = System.IO.Directory.GetParent(dir.FullName).ToString();
                          //Skip folders meant for the opposite architecture
@@ -370,8 +370,6 @@ namespace InstallerBuildTool
             StringBuilder strAppend = new StringBuilder();
             string[] lines = File.ReadAllLines(GetInnoSetupBuildScriptPath());
             List<string> linesList = lines.ToList();
-
-            List<string> filenames = Directory.GetFiles(driverPath).ToList<string>();
 
             string srcLine = "Source: \"" + driverPath + "\\*.*\"; DestDir: \"{app}\\" + destAppPath + "\\\"; Flags: ignoreversion;";
             strAppend.AppendLine(srcLine);

@@ -39,19 +39,19 @@ namespace InstallerBuildTool
             {
                 archLst.Add(ArchName);
             }
-            bool createPkg;
+            bool ppdPackageCreated;
 
             foreach (string langName in languagesLst)
             {
                 SelectedLanguagetemp = langName;
                 // Reset for each language, so only one extra PPD package is built per language
                 // across its architectures once a series name is given.
-                createPkg = false;
+                ppdPackageCreated = false;
 
                 if (IsCancelled)
                     break;
 
-                if (((int)EnumConfirmationType.NotoAll) == ((int)OverWriteConfirmationType))
+                if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                 {
                     CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                     break;
@@ -68,10 +68,10 @@ namespace InstallerBuildTool
                     SelectedArchitecture = archName;
                     tempSelectedArchitecture = archName;
                     // Set again for each pass and read after the main EXE is built to decide
-                    // whether a separate PPD package follows. bProcessCheck is cleared so that no
+                    // whether a separate PPD package follows. packageCreated is cleared so that no
                     // earlier pass's build counts as this pass's success.
-                    ppdCount = false;
-                    bProcessCheck = false;
+                    ppdFolderFound = false;
+                    packageCreated = false;
                     // The Languages and Files sections are cleared before they are refilled, so
                     // entries from the previous pass are not kept.
                     CleanInformationInScript(CCommonConstants.secLanguages);
@@ -203,21 +203,21 @@ namespace InstallerBuildTool
                     CLogger.ReportToLogFile("Creating " + langName + " EXE package...");
                     if (IsCancelled)
                         break;
-                    if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                    if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                     {
                         IsEXEfileExist();
                     }
-                    if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                    if (EnumConfirmationType.No == OverWriteConfirmationType)
                     {
                         OverWriteConfirmationType = EnumConfirmationType.None;
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                         CLogger.ReportToLogFile(SelectedLanguage + " package creation cancelled by the user.");
                         // A declined package still goes on to the PPD step when PPD files were
                         // found; otherwise the next architecture starts.
-                        if (!ppdCount)
+                        if (!ppdFolderFound)
                             continue;
                     }
-                    else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                    else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                         CLogger.ReportToLogFile("Package creation cancelled by the user.");
@@ -226,7 +226,7 @@ namespace InstallerBuildTool
                     else
                     {
                         CreateEXE();
-                        if (bProcessCheck)
+                        if (packageCreated)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         }
@@ -236,7 +236,7 @@ namespace InstallerBuildTool
 
                     // The second package reuses the script: Files is cleared and filled only from
                     // the PPD folder, then a separate EXE is built.
-                    if (ppdCount && !createPkg)
+                    if (ppdFolderFound && !ppdPackageCreated)
                     {
                         //Update required information in script for PPD 
                         CleanInformationInScript(CCommonConstants.secFiles);
@@ -249,11 +249,11 @@ namespace InstallerBuildTool
 
                         //Ceneate output folder and update other information in script for .exe generation
                         CreateExeOutputFolder(pkgname, seriesname, destinationPath, singlePkg);
-                        if (((int)EnumConfirmationType.YestoAll) != ((int)OverWriteConfirmationType))
+                        if (EnumConfirmationType.YestoAll != OverWriteConfirmationType)
                         {
                             IsEXEfileExist();
                         }
-                        if ((int)EnumConfirmationType.No == ((int)OverWriteConfirmationType))
+                        if (EnumConfirmationType.No == OverWriteConfirmationType)
                         {
                             OverWriteConfirmationType = EnumConfirmationType.None;
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
@@ -261,7 +261,7 @@ namespace InstallerBuildTool
                             // Declining the PPD package skips to the next architecture.
                             continue;
                         }
-                        else if ((int)EnumConfirmationType.NotoAll == ((int)OverWriteConfirmationType))
+                        else if (EnumConfirmationType.NotoAll == OverWriteConfirmationType)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
                             CLogger.ReportToLogFile("Package creation cancelled by the user.");
@@ -274,12 +274,12 @@ namespace InstallerBuildTool
                             // without one it is built again for every architecture.
                             if (string.Empty != seriesname)
                             {
-                                createPkg = true;
+                                ppdPackageCreated = true;
                             }
                         }
                     }
                     // Success is reported after each pass whether or not the PPD step ran.
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         CLogger.ReportToLogFile("Created " + langName + " EXE PPD package successfully...");
