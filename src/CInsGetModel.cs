@@ -221,7 +221,7 @@ namespace InstallerBuildTool
             EmulationForModelDictionary.Clear();
             emulationsList = null;
             // get the driver count from PSDRV.ini
-            StringBuilder sbPFilePath = new StringBuilder(256);
+            StringBuilder sbPFilePath = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             int driverCount = 0;
             // The driver count comes from consecutive Driver_N keys; see GetDriverCount.
             GetDriverCount(isFilePath, out driverCount);
@@ -403,7 +403,7 @@ namespace InstallerBuildTool
         /// </summary>
         public List<string> GetEmulationsForAllLanguages(string modelname, string isFilePath, string languagePath)
         {
-            StringBuilder sbPFilePath = new StringBuilder(256);
+            StringBuilder sbPFilePath = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             int driverCount = 0;
             List<string> tempEml;
             emulationsList = null;
