@@ -55,7 +55,6 @@ namespace InstallerBuildTool
             StringBuilder sbCompanyName = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             string modelName = string.Empty;
             string keyModelName = "";
-            List<string> ModelDict = new List<string>();
 
             // The product value is read into the same buffer that is later reused for each model
             // name.
