@@ -52,15 +52,15 @@ namespace InstallerBuildTool
         /// <returns></returns>
         public Dictionary<string, List<string>> GetModelDictionary(string siiFile)
         {
-            StringBuilder sbCompanyName = new StringBuilder(CCommonConstants.iniSecModelBufSize);
+            StringBuilder sbValue = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             string modelName = string.Empty;
             string keyModelName = "";
 
             // The product value is read into the same buffer that is later reused for each model
             // name.
-            NativeMethods.GetPrivateProfileString(CCommonConstants.secInitial, CCommonConstants.keyProduct, "", sbCompanyName,
+            NativeMethods.GetPrivateProfileString(CCommonConstants.secInitial, CCommonConstants.keyProduct, "", sbValue,
                                                   CCommonConstants.iniSecModelBufSize, siiFile);
-            companyName = sbCompanyName.ToString();
+            companyName = sbValue.ToString();
             int intModelcount = NativeMethods.GetPrivateProfileInt(CCommonConstants.iniSecModelName, CCommonConstants.keynModelNum,
                                                                        0, siiFile);
             EmulationInfoForModel.Clear();
@@ -70,9 +70,9 @@ namespace InstallerBuildTool
             {
                 string keyModel = CCommonConstants.strModel;
                 keyModel = keyModel + modelCounter.ToString();
-                NativeMethods.GetPrivateProfileString(CCommonConstants.iniSecModelName, keyModel, keyModelName, sbCompanyName,
+                NativeMethods.GetPrivateProfileString(CCommonConstants.iniSecModelName, keyModel, keyModelName, sbValue,
                                                     CCommonConstants.iniSecModelBufSize, siiFile);
-                modelName = sbCompanyName.ToString();
+                modelName = sbValue.ToString();
                 bool found = false;
                 if (string.Empty == modelName)
                 {
@@ -154,14 +154,14 @@ namespace InstallerBuildTool
         /// <returns></returns>
         public List<string> GetModelNames(string siiFile)
         {
-            StringBuilder sbCompanyName = new StringBuilder(CCommonConstants.iniSecModelBufSize);
+            StringBuilder sbValue = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             string modelName = string.Empty;
             string keyModelName = "";
-            List<string> ModelDict = new List<string>();
+            List<string> modelNames = new List<string>();
 
-            NativeMethods.GetPrivateProfileString(CCommonConstants.secInitial, CCommonConstants.keyProduct, "", sbCompanyName,
+            NativeMethods.GetPrivateProfileString(CCommonConstants.secInitial, CCommonConstants.keyProduct, "", sbValue,
                                                   CCommonConstants.iniSecModelBufSize, siiFile);
-            companyName = sbCompanyName.ToString();
+            companyName = sbValue.ToString();
             int intModelcount = NativeMethods.GetPrivateProfileInt(CCommonConstants.iniSecModelName, CCommonConstants.keynModelNum,
                                                                        0, siiFile);
 
@@ -169,9 +169,9 @@ namespace InstallerBuildTool
             {
                 string keyModel = CCommonConstants.strModel;
                 keyModel = keyModel + modelCounter.ToString();
-                NativeMethods.GetPrivateProfileString(CCommonConstants.iniSecModelName, keyModel, keyModelName, sbCompanyName,
+                NativeMethods.GetPrivateProfileString(CCommonConstants.iniSecModelName, keyModel, keyModelName, sbValue,
                                                     CCommonConstants.iniSecModelBufSize, siiFile);
-                modelName = sbCompanyName.ToString();
+                modelName = sbValue.ToString();
                 bool found = false;
                 if (string.Empty == modelName)
                 {
@@ -188,24 +188,24 @@ namespace InstallerBuildTool
                     {
                         if (modelName.Contains(" " + emuNames.Key.Contains(CCommonConstants.szEmuSPDL2c)))
                         {
-                            ModelDict.Add(modelName.Replace(" " + emuNames.Value, ""));
+                            modelNames.Add(modelName.Replace(" " + emuNames.Value, ""));
                             found = true;
                             break;
                         }
                         else if (modelName.Contains(" " + emuNames.Key))
                         {
-                            ModelDict.Add(modelName.Replace( " " + emuNames.Value,""));
+                            modelNames.Add(modelName.Replace( " " + emuNames.Value,""));
                             found = true;
                             break;
                         }
                     }
                     if (!found)
                     {
-                        ModelDict.Add(modelName);
+                        modelNames.Add(modelName);
                     }
                 }
             }
-            return ModelDict;
+            return modelNames;
         }
         /// <summary>
         /// To get the list of emulation corresponding to a given model
@@ -220,7 +220,7 @@ namespace InstallerBuildTool
             EmulationForModelDictionary.Clear();
             emulationsList = null;
             // get the driver count from PSDRV.ini
-            StringBuilder sbPFilePath = new StringBuilder(CCommonConstants.iniSecModelBufSize);
+            StringBuilder sbValue = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             int driverCount = 0;
             // The driver count comes from consecutive Driver_N keys; see GetDriverCount.
             GetDriverCount(isFilePath, out driverCount);
@@ -229,8 +229,8 @@ namespace InstallerBuildTool
             #region logic to get the emulation from language path inf files corresponding to the models
             for (int driverCounter = 1; driverCounter <= driverCount; driverCounter++)
             {
-                NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_" + driverCounter, "", sbPFilePath, CCommonConstants.iniSecModelBufSize, isFilePath);
-                emulation = sbPFilePath.ToString();
+                NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_" + driverCounter, "", sbValue, CCommonConstants.iniSecModelBufSize, isFilePath);
+                emulation = sbValue.ToString();
                 // An XPS driver adds XPS once and ends the whole driver loop. Drivers listed after
                 // it are never scanned.
                 if (emulation == CCommonConstants.szEmuXPS)
@@ -294,27 +294,27 @@ namespace InstallerBuildTool
 
                         // Model strings are matched as OEM name + space + model + space +
                         // emulation, ignoring case.
-                        NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.keyOem, "", sbPFilePath,
+                        NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.keyOem, "", sbValue,
                                                             CCommonConstants.iniSecModelBufSize, filterFile);
-                        companyName = sbPFilePath.ToString();
+                        companyName = sbValue.ToString();
                         tempEml = new List<string>();
 
                         // Model strings are read from the Strings section in sequence until one
                         // comes back empty.
                         for (int modelCounter = 1; modelCounter >= 1; modelCounter++)
                         {
-                            NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.strModel + modelCounter, "", sbPFilePath,
+                            NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.strModel + modelCounter, "", sbValue,
                                                               CCommonConstants.iniSecModelBufSize, filterFile);
-                            if (string.Empty == sbPFilePath.ToString())
+                            if (string.Empty == sbValue.ToString())
                             {
                                 break;
                             }
                             foreach (KeyValuePair<string, string> emuNames in EmulationNames)
                             {
-                                if (sbPFilePath.ToString().Equals(companyName + CCommonConstants.spaceStr + modelname + CCommonConstants.spaceStr + emuNames.Value,
+                                if (sbValue.ToString().Equals(companyName + CCommonConstants.spaceStr + modelname + CCommonConstants.spaceStr + emuNames.Value,
                                                                   StringComparison.OrdinalIgnoreCase))
                                 {
-                                    if (sbPFilePath.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key.Contains(CCommonConstants.szEmuSPDL2c)))
+                                    if (sbValue.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key.Contains(CCommonConstants.szEmuSPDL2c)))
                                     {
                                         // An emulation is added at most once per model, whichever
                                         // branch matches.
@@ -333,7 +333,7 @@ namespace InstallerBuildTool
                                         EmulationForModelDictionary[modelname].Add(emuNames.Value);
                                         break;
                                     }
-                                    else if (sbPFilePath.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key))
+                                    else if (sbValue.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key))
                                     {
                                         if (!EmulationForModelDictionary.ContainsKey(modelname))
                                         {
@@ -350,7 +350,7 @@ namespace InstallerBuildTool
                                         EmulationForModelDictionary[modelname].Add(emuNames.Value);
                                         break;
                                     }
-                                    else if (sbPFilePath.ToString().Contains(CCommonConstants.szEmuXPS))
+                                    else if (sbValue.ToString().Contains(CCommonConstants.szEmuXPS))
                                     {
                                         if (!EmulationForModelDictionary.ContainsKey(modelname))
                                         {
@@ -402,7 +402,7 @@ namespace InstallerBuildTool
         /// </summary>
         public List<string> GetEmulationsForAllLanguages(string modelname, string isFilePath, string languagePath)
         {
-            StringBuilder sbPFilePath = new StringBuilder(CCommonConstants.iniSecModelBufSize);
+            StringBuilder sbValue = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             int driverCount = 0;
             List<string> tempEml;
             emulationsList = null;
@@ -412,8 +412,8 @@ namespace InstallerBuildTool
             // The driver loop here only checks for XPS. Other driver names do not affect the scan.
             for (int i = 1; i <= driverCount; ++i)
             {
-                NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_" + i, "", sbPFilePath, CCommonConstants.iniSecModelBufSize, isFilePath);
-                emulation = sbPFilePath.ToString();
+                NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_" + i, "", sbValue, CCommonConstants.iniSecModelBufSize, isFilePath);
+                emulation = sbValue.ToString();
                 if (emulation == CCommonConstants.szEmuXPS)
                 {
                     if (!EmulationForModelDictionary.ContainsKey(modelname))
@@ -458,24 +458,24 @@ namespace InstallerBuildTool
                         File.Copy(infFilePath, Path.GetTempPath() + Path.GetFileName(infFilePath), true);
                         filterFile = Path.GetTempPath() + Path.GetFileName(infFilePath);
                     }
-                    NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.keyOem, "", sbPFilePath,
+                    NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.keyOem, "", sbValue,
                                                         CCommonConstants.iniSecModelBufSize, filterFile);
-                    companyName = sbPFilePath.ToString();
+                    companyName = sbValue.ToString();
                     tempEml = new List<string>();
                     for (int modelCounter = 1; modelCounter >= 1; modelCounter++)
                     {
-                        NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.strModel + modelCounter, "", sbPFilePath,
+                        NativeMethods.GetPrivateProfileString(CCommonConstants.secStrings, CCommonConstants.strModel + modelCounter, "", sbValue,
                                                           CCommonConstants.iniSecModelBufSize, filterFile);
-                        if (string.Empty == sbPFilePath.ToString())
+                        if (string.Empty == sbValue.ToString())
                         {
                             break;
                         }
                         foreach (KeyValuePair<string, string> emuNames in EmulationNames)
                         {
-                            if (sbPFilePath.ToString().Equals(companyName + CCommonConstants.spaceStr + modelname + CCommonConstants.spaceStr + emuNames.Value,
+                            if (sbValue.ToString().Equals(companyName + CCommonConstants.spaceStr + modelname + CCommonConstants.spaceStr + emuNames.Value,
                                                               StringComparison.OrdinalIgnoreCase))
                             {
-                                if (sbPFilePath.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key.Contains(CCommonConstants.szEmuSPDL2c)))
+                                if (sbValue.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key.Contains(CCommonConstants.szEmuSPDL2c)))
                                 {
                                     if (!EmulationForModelDictionary.ContainsKey(modelname))
                                     {
@@ -492,7 +492,7 @@ namespace InstallerBuildTool
                                     EmulationForModelDictionary[modelname].Add(emuNames.Value);
                                     break;
                                 }
-                                else if (sbPFilePath.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key))
+                                else if (sbValue.ToString().Contains(CCommonConstants.spaceStr + emuNames.Key))
                                 {
                                     if (!EmulationForModelDictionary.ContainsKey(modelname))
                                     {
@@ -509,7 +509,7 @@ namespace InstallerBuildTool
                                     EmulationForModelDictionary[modelname].Add(emuNames.Value);
                                     break;
                                 }
-                                else if (sbPFilePath.ToString().Contains(CCommonConstants.szEmuXPS))
+                                else if (sbValue.ToString().Contains(CCommonConstants.szEmuXPS))
                                 {
                                     if (!EmulationForModelDictionary.ContainsKey(modelname))
                                     {
@@ -560,15 +560,15 @@ namespace InstallerBuildTool
         {
             int driverCounter = 1;
             drvCount = 0;
-            StringBuilder sbPFilePath = new StringBuilder(CCommonConstants.iniSecModelBufSize);
+            StringBuilder sbValue = new StringBuilder(CCommonConstants.iniSecModelBufSize);
             while (driverCounter >= 1)
             {
-                NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_" + driverCounter, "", sbPFilePath,
+                NativeMethods.GetPrivateProfileString(CCommonConstants.strsecInitialSettings, "Driver_" + driverCounter, "", sbValue,
                                                       CCommonConstants.iniSecModelBufSize, isFilePath);
                 // The counter advances before the empty check, so the key that ends the loop is
                 // never counted.
                 driverCounter++;
-                if (string.Empty == sbPFilePath.ToString())
+                if (string.Empty == sbValue.ToString())
                 {
                     break;
                 }
