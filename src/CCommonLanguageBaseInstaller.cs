@@ -143,7 +143,7 @@ namespace InstallerBuildTool
             List<string> arch_list = new List<string>();
             List<string> modulelst = new List<string>();
             string rawPath = string.Empty;
-            string banner_bd_base_path = string.Empty;
+            string basePath = string.Empty;
 
             //init the defult printer values
             CCommonConstants.DefautPrnValueForLanguages.Clear();
@@ -200,13 +200,13 @@ namespace InstallerBuildTool
             foreach (string language in languageLst)
             {
                 rawPath = rootPath;
-                banner_bd_base_path = Path.Combine(outputFolderPath, "_BASE");
+                basePath = Path.Combine(outputFolderPath, "_BASE");
 
                 if (IsCancel)
                     return;
 
-                if (!Directory.Exists(banner_bd_base_path))
-                    CreateFolder(banner_bd_base_path);
+                if (!Directory.Exists(basePath))
+                    CreateFolder(basePath);
 
                 foreach (string moduleTempName in modulelst)
                 {
@@ -223,24 +223,24 @@ namespace InstallerBuildTool
                     {
                         if (Directory.Exists(Path.Combine(rootPath, moduleTempName + "_" + language)))
                             CopyDirectory(Path.Combine(rootPath, moduleTempName + "_" + language),
-                                Path.Combine(banner_bd_base_path, moduleTempName + "_" + language));
+                                Path.Combine(basePath, moduleTempName + "_" + language));
                     }
                     else
                     {
                         // The steps that follow all copy into the same base folder. Each one only
                         // acts if its source folder exists, so their order sets which copy
                         // overwrites shared files.
-                        CreateModulePath(rawPath, moduleTempName, false, language, banner_bd_base_path);
+                        CreateModulePath(rawPath, moduleTempName, false, language, basePath);
 
-                        CreateSmonBMLanguageFolders(rawPath, moduleTempName, language, banner_bd_base_path);
+                        CreateSmonBMLanguageFolders(rawPath, moduleTempName, language, basePath);
 
                         CreateSpecificLanguageFolder(rawPath, moduleTempName, language,
-                        CCommonConstants.str32bit64bit, banner_bd_base_path);
+                        CCommonConstants.str32bit64bit, basePath);
 
-                        CopySCPortFolderToBasePath(rawPath, moduleTempName, banner_bd_base_path);
+                        CopySCPortFolderToBasePath(rawPath, moduleTempName, basePath);
 
                         //creation of support folders
-                        CreateCommonFolders(rawPath, moduleTempName, banner_bd_base_path, false);
+                        CreateCommonFolders(rawPath, moduleTempName, basePath, false);
                     }
                 }
             }
@@ -255,7 +255,7 @@ namespace InstallerBuildTool
             {
                 foreach (string architecture_Type in arch_list)
                 {
-                    string banner_bd_expand_path = string.Empty;
+                    string expandPath = string.Empty;
                     string subFolderPath = string.Empty;
                     string strSubFolderPath = string.Empty;
                     strSubFolderPath = string.Empty;
@@ -271,10 +271,10 @@ namespace InstallerBuildTool
                     // several languages gathers them all in one tree named after the module, as
                     // _EXPAND\Printer_32bit, which the common package classes read first.
                     subFolderPath = (isSinglepkg && languageLst.Count > 1 ? moduleName.Replace("/", "") : language) + "_" + architecture_Type; //EnglishA_32bit - 2 sub_folders
-                    banner_bd_expand_path = Path.Combine(outputFolderPath, "_EXPAND", subFolderPath);
+                    expandPath = Path.Combine(outputFolderPath, "_EXPAND", subFolderPath);
 
-                    if (!Directory.Exists(banner_bd_expand_path))
-                        CreateFolder(banner_bd_expand_path);
+                    if (!Directory.Exists(expandPath))
+                        CreateFolder(expandPath);
 
                     //supportedOS_Arch (each type of supported OS has separate ".SII" file ) 
                     foreach (string moduleTempName in modulelst)
@@ -286,7 +286,7 @@ namespace InstallerBuildTool
                         if (IsCancel)
                             break;
 
-                        banner_bd_base_path = Path.Combine(outputFolderPath, "_BASE");
+                        basePath = Path.Combine(outputFolderPath, "_BASE");
                         // A prebuilt module_language folder copied in package mode becomes the source
                         // for that module and language, in place of the shared _BASE root. The
                         // combined modules have one such folder per module, as the base phase copied.
@@ -294,39 +294,39 @@ namespace InstallerBuildTool
                             Directory.Exists(Path.Combine(outputFolderPath,
                             "_BASE", moduleTempName + "_" + language)))
                         {
-                            banner_bd_base_path = Path.Combine(outputFolderPath,
+                            basePath = Path.Combine(outputFolderPath,
                             "_BASE", moduleTempName + "_" + language);
                         }
 
                         // Top-level files in the base folder mean the root-file layout. Otherwise
                         // each module's files are read from its own sub-folder under the base.
-                        if (Directory.GetFiles(banner_bd_base_path).Count() != 0)
-                            subFolder = banner_bd_base_path;
+                        if (Directory.GetFiles(basePath).Count() != 0)
+                            subFolder = basePath;
                         else
-                            subFolder = Path.Combine(banner_bd_base_path, moduleTempName);
+                            subFolder = Path.Combine(basePath, moduleTempName);
 
                         // Only the expand phase passes isSilent and driver data, so Config.ini is
                         // written into the language trees, never into _BASE.
-                        CreateModulePath(subFolder, moduleTempName, isSilent, language, banner_bd_expand_path, drvInfoData);
+                        CreateModulePath(subFolder, moduleTempName, isSilent, language, expandPath, drvInfoData);
 
-                        CreateSmonBMLanguageFolders(subFolder, moduleTempName, language, banner_bd_expand_path);
+                        CreateSmonBMLanguageFolders(subFolder, moduleTempName, language, expandPath);
 
                         CreateSpecificLanguageFolder(subFolder, moduleTempName, language,
-                            architecture_Type, banner_bd_expand_path);
+                            architecture_Type, expandPath);
                         
                         // Runs after the language folders are copied, so .sii files for the other
                         // architecture brought in by this module are deleted. It scans the whole
                         // tree, including earlier modules.
-                        RemoveOSDependentFiles(banner_bd_expand_path, architecture_Type);
+                        RemoveOSDependentFiles(expandPath, architecture_Type);
 
-                        CreateSCPortFolder(subFolder, moduleTempName, language, banner_bd_expand_path);
+                        CreateSCPortFolder(subFolder, moduleTempName, language, expandPath);
 
                         //creation of support folders
-                        CreateCommonFolders(subFolder, moduleTempName, banner_bd_expand_path, true);
+                        CreateCommonFolders(subFolder, moduleTempName, expandPath, true);
 
                         // Blanks the other architecture's OS keys in top-level setup.ini after the
                         // module's files are in place.
-                        UpdateSetupIniFileWithSystemType(banner_bd_expand_path, architecture_Type);
+                        UpdateSetupIniFileWithSystemType(expandPath, architecture_Type);
 
                         WaitProcess();
 
@@ -343,12 +343,12 @@ namespace InstallerBuildTool
                     // full language list. Otherwise setup.ini is narrowed to one language.
                     if (isSinglepkg && languageLst.Count > 1)
                     {
-                        UpdateSetupINIFile(banner_bd_expand_path, language,
+                        UpdateSetupINIFile(expandPath, language,
                             moduleName, languageLst.Count);
                     }
                     else
                     {
-                        UpdateSetupINIFile(banner_bd_expand_path, language,
+                        UpdateSetupINIFile(expandPath, language,
                             moduleName, 1);
                     }
                 }
