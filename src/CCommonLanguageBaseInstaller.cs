@@ -463,27 +463,27 @@ namespace InstallerBuildTool
             string sysType, string languageInstallerPath)
         {
             string specificLangFolderPath = string.Empty;
-            string destPath = string.Empty;
+            string srcPath = string.Empty;
 
             // The first ref argument receives the destination and the second receives the source.
-            // So here specificLangFolderPath is the output folder and destPath is the folder being
-            // read from, despite their names.
+            // So here specificLangFolderPath is the output folder and srcPath is the folder being
+            // read from.
             GetSourcePathAndDestinationPath(rootPath, moduleName, language, languageInstallerPath,
-                ref specificLangFolderPath, ref destPath);
+                ref specificLangFolderPath, ref srcPath);
 
             WaitProcess();
 
             if (IsCancel)
                 return;
 
-            // destPath holds the source language folder here, so its top-level files are copied
+            // srcPath holds the source language folder here, so its top-level files are copied
             // into the output language folder before the sub-folders are filtered by architecture.
-            if (Directory.Exists(destPath))
+            if (Directory.Exists(srcPath))
             {
-                if (Directory.GetFiles(destPath).Count() != 0)
+                if (Directory.GetFiles(srcPath).Count() != 0)
                 {
                     CreateFolder(specificLangFolderPath);
-                    CopyFiles(destPath, specificLangFolderPath);
+                    CopyFiles(srcPath, specificLangFolderPath);
                 }
 
                 //create the base lang if files are common for both 32bit and 64bit !
@@ -498,7 +498,7 @@ namespace InstallerBuildTool
                 cmnFolders64bit.Add(CCommonConstants.strArchVista64);
 
                 //if files are folder based !
-                DirectoryInfo dir = new DirectoryInfo(destPath);
+                DirectoryInfo dir = new DirectoryInfo(srcPath);
                 DirectoryInfo[] dirs = dir.GetDirectories("*.*");
 
                 foreach (DirectoryInfo dir0 in dirs)
@@ -512,7 +512,7 @@ namespace InstallerBuildTool
                     // sub-folder is copied without filtering.
                     if (CCommonConstants.str32bit64bit == sysType || "bin" == dir0.Name)
                     {
-                        CopyDirectory(Path.Combine(destPath, dir0.Name),
+                        CopyDirectory(Path.Combine(srcPath, dir0.Name),
                             Path.Combine(specificLangFolderPath, dir0.Name));
                     }
                     else if ("32bit" == sysType)
@@ -522,18 +522,18 @@ namespace InstallerBuildTool
                         // folder itself has one of those names.
                         foreach (string cmnFolder in cmnFolders)
                         {
-                            if (Directory.Exists(Path.Combine(destPath, dir0.Name, cmnFolder)))
+                            if (Directory.Exists(Path.Combine(srcPath, dir0.Name, cmnFolder)))
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name, cmnFolder),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name, cmnFolder),
                                     Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
                             }
                             else if (string.Compare(dir0.Name, cmnFolder) == 0)
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name),
                                     Path.Combine(specificLangFolderPath, dir0.Name));
                             }
                         }
@@ -544,7 +544,7 @@ namespace InstallerBuildTool
                         if (CCommonConstants.strPrinter != tempModuleName &&
                             CCommonConstants.strPrnScanner != tempModuleName
                             && CCommonConstants.strPrnPDLScanner != tempModuleName)
-                            CopyDirectory(Path.Combine(destPath, dir0.Name),
+                            CopyDirectory(Path.Combine(srcPath, dir0.Name),
                                 Path.Combine(specificLangFolderPath, dir0.Name));
                     }
                     else if (CCommonConstants.strArch64bit == sysType)
@@ -553,52 +553,52 @@ namespace InstallerBuildTool
                         // names.
                         foreach (string cmnFolder in cmnFolders64bit)
                         {
-                            if (Directory.Exists(Path.Combine(destPath, dir0.Name, cmnFolder)))
+                            if (Directory.Exists(Path.Combine(srcPath, dir0.Name, cmnFolder)))
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name, cmnFolder),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name, cmnFolder),
                                     Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
                             }
                             else if (string.Compare(dir0.Name, cmnFolder) == 0)
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name),
                                     Path.Combine(specificLangFolderPath, dir0.Name));
                             }
                             else if ("PPD" == dir0.Name &&
                                 CCommonConstants.strArch64bit == cmnFolder)
                             {
                                 //copy 32bit files into 64bit arch, because 64bit ppd files not available !
-                                if (Directory.Exists(Path.Combine(destPath, dir0.Name, CCommonConstants.strArch32bit)))
+                                if (Directory.Exists(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArch32bit)))
                                 {
                                     CreateFolder(Path.Combine(specificLangFolderPath,
                                         dir0.Name, CCommonConstants.strArch64bit));
 
-                                    CopyFiles(Path.Combine(destPath, dir0.Name, CCommonConstants.strArch32bit),
+                                    CopyFiles(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArch32bit),
                                         Path.Combine(specificLangFolderPath,
                                         dir0.Name, CCommonConstants.strArch64bit));
                                 }
                                 //copy XP / 2003x32bit ppd files into xp,2003 64bit !
-                                else if (Directory.Exists(Path.Combine(destPath, dir0.Name,
+                                else if (Directory.Exists(Path.Combine(srcPath, dir0.Name,
                                     CCommonConstants.strArch2kXPVista)))
                                 {
                                     CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchXPVistax64));
 
-                                    CopyFiles(Path.Combine(destPath, dir0.Name, CCommonConstants.strArch2kXPVista),
+                                    CopyFiles(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArch2kXPVista),
                                         Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchXPVistax64));
                                 }
                                 //copy vista32 bit ppd files into xp,2003 64bit !
-                                else if (Directory.Exists(Path.Combine(destPath, dir0.Name,
+                                else if (Directory.Exists(Path.Combine(srcPath, dir0.Name,
                                     CCommonConstants.strArchVista32)))
                                 {
                                     CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchVista64));
 
-                                    CopyFiles(Path.Combine(destPath, dir0.Name, CCommonConstants.strArchVista32),
+                                    CopyFiles(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArchVista32),
                                         Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchVista64));
                                 }
@@ -608,7 +608,7 @@ namespace InstallerBuildTool
                         if (CCommonConstants.strPrinter != tempModuleName &&
                             CCommonConstants.strPrnScanner != tempModuleName
                             && CCommonConstants.strPrnPDLScanner != tempModuleName)
-                            CopyDirectory(Path.Combine(destPath, dir0.Name),
+                            CopyDirectory(Path.Combine(srcPath, dir0.Name),
                                 Path.Combine(specificLangFolderPath, dir0.Name));
                     }
                 }
