@@ -25,7 +25,7 @@ namespace InstallerBuildTool
         /// Language name to id in "0x" form. These ids are written into setup.ini. EnglishA,
         /// English and EnglishJ all map to 0x0009.
         /// </summary>
-        private static Dictionary<string, string> LanguagesIdDirectory = new Dictionary<string, string>();
+        private static Dictionary<string, string> LanguagesIdDictionary = new Dictionary<string, string>();
         /// <summary>
         /// Language name to id without the "0x" prefix. These are used as folder names, e.g.
         /// "Spanish" looks for a folder "000a" while setup.ini gets "0x000a". English maps to
@@ -47,40 +47,40 @@ namespace InstallerBuildTool
            
             // Dictionary.Add throws on a duplicate key, so the table is cleared before it is
             // refilled on each call.
-            LanguagesIdDirectory.Clear();
+            LanguagesIdDictionary.Clear();
 
-            LanguagesIdDirectory.Add("Spanish", "0x000a");
-            LanguagesIdDirectory.Add("Finnish", "0x000b");
-            LanguagesIdDirectory.Add("Hungarian", "0x000e");
-            LanguagesIdDirectory.Add("Slovak", "0x001b");
-            LanguagesIdDirectory.Add("Swedish", "0x001d");
-            LanguagesIdDirectory.Add("Thai", "0x001e");
-            LanguagesIdDirectory.Add("Turkish", "0x001f");
-            LanguagesIdDirectory.Add("Czech", "0x0005");
-            LanguagesIdDirectory.Add("Danish", "0x0006");
-            LanguagesIdDirectory.Add("German", "0x0007");
-            LanguagesIdDirectory.Add("Greek", "0x0008");
-            LanguagesIdDirectory.Add("EnglishA", "0x0009");
-            LanguagesIdDirectory.Add("English", "0x0009");
-            LanguagesIdDirectory.Add("EnglishJ", "0x0009");
-            LanguagesIdDirectory.Add("Italian", "0x0010");
-            LanguagesIdDirectory.Add("Dutch", "0x0013");
-            LanguagesIdDirectory.Add("Norwegian", "0x0014");
-            LanguagesIdDirectory.Add("Polish", "0x0015");
-            LanguagesIdDirectory.Add("Romanian", "0x0018");
-            LanguagesIdDirectory.Add("Russian", "0x0019");
-            LanguagesIdDirectory.Add("French", "0x040c");
-            LanguagesIdDirectory.Add("PortugueseB", "0x0416");
-            LanguagesIdDirectory.Add("Portuguese", "0x0816");
-            LanguagesIdDirectory.Add("Japanese", "0x0011");
-            LanguagesIdDirectory.Add("Catalan", "0x0003");
-            LanguagesIdDirectory.Add("Chinese2", "0x0404");
-            LanguagesIdDirectory.Add("Chinese1", "0x0804");
-            LanguagesIdDirectory.Add("Arabic", "0x0001");
-            LanguagesIdDirectory.Add("Hebrew", "0x000D");
-            LanguagesIdDirectory.Add("Korean", "0x0012");
-            LanguagesIdDirectory.Add("Malay", "0x003e");
-            LanguagesIdDirectory.Add("Vietnamese", "0x002a");
+            LanguagesIdDictionary.Add("Spanish", "0x000a");
+            LanguagesIdDictionary.Add("Finnish", "0x000b");
+            LanguagesIdDictionary.Add("Hungarian", "0x000e");
+            LanguagesIdDictionary.Add("Slovak", "0x001b");
+            LanguagesIdDictionary.Add("Swedish", "0x001d");
+            LanguagesIdDictionary.Add("Thai", "0x001e");
+            LanguagesIdDictionary.Add("Turkish", "0x001f");
+            LanguagesIdDictionary.Add("Czech", "0x0005");
+            LanguagesIdDictionary.Add("Danish", "0x0006");
+            LanguagesIdDictionary.Add("German", "0x0007");
+            LanguagesIdDictionary.Add("Greek", "0x0008");
+            LanguagesIdDictionary.Add("EnglishA", "0x0009");
+            LanguagesIdDictionary.Add("English", "0x0009");
+            LanguagesIdDictionary.Add("EnglishJ", "0x0009");
+            LanguagesIdDictionary.Add("Italian", "0x0010");
+            LanguagesIdDictionary.Add("Dutch", "0x0013");
+            LanguagesIdDictionary.Add("Norwegian", "0x0014");
+            LanguagesIdDictionary.Add("Polish", "0x0015");
+            LanguagesIdDictionary.Add("Romanian", "0x0018");
+            LanguagesIdDictionary.Add("Russian", "0x0019");
+            LanguagesIdDictionary.Add("French", "0x040c");
+            LanguagesIdDictionary.Add("PortugueseB", "0x0416");
+            LanguagesIdDictionary.Add("Portuguese", "0x0816");
+            LanguagesIdDictionary.Add("Japanese", "0x0011");
+            LanguagesIdDictionary.Add("Catalan", "0x0003");
+            LanguagesIdDictionary.Add("Chinese2", "0x0404");
+            LanguagesIdDictionary.Add("Chinese1", "0x0804");
+            LanguagesIdDictionary.Add("Arabic", "0x0001");
+            LanguagesIdDictionary.Add("Hebrew", "0x000D");
+            LanguagesIdDictionary.Add("Korean", "0x0012");
+            LanguagesIdDictionary.Add("Malay", "0x003e");
+            LanguagesIdDictionary.Add("Vietnamese", "0x002a");
         }
 
         /// <summary>
@@ -1047,10 +1047,10 @@ namespace InstallerBuildTool
 
                         if (string.Compare(CCommonConstants.strSmon, moduleName, true) == 0)
                         {
-                            // The indexer throws for a name missing from LanguagesIdDirectory, so
+                            // The indexer throws for a name missing from LanguagesIdDictionary, so
                             // smon builds only accept listed language names.
                             NativeMethods.WritePrivateProfileString(CCommonConstants.strsecLanguages,
-                                CCommonConstants.strkeyDefault, LanguagesIdDirectory[languageName], file);
+                                CCommonConstants.strkeyDefault, LanguagesIdDictionary[languageName], file);
                         }
                     }
                     else
@@ -1112,7 +1112,7 @@ namespace InstallerBuildTool
         {
             // TryGetValue leaves tmpLanguageID null for an unknown name, so the next line falls
             // back to 0x0009.
-            LanguagesIdDirectory.TryGetValue(languageName, out tmpLanguageID);
+            LanguagesIdDictionary.TryGetValue(languageName, out tmpLanguageID);
 
             if (tmpLanguageID == null)
                 tmpLanguageID = "0x0009";
