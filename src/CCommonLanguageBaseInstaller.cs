@@ -1028,19 +1028,19 @@ namespace InstallerBuildTool
                         NativeMethods.GetPrivateProfileSectionNames(bSectionData, bSectionData.Length, file);
 
                         string strSectionName = Encoding.Unicode.GetString(bSectionData);
-                        string[] strLanguages = strSectionName.Split('\0');
+                        string[] sectionNames = strSectionName.Split('\0');
 
-                        foreach (string tempLanguage0 in strLanguages)
+                        foreach (string sectionName in sectionNames)
                         {
                             WaitProcess();
 
                             if (IsCancel)
                                 break;
 
-                            if (CCommonConstants.strkeyStartUp == tempLanguage0)
+                            if (CCommonConstants.strkeyStartUp == sectionName)
                             {
                                 // Only the StartUp section gets its language-dialog key set to Y.
-                                NativeMethods.WritePrivateProfileString(tempLanguage0, CCommonConstants.strkeyEnableLangDlg,
+                                NativeMethods.WritePrivateProfileString(sectionName, CCommonConstants.strkeyEnableLangDlg,
                                 "Y", file);
                             }
                         }
@@ -1171,16 +1171,16 @@ namespace InstallerBuildTool
                     NativeMethods.GetPrivateProfileSectionNames(bSectionData, bSectionData.Length, file);
 
                     string strSectionName = Encoding.Unicode.GetString(bSectionData);
-                    string[] strLanguages = strSectionName.Split('\0');
+                    string[] sectionNames = strSectionName.Split('\0');
 
-                    foreach (string tempLanguage0 in strLanguages)
+                    foreach (string sectionName in sectionNames)
                     {
                         WaitProcess();
 
                         if (IsCancel)
                             break;
 
-                        if (CCommonConstants.secSupportOS == tempLanguage0)
+                        if (CCommonConstants.secSupportOS == sectionName)
                         {
                             // A 32-bit tree gets every x64 OS key set to an empty value. The keys
                             // remain in the file.
