@@ -722,12 +722,12 @@ namespace InstallerBuildTool
 
         #region decompress iso_REDIST.sii file
 
-        public static string GetUnCompressedFilePath(string unCompfilePath, string orgFilePath)
+        public static string GetUnCompressedFilePath(string compressedFilePath, string unCompressedFilePath)
         {
             string expandFileName = "expand.exe";
             // Both paths are quoted so paths with spaces reach expand.exe as two arguments: the
             // compressed source, then the destination.
-            string arg = "\"" + unCompfilePath + "\" \"" + orgFilePath + "\"";
+            string arg = "\"" + compressedFilePath + "\" \"" + unCompressedFilePath + "\"";
 
             ProcessStartInfo psiExpand = new ProcessStartInfo(expandFileName, arg);
             // Runs expand.exe without a console window. UseShellExecute must be false for
@@ -745,10 +745,10 @@ namespace InstallerBuildTool
             };
 
             // Blocks until expand.exe exits, so the returned file is complete when it exists. The
-            // exit code is not inspected, so orgFilePath is returned even if expansion failed.
+            // exit code is not inspected, so unCompressedFilePath is returned even if expansion failed.
             Process.WaitForExit();
             Process.Dispose();
-            return orgFilePath;
+            return unCompressedFilePath;
         }
         #endregion
         #region "Powershell SCUnintall.ps1 Source"
