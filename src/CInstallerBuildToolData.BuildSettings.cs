@@ -21,9 +21,6 @@ namespace InstallerBuildTool
         private List<string> selectedLanguagesList = new List<string>();
         private string outputFolderPath = string.Empty;
         private string selectedOutputType = string.Empty;
-        /// <summary>
-        /// Expected to hold the package kind, MSI or EXE, as the inline note says.
-        /// </summary>
         private string selectedPackageType = string.Empty;//MSI,EXE
         private bool commandXMLSilent = false;
         private bool singlePkg = false;

@@ -8,9 +8,6 @@ namespace InstallerBuildTool
     {
         string printerName = string.Empty;
         string modelName = string.Empty;
-        /// <summary>
-        /// The spelling "protocal" is used as it stands in the field, property and parameter names.
-        /// </summary>
         string protocalType = string.Empty;
         string portType = string.Empty;
         string driverType = string.Empty;
