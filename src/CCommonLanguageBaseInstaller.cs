@@ -257,8 +257,6 @@ namespace InstallerBuildTool
                 {
                     string expandPath = string.Empty;
                     string subFolderPath = string.Empty;
-                    string strSubFolderPath = string.Empty;
-                    strSubFolderPath = string.Empty;
 
                     WaitProcess();
 

@@ -282,7 +282,6 @@ namespace InstallerBuildTool
                         {
                             string tempFile = Path.GetTempFileName();
                             CCommonConstants.GetUnCompressedFilePath(infFilePath, tempFile);
-                            infFilePath.Replace(infFilePath, tempFile);
                             filterFile = tempFile;
                         }
                         else
@@ -450,7 +449,6 @@ namespace InstallerBuildTool
                         // The temp file is named after the source file. Two inputs with the same
                         // name overwrite each other's temporary copy.
                         CCommonConstants.GetUnCompressedFilePath(infFilePath, Path.GetTempPath() + Path.GetFileNameWithoutExtension(infFilePath) + ".inf");
-                        infFilePath.Replace(infFilePath, Path.GetTempPath() + "\\" + Path.GetFileNameWithoutExtension(infFilePath) + ".inf");
                         filterFile = Path.GetTempPath() + Path.GetFileNameWithoutExtension(infFilePath) + ".inf";
                     }
                     else

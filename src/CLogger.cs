@@ -46,7 +46,7 @@ namespace InstallerBuildTool
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.Message.ToString(), CCommonConstants.strErrorText, MessageBoxButtons.OK,
+                MessageBox.Show(ex.Message, CCommonConstants.strErrorText, MessageBoxButtons.OK,
                                 MessageBoxIcon.Error);
             }
         }
