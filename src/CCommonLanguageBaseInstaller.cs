@@ -986,7 +986,7 @@ namespace InstallerBuildTool
         /// <param name="rootPath"></param>
         private static void UpdateSetupINIFile(string rootPath, string languageName, string moduleName, int langCount)
         {
-            StringBuilder stringBuilder = new StringBuilder(256);
+            StringBuilder stringBuilder = new StringBuilder(CCommonConstants.iniSecModelBufSize);
 
             bool bLangStatus = false;
 
@@ -1006,7 +1006,7 @@ namespace InstallerBuildTool
 
                     // A key1 entry means the file lists at least two languages, key0 and key1.
                     NativeMethods.GetPrivateProfileString(CCommonConstants.strsecLanguages, "key1",
-                           "", stringBuilder, 256, file);
+                           "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                     // The multi-language path applies to single packages with several languages,
                     // or to smon files that already list more than one language.
@@ -1054,7 +1054,7 @@ namespace InstallerBuildTool
                     else
                     {
                         NativeMethods.GetPrivateProfileString(CCommonConstants.strsecLanguages, "Count",
-                               "", stringBuilder, 256, file);
+                               "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                         string strLangID = string.Empty;
 
@@ -1088,7 +1088,7 @@ namespace InstallerBuildTool
                         // The language dialog key is blanked for single-language trees whenever it
                         // has a value.
                         int nStatus = NativeMethods.GetPrivateProfileString(CCommonConstants.strkeyStartUp, CCommonConstants.strkeyEnableLangDlg,
-                                   "", stringBuilder, 256, file);
+                                   "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                         if (string.Empty != stringBuilder.ToString() || nStatus != 0)
                         {
@@ -1116,7 +1116,7 @@ namespace InstallerBuildTool
                 tmpLanguageID = "0x0009";
 
             int nCount = 0;
-            StringBuilder stringBuilder = new StringBuilder(256);
+            StringBuilder stringBuilder = new StringBuilder(CCommonConstants.iniSecModelBufSize);
 
             // Scans key0, key1, key2… in the Languages section until one is empty or equals the
             // wanted id. nCount only grows from 0, so the loop ends only at a match or an empty
@@ -1124,7 +1124,7 @@ namespace InstallerBuildTool
             while (nCount >= 0)
             {
                 NativeMethods.GetPrivateProfileString(CCommonConstants.strsecLanguages, "key" + nCount,
-                        "", stringBuilder, 256, file);
+                        "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                 if (string.Empty != stringBuilder.ToString())
                 {
@@ -1295,13 +1295,13 @@ namespace InstallerBuildTool
                     return;
 
                 //get the language section
-                StringBuilder sbLanguage = new StringBuilder(256);
+                StringBuilder sbLanguage = new StringBuilder(CCommonConstants.iniSecModelBufSize);
 
                 // GetPrivateProfileString returns the number of characters copied. A missing key
                 // gives 0 with the empty default, which marks the end of the numbered driver
                 // sections.
                 if (NativeMethods.GetPrivateProfileString(CCommonConstants.secDriver + index,
-                    CCommonConstants.iniKeyLanguage, string.Empty, sbLanguage, 256, configPath) == 0)
+                    CCommonConstants.iniKeyLanguage, string.Empty, sbLanguage, CCommonConstants.iniSecModelBufSize, configPath) == 0)
                 {
                     break; //end of reading config file
                 }
