@@ -25,7 +25,7 @@ namespace InstallerBuildTool
         /// Language name to id in "0x" form. These ids are written into setup.ini. EnglishA,
         /// English and EnglishJ all map to 0x0009.
         /// </summary>
-        private static Dictionary<string, string> LanguagesIdDirectory = new Dictionary<string, string>();
+        private static Dictionary<string, string> LanguagesIdDictionary = new Dictionary<string, string>();
         /// <summary>
         /// Language name to id without the "0x" prefix. These are used as folder names, e.g.
         /// "Spanish" looks for a folder "000a" while setup.ini gets "0x000a". English maps to
@@ -47,40 +47,40 @@ namespace InstallerBuildTool
            
             // Dictionary.Add throws on a duplicate key, so the table is cleared before it is
             // refilled on each call.
-            LanguagesIdDirectory.Clear();
+            LanguagesIdDictionary.Clear();
 
-            LanguagesIdDirectory.Add("Spanish", "0x000a");
-            LanguagesIdDirectory.Add("Finnish", "0x000b");
-            LanguagesIdDirectory.Add("Hungarian", "0x000e");
-            LanguagesIdDirectory.Add("Slovak", "0x001b");
-            LanguagesIdDirectory.Add("Swedish", "0x001d");
-            LanguagesIdDirectory.Add("Thai", "0x001e");
-            LanguagesIdDirectory.Add("Turkish", "0x001f");
-            LanguagesIdDirectory.Add("Czech", "0x0005");
-            LanguagesIdDirectory.Add("Danish", "0x0006");
-            LanguagesIdDirectory.Add("German", "0x0007");
-            LanguagesIdDirectory.Add("Greek", "0x0008");
-            LanguagesIdDirectory.Add("EnglishA", "0x0009");
-            LanguagesIdDirectory.Add("English", "0x0009");
-            LanguagesIdDirectory.Add("EnglishJ", "0x0009");
-            LanguagesIdDirectory.Add("Italian", "0x0010");
-            LanguagesIdDirectory.Add("Dutch", "0x0013");
-            LanguagesIdDirectory.Add("Norwegian", "0x0014");
-            LanguagesIdDirectory.Add("Polish", "0x0015");
-            LanguagesIdDirectory.Add("Romanian", "0x0018");
-            LanguagesIdDirectory.Add("Russian", "0x0019");
-            LanguagesIdDirectory.Add("French", "0x040c");
-            LanguagesIdDirectory.Add("PortugueseB", "0x0416");
-            LanguagesIdDirectory.Add("Portuguese", "0x0816");
-            LanguagesIdDirectory.Add("Japanese", "0x0011");
-            LanguagesIdDirectory.Add("Catalan", "0x0003");
-            LanguagesIdDirectory.Add("Chinese2", "0x0404");
-            LanguagesIdDirectory.Add("Chinese1", "0x0804");
-            LanguagesIdDirectory.Add("Arabic", "0x0001");
-            LanguagesIdDirectory.Add("Hebrew", "0x000D");
-            LanguagesIdDirectory.Add("Korean", "0x0012");
-            LanguagesIdDirectory.Add("Malay", "0x003e");
-            LanguagesIdDirectory.Add("Vietnamese", "0x002a");
+            LanguagesIdDictionary.Add("Spanish", "0x000a");
+            LanguagesIdDictionary.Add("Finnish", "0x000b");
+            LanguagesIdDictionary.Add("Hungarian", "0x000e");
+            LanguagesIdDictionary.Add("Slovak", "0x001b");
+            LanguagesIdDictionary.Add("Swedish", "0x001d");
+            LanguagesIdDictionary.Add("Thai", "0x001e");
+            LanguagesIdDictionary.Add("Turkish", "0x001f");
+            LanguagesIdDictionary.Add("Czech", "0x0005");
+            LanguagesIdDictionary.Add("Danish", "0x0006");
+            LanguagesIdDictionary.Add("German", "0x0007");
+            LanguagesIdDictionary.Add("Greek", "0x0008");
+            LanguagesIdDictionary.Add("EnglishA", "0x0009");
+            LanguagesIdDictionary.Add("English", "0x0009");
+            LanguagesIdDictionary.Add("EnglishJ", "0x0009");
+            LanguagesIdDictionary.Add("Italian", "0x0010");
+            LanguagesIdDictionary.Add("Dutch", "0x0013");
+            LanguagesIdDictionary.Add("Norwegian", "0x0014");
+            LanguagesIdDictionary.Add("Polish", "0x0015");
+            LanguagesIdDictionary.Add("Romanian", "0x0018");
+            LanguagesIdDictionary.Add("Russian", "0x0019");
+            LanguagesIdDictionary.Add("French", "0x040c");
+            LanguagesIdDictionary.Add("PortugueseB", "0x0416");
+            LanguagesIdDictionary.Add("Portuguese", "0x0816");
+            LanguagesIdDictionary.Add("Japanese", "0x0011");
+            LanguagesIdDictionary.Add("Catalan", "0x0003");
+            LanguagesIdDictionary.Add("Chinese2", "0x0404");
+            LanguagesIdDictionary.Add("Chinese1", "0x0804");
+            LanguagesIdDictionary.Add("Arabic", "0x0001");
+            LanguagesIdDictionary.Add("Hebrew", "0x000D");
+            LanguagesIdDictionary.Add("Korean", "0x0012");
+            LanguagesIdDictionary.Add("Malay", "0x003e");
+            LanguagesIdDictionary.Add("Vietnamese", "0x002a");
         }
 
         /// <summary>
@@ -143,7 +143,7 @@ namespace InstallerBuildTool
             List<string> arch_list = new List<string>();
             List<string> modulelst = new List<string>();
             string rawPath = string.Empty;
-            string banner_bd_base_path = string.Empty;
+            string basePath = string.Empty;
 
             //init the defult printer values
             CCommonConstants.DefautPrnValueForLanguages.Clear();
@@ -200,13 +200,13 @@ namespace InstallerBuildTool
             foreach (string language in languageLst)
             {
                 rawPath = rootPath;
-                banner_bd_base_path = Path.Combine(outputFolderPath, "_BASE");
+                basePath = Path.Combine(outputFolderPath, "_BASE");
 
                 if (IsCancel)
                     return;
 
-                if (!Directory.Exists(banner_bd_base_path))
-                    CreateFolder(banner_bd_base_path);
+                if (!Directory.Exists(basePath))
+                    CreateFolder(basePath);
 
                 foreach (string moduleTempName in modulelst)
                 {
@@ -223,24 +223,24 @@ namespace InstallerBuildTool
                     {
                         if (Directory.Exists(Path.Combine(rootPath, moduleTempName + "_" + language)))
                             CopyDirectory(Path.Combine(rootPath, moduleTempName + "_" + language),
-                                Path.Combine(banner_bd_base_path, moduleTempName + "_" + language));
+                                Path.Combine(basePath, moduleTempName + "_" + language));
                     }
                     else
                     {
                         // The steps that follow all copy into the same base folder. Each one only
                         // acts if its source folder exists, so their order sets which copy
                         // overwrites shared files.
-                        CreateModulePath(rawPath, moduleTempName, false, language, banner_bd_base_path);
+                        CreateModulePath(rawPath, moduleTempName, false, language, basePath);
 
-                        CreateSmonBMLanguageFolders(rawPath, moduleTempName, language, banner_bd_base_path);
+                        CreateSmonBMLanguageFolders(rawPath, moduleTempName, language, basePath);
 
                         CreateSpecificLanguageFolder(rawPath, moduleTempName, language,
-                        CCommonConstants.str32bit64bit, banner_bd_base_path);
+                        CCommonConstants.str32bit64bit, basePath);
 
-                        CopySCPortFolderToBasePath(rawPath, moduleTempName, banner_bd_base_path);
+                        CopySCPortFolderToBasePath(rawPath, moduleTempName, basePath);
 
                         //creation of support folders
-                        CreateCommonFolders(rawPath, moduleTempName, banner_bd_base_path, false);
+                        CreateCommonFolders(rawPath, moduleTempName, basePath, false);
                     }
                 }
             }
@@ -255,10 +255,8 @@ namespace InstallerBuildTool
             {
                 foreach (string architecture_Type in arch_list)
                 {
-                    string banner_bd_expand_path = string.Empty;
+                    string expandPath = string.Empty;
                     string subFolderPath = string.Empty;
-                    string strSubFolderPath = string.Empty;
-                    strSubFolderPath = string.Empty;
 
                     WaitProcess();
 
@@ -271,10 +269,10 @@ namespace InstallerBuildTool
                     // several languages gathers them all in one tree named after the module, as
                     // _EXPAND\Printer_32bit, which the common package classes read first.
                     subFolderPath = (isSinglepkg && languageLst.Count > 1 ? moduleName.Replace("/", "") : language) + "_" + architecture_Type; //EnglishA_32bit - 2 sub_folders
-                    banner_bd_expand_path = Path.Combine(outputFolderPath, "_EXPAND", subFolderPath);
+                    expandPath = Path.Combine(outputFolderPath, "_EXPAND", subFolderPath);
 
-                    if (!Directory.Exists(banner_bd_expand_path))
-                        CreateFolder(banner_bd_expand_path);
+                    if (!Directory.Exists(expandPath))
+                        CreateFolder(expandPath);
 
                     //supportedOS_Arch (each type of supported OS has separate ".SII" file ) 
                     foreach (string moduleTempName in modulelst)
@@ -286,7 +284,7 @@ namespace InstallerBuildTool
                         if (IsCancel)
                             break;
 
-                        banner_bd_base_path = Path.Combine(outputFolderPath, "_BASE");
+                        basePath = Path.Combine(outputFolderPath, "_BASE");
                         // A prebuilt module_language folder copied in package mode becomes the source
                         // for that module and language, in place of the shared _BASE root. The
                         // combined modules have one such folder per module, as the base phase copied.
@@ -294,39 +292,39 @@ namespace InstallerBuildTool
                             Directory.Exists(Path.Combine(outputFolderPath,
                             "_BASE", moduleTempName + "_" + language)))
                         {
-                            banner_bd_base_path = Path.Combine(outputFolderPath,
+                            basePath = Path.Combine(outputFolderPath,
                             "_BASE", moduleTempName + "_" + language);
                         }
 
                         // Top-level files in the base folder mean the root-file layout. Otherwise
                         // each module's files are read from its own sub-folder under the base.
-                        if (Directory.GetFiles(banner_bd_base_path).Count() != 0)
-                            subFolder = banner_bd_base_path;
+                        if (Directory.GetFiles(basePath).Count() != 0)
+                            subFolder = basePath;
                         else
-                            subFolder = Path.Combine(banner_bd_base_path, moduleTempName);
+                            subFolder = Path.Combine(basePath, moduleTempName);
 
                         // Only the expand phase passes isSilent and driver data, so Config.ini is
                         // written into the language trees, never into _BASE.
-                        CreateModulePath(subFolder, moduleTempName, isSilent, language, banner_bd_expand_path, drvInfoData);
+                        CreateModulePath(subFolder, moduleTempName, isSilent, language, expandPath, drvInfoData);
 
-                        CreateSmonBMLanguageFolders(subFolder, moduleTempName, language, banner_bd_expand_path);
+                        CreateSmonBMLanguageFolders(subFolder, moduleTempName, language, expandPath);
 
                         CreateSpecificLanguageFolder(subFolder, moduleTempName, language,
-                            architecture_Type, banner_bd_expand_path);
+                            architecture_Type, expandPath);
                         
                         // Runs after the language folders are copied, so .sii files for the other
                         // architecture brought in by this module are deleted. It scans the whole
                         // tree, including earlier modules.
-                        RemoveOSDependentFiles(banner_bd_expand_path, architecture_Type);
+                        RemoveOSDependentFiles(expandPath, architecture_Type);
 
-                        CreateSCPortFolder(subFolder, moduleTempName, language, banner_bd_expand_path);
+                        CreateSCPortFolder(subFolder, moduleTempName, language, expandPath);
 
                         //creation of support folders
-                        CreateCommonFolders(subFolder, moduleTempName, banner_bd_expand_path, true);
+                        CreateCommonFolders(subFolder, moduleTempName, expandPath, true);
 
                         // Blanks the other architecture's OS keys in top-level setup.ini after the
                         // module's files are in place.
-                        UpdateSetupIniFileWithSystemType(banner_bd_expand_path, architecture_Type);
+                        UpdateSetupIniFileWithSystemType(expandPath, architecture_Type);
 
                         WaitProcess();
 
@@ -343,12 +341,12 @@ namespace InstallerBuildTool
                     // full language list. Otherwise setup.ini is narrowed to one language.
                     if (isSinglepkg && languageLst.Count > 1)
                     {
-                        UpdateSetupINIFile(banner_bd_expand_path, language,
+                        UpdateSetupINIFile(expandPath, language,
                             moduleName, languageLst.Count);
                     }
                     else
                     {
-                        UpdateSetupINIFile(banner_bd_expand_path, language,
+                        UpdateSetupINIFile(expandPath, language,
                             moduleName, 1);
                     }
                 }
@@ -463,27 +461,27 @@ namespace InstallerBuildTool
             string sysType, string languageInstallerPath)
         {
             string specificLangFolderPath = string.Empty;
-            string destPath = string.Empty;
+            string srcPath = string.Empty;
 
             // The first ref argument receives the destination and the second receives the source.
-            // So here specificLangFolderPath is the output folder and destPath is the folder being
-            // read from, despite their names.
+            // So here specificLangFolderPath is the output folder and srcPath is the folder being
+            // read from.
             GetSourcePathAndDestinationPath(rootPath, moduleName, language, languageInstallerPath,
-                ref specificLangFolderPath, ref destPath);
+                ref specificLangFolderPath, ref srcPath);
 
             WaitProcess();
 
             if (IsCancel)
                 return;
 
-            // destPath holds the source language folder here, so its top-level files are copied
+            // srcPath holds the source language folder here, so its top-level files are copied
             // into the output language folder before the sub-folders are filtered by architecture.
-            if (Directory.Exists(destPath))
+            if (Directory.Exists(srcPath))
             {
-                if (Directory.GetFiles(destPath).Count() != 0)
+                if (Directory.GetFiles(srcPath).Count() != 0)
                 {
                     CreateFolder(specificLangFolderPath);
-                    CopyFiles(destPath, specificLangFolderPath);
+                    CopyFiles(srcPath, specificLangFolderPath);
                 }
 
                 //create the base lang if files are common for both 32bit and 64bit !
@@ -498,7 +496,7 @@ namespace InstallerBuildTool
                 cmnFolders64bit.Add(CCommonConstants.strArchVista64);
 
                 //if files are folder based !
-                DirectoryInfo dir = new DirectoryInfo(destPath);
+                DirectoryInfo dir = new DirectoryInfo(srcPath);
                 DirectoryInfo[] dirs = dir.GetDirectories("*.*");
 
                 foreach (DirectoryInfo dir0 in dirs)
@@ -512,7 +510,7 @@ namespace InstallerBuildTool
                     // sub-folder is copied without filtering.
                     if (CCommonConstants.str32bit64bit == sysType || "bin" == dir0.Name)
                     {
-                        CopyDirectory(Path.Combine(destPath, dir0.Name),
+                        CopyDirectory(Path.Combine(srcPath, dir0.Name),
                             Path.Combine(specificLangFolderPath, dir0.Name));
                     }
                     else if ("32bit" == sysType)
@@ -522,18 +520,18 @@ namespace InstallerBuildTool
                         // folder itself has one of those names.
                         foreach (string cmnFolder in cmnFolders)
                         {
-                            if (Directory.Exists(Path.Combine(destPath, dir0.Name, cmnFolder)))
+                            if (Directory.Exists(Path.Combine(srcPath, dir0.Name, cmnFolder)))
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name, cmnFolder),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name, cmnFolder),
                                     Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
                             }
                             else if (string.Compare(dir0.Name, cmnFolder) == 0)
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name),
                                     Path.Combine(specificLangFolderPath, dir0.Name));
                             }
                         }
@@ -544,7 +542,7 @@ namespace InstallerBuildTool
                         if (CCommonConstants.strPrinter != tempModuleName &&
                             CCommonConstants.strPrnScanner != tempModuleName
                             && CCommonConstants.strPrnPDLScanner != tempModuleName)
-                            CopyDirectory(Path.Combine(destPath, dir0.Name),
+                            CopyDirectory(Path.Combine(srcPath, dir0.Name),
                                 Path.Combine(specificLangFolderPath, dir0.Name));
                     }
                     else if (CCommonConstants.strArch64bit == sysType)
@@ -553,52 +551,52 @@ namespace InstallerBuildTool
                         // names.
                         foreach (string cmnFolder in cmnFolders64bit)
                         {
-                            if (Directory.Exists(Path.Combine(destPath, dir0.Name, cmnFolder)))
+                            if (Directory.Exists(Path.Combine(srcPath, dir0.Name, cmnFolder)))
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name, cmnFolder),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name, cmnFolder),
                                     Path.Combine(specificLangFolderPath, dir0.Name, cmnFolder));
                             }
                             else if (string.Compare(dir0.Name, cmnFolder) == 0)
                             {
                                 CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name));
 
-                                CopyFiles(Path.Combine(destPath, dir0.Name),
+                                CopyFiles(Path.Combine(srcPath, dir0.Name),
                                     Path.Combine(specificLangFolderPath, dir0.Name));
                             }
                             else if ("PPD" == dir0.Name &&
                                 CCommonConstants.strArch64bit == cmnFolder)
                             {
                                 //copy 32bit files into 64bit arch, because 64bit ppd files not available !
-                                if (Directory.Exists(Path.Combine(destPath, dir0.Name, CCommonConstants.strArch32bit)))
+                                if (Directory.Exists(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArch32bit)))
                                 {
                                     CreateFolder(Path.Combine(specificLangFolderPath,
                                         dir0.Name, CCommonConstants.strArch64bit));
 
-                                    CopyFiles(Path.Combine(destPath, dir0.Name, CCommonConstants.strArch32bit),
+                                    CopyFiles(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArch32bit),
                                         Path.Combine(specificLangFolderPath,
                                         dir0.Name, CCommonConstants.strArch64bit));
                                 }
                                 //copy XP / 2003x32bit ppd files into xp,2003 64bit !
-                                else if (Directory.Exists(Path.Combine(destPath, dir0.Name,
+                                else if (Directory.Exists(Path.Combine(srcPath, dir0.Name,
                                     CCommonConstants.strArch2kXPVista)))
                                 {
                                     CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchXPVistax64));
 
-                                    CopyFiles(Path.Combine(destPath, dir0.Name, CCommonConstants.strArch2kXPVista),
+                                    CopyFiles(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArch2kXPVista),
                                         Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchXPVistax64));
                                 }
                                 //copy vista32 bit ppd files into xp,2003 64bit !
-                                else if (Directory.Exists(Path.Combine(destPath, dir0.Name,
+                                else if (Directory.Exists(Path.Combine(srcPath, dir0.Name,
                                     CCommonConstants.strArchVista32)))
                                 {
                                     CreateFolder(Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchVista64));
 
-                                    CopyFiles(Path.Combine(destPath, dir0.Name, CCommonConstants.strArchVista32),
+                                    CopyFiles(Path.Combine(srcPath, dir0.Name, CCommonConstants.strArchVista32),
                                         Path.Combine(specificLangFolderPath, dir0.Name,
                                         CCommonConstants.strArchVista64));
                                 }
@@ -608,7 +606,7 @@ namespace InstallerBuildTool
                         if (CCommonConstants.strPrinter != tempModuleName &&
                             CCommonConstants.strPrnScanner != tempModuleName
                             && CCommonConstants.strPrnPDLScanner != tempModuleName)
-                            CopyDirectory(Path.Combine(destPath, dir0.Name),
+                            CopyDirectory(Path.Combine(srcPath, dir0.Name),
                                 Path.Combine(specificLangFolderPath, dir0.Name));
                     }
                 }
@@ -988,7 +986,7 @@ namespace InstallerBuildTool
         /// <param name="rootPath"></param>
         private static void UpdateSetupINIFile(string rootPath, string languageName, string moduleName, int langCount)
         {
-            StringBuilder stringBuilder = new StringBuilder(256);
+            StringBuilder stringBuilder = new StringBuilder(CCommonConstants.iniSecModelBufSize);
 
             bool bLangStatus = false;
 
@@ -1008,7 +1006,7 @@ namespace InstallerBuildTool
 
                     // A key1 entry means the file lists at least two languages, key0 and key1.
                     NativeMethods.GetPrivateProfileString(CCommonConstants.strsecLanguages, "key1",
-                           "", stringBuilder, 256, file);
+                           "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                     // The multi-language path applies to single packages with several languages,
                     // or to smon files that already list more than one language.
@@ -1028,35 +1026,35 @@ namespace InstallerBuildTool
                         NativeMethods.GetPrivateProfileSectionNames(bSectionData, bSectionData.Length, file);
 
                         string strSectionName = Encoding.Unicode.GetString(bSectionData);
-                        string[] strLanguages = strSectionName.Split('\0');
+                        string[] sectionNames = strSectionName.Split('\0');
 
-                        foreach (string tempLanguage0 in strLanguages)
+                        foreach (string sectionName in sectionNames)
                         {
                             WaitProcess();
 
                             if (IsCancel)
                                 break;
 
-                            if (CCommonConstants.strkeyStartUp == tempLanguage0)
+                            if (CCommonConstants.strkeyStartUp == sectionName)
                             {
                                 // Only the StartUp section gets its language-dialog key set to Y.
-                                NativeMethods.WritePrivateProfileString(tempLanguage0, CCommonConstants.strkeyEnableLangDlg,
+                                NativeMethods.WritePrivateProfileString(sectionName, CCommonConstants.strkeyEnableLangDlg,
                                 "Y", file);
                             }
                         }
 
                         if (string.Compare(CCommonConstants.strSmon, moduleName, true) == 0)
                         {
-                            // The indexer throws for a name missing from LanguagesIdDirectory, so
+                            // The indexer throws for a name missing from LanguagesIdDictionary, so
                             // smon builds only accept listed language names.
                             NativeMethods.WritePrivateProfileString(CCommonConstants.strsecLanguages,
-                                CCommonConstants.strkeyDefault, LanguagesIdDirectory[languageName], file);
+                                CCommonConstants.strkeyDefault, LanguagesIdDictionary[languageName], file);
                         }
                     }
                     else
                     {
                         NativeMethods.GetPrivateProfileString(CCommonConstants.strsecLanguages, "Count",
-                               "", stringBuilder, 256, file);
+                               "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                         string strLangID = string.Empty;
 
@@ -1090,7 +1088,7 @@ namespace InstallerBuildTool
                         // The language dialog key is blanked for single-language trees whenever it
                         // has a value.
                         int nStatus = NativeMethods.GetPrivateProfileString(CCommonConstants.strkeyStartUp, CCommonConstants.strkeyEnableLangDlg,
-                                   "", stringBuilder, 256, file);
+                                   "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                         if (string.Empty != stringBuilder.ToString() || nStatus != 0)
                         {
@@ -1112,13 +1110,13 @@ namespace InstallerBuildTool
         {
             // TryGetValue leaves tmpLanguageID null for an unknown name, so the next line falls
             // back to 0x0009.
-            LanguagesIdDirectory.TryGetValue(languageName, out tmpLanguageID);
+            LanguagesIdDictionary.TryGetValue(languageName, out tmpLanguageID);
 
             if (tmpLanguageID == null)
                 tmpLanguageID = "0x0009";
 
             int nCount = 0;
-            StringBuilder stringBuilder = new StringBuilder(256);
+            StringBuilder stringBuilder = new StringBuilder(CCommonConstants.iniSecModelBufSize);
 
             // Scans key0, key1, key2… in the Languages section until one is empty or equals the
             // wanted id. nCount only grows from 0, so the loop ends only at a match or an empty
@@ -1126,7 +1124,7 @@ namespace InstallerBuildTool
             while (nCount >= 0)
             {
                 NativeMethods.GetPrivateProfileString(CCommonConstants.strsecLanguages, "key" + nCount,
-                        "", stringBuilder, 256, file);
+                        "", stringBuilder, CCommonConstants.iniSecModelBufSize, file);
 
                 if (string.Empty != stringBuilder.ToString())
                 {
@@ -1171,16 +1169,16 @@ namespace InstallerBuildTool
                     NativeMethods.GetPrivateProfileSectionNames(bSectionData, bSectionData.Length, file);
 
                     string strSectionName = Encoding.Unicode.GetString(bSectionData);
-                    string[] strLanguages = strSectionName.Split('\0');
+                    string[] sectionNames = strSectionName.Split('\0');
 
-                    foreach (string tempLanguage0 in strLanguages)
+                    foreach (string sectionName in sectionNames)
                     {
                         WaitProcess();
 
                         if (IsCancel)
                             break;
 
-                        if (CCommonConstants.secSupportOS == tempLanguage0)
+                        if (CCommonConstants.secSupportOS == sectionName)
                         {
                             // A 32-bit tree gets every x64 OS key set to an empty value. The keys
                             // remain in the file.
@@ -1297,13 +1295,13 @@ namespace InstallerBuildTool
                     return;
 
                 //get the language section
-                StringBuilder sbLanguage = new StringBuilder(256);
+                StringBuilder sbLanguage = new StringBuilder(CCommonConstants.iniSecModelBufSize);
 
                 // GetPrivateProfileString returns the number of characters copied. A missing key
                 // gives 0 with the empty default, which marks the end of the numbered driver
                 // sections.
                 if (NativeMethods.GetPrivateProfileString(CCommonConstants.secDriver + index,
-                    CCommonConstants.iniKeyLanguage, string.Empty, sbLanguage, 256, configPath) == 0)
+                    CCommonConstants.iniKeyLanguage, string.Empty, sbLanguage, CCommonConstants.iniSecModelBufSize, configPath) == 0)
                 {
                     break; //end of reading config file
                 }
