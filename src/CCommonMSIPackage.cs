@@ -222,7 +222,7 @@ namespace InstallerBuildTool
                 else
                 {
                     CreateMSI(); //To create MSI
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                     }

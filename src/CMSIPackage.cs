@@ -34,9 +34,9 @@ namespace InstallerBuildTool
         protected string tempSelectedArchitecture = string.Empty;
         protected string SelectedEmulation = string.Empty;
         protected int emuCount = 0;
-        protected bool ppdCount = false;
+        protected bool ppdFolderFound = false;
         // True when the last CreateMSI produced the .msi
-        protected bool bProcessCheck = false;
+        protected bool packageCreated = false;
         // Cleared by the subclasses when one run builds a 32 bit and a 64 bit package
         protected bool IsSingleArch = true;
 
@@ -222,7 +222,7 @@ namespace InstallerBuildTool
                 }
                 if (CCommonConstants.dirPPD == LastName(emuDir))
                 {
-                    ppdCount = true;
+                    ppdFolderFound = true;
                 }
                 emuCount++;
                 AddFolderTree(emuDir, langId, archName);
@@ -335,7 +335,7 @@ namespace InstallerBuildTool
         /// Builds the .msi: candle compiles the project's sources, light links them
         protected void CreateMSI()
         {
-            bProcessCheck = false;
+            packageCreated = false;
             CCommonLanguageBaseInstaller.WaitProcess();
             if (IsCancelled)
             {
@@ -359,7 +359,7 @@ namespace InstallerBuildTool
                     sources += " \"" + buildDir + "\\" + compile.GetAttribute("Include") + "\"";
                     objects += " \"" + buildDir + "\\obj\\" + Path.GetFileNameWithoutExtension(compile.GetAttribute("Include")) + ".wixobj\"";
                 }
-                bProcessCheck = RunWixTool(wixBinDir + "\\candle.exe", "-nologo -out \"" + buildDir + "\\obj\\\\\"" + sources) &&
+                packageCreated = RunWixTool(wixBinDir + "\\candle.exe", "-nologo -out \"" + buildDir + "\\obj\\\\\"" + sources) &&
                                 RunWixTool(wixBinDir + "\\light.exe", "-nologo -out \"" + msiFile + "\"" + objects) &&
                                 File.Exists(msiFile);
             }
@@ -367,7 +367,7 @@ namespace InstallerBuildTool
             {
                 CLogger.ReportToLogFile("CreateMSI: " + ex.Message);
             }
-            if (!bProcessCheck)
+            if (!packageCreated)
             {
                 CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelStatusFailure + "\n" + CCommonConstants.strLabelPackageFailure;
             }

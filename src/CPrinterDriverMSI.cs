@@ -174,7 +174,7 @@ namespace InstallerBuildTool
                     else
                     {
                         CreateMSI();
-                        if (bProcessCheck)
+                        if (packageCreated)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         }

@@ -139,7 +139,7 @@ namespace InstallerBuildTool
                                 AddDirectoryInWxs(rootDirPath + "\\" + strModule, strParentDir);
                                 UpdateFilesDataInWxs(rootDirPath + "\\" + strModule, strModule);
                                 rootDirPath = rootDirPath + "\\" + strModule;
-                                ppdCount = false;
+                                ppdFolderFound = false;
                                 UpdateCommonFolderFiles(rootDirPath, strModule);
 
                                 // The printer language folder is keyed by the language alone. The
@@ -197,7 +197,7 @@ namespace InstallerBuildTool
                         }
 
                         CreateMSI();
-                        if (bProcessCheck)
+                        if (packageCreated)
                         {
                             CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                         }

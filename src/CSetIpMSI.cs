@@ -151,7 +151,7 @@ namespace InstallerBuildTool
                     CreateMSI();
                     // The success message is set only when the build process check passes; a
                     // failure message set earlier stays otherwise.
-                    if (bProcessCheck)
+                    if (packageCreated)
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                 }
             }

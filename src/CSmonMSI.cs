@@ -181,7 +181,7 @@ namespace InstallerBuildTool
                 else
                 {
                     CreateMSI();
-                    if (bProcessCheck)
+                    if (packageCreated)
                     {
                         CCommonConstants.strLabelPackageStatusMsg = CCommonConstants.strLabelSuccessMessage;
                     }
