@@ -784,7 +784,7 @@ namespace InstallerBuildTool
                             ControlsEnableDisable(false);
                             this.UseWaitCursor = true;
                             InitializeBackgroundWorker();
-                            backgroundWrkerBuildTool.RunWorkerAsync();
+                            backgroundWorkerBuildTool.RunWorkerAsync();
                         }
                         else
                         {
@@ -833,7 +833,7 @@ namespace InstallerBuildTool
                             ControlsEnableDisable(false);
                             this.UseWaitCursor = true;
                             InitializeBackgroundWorker();
-                            backgroundWrkerBuildTool.RunWorkerAsync();
+                            backgroundWorkerBuildTool.RunWorkerAsync();
                         }
                         else
                         {
@@ -889,7 +889,7 @@ namespace InstallerBuildTool
                                 ControlsEnableDisable(false);
                                 this.UseWaitCursor = true;
                                 InitializeBackgroundWorker();
-                                backgroundWrkerBuildTool.RunWorkerAsync();
+                                backgroundWorkerBuildTool.RunWorkerAsync();
                             }
                             else
                             {

@@ -554,17 +554,17 @@ namespace InstallerBuildTool
         /// </summary>
         private void btn_Exit_Click(object sender, EventArgs e)
         {
-            if (backgroundWrkerBuildTool != null && backgroundWrkerBuildTool.IsBusy)
+            if (backgroundWorkerBuildTool != null && backgroundWorkerBuildTool.IsBusy)
             {
-                if (backgroundWrkerBuildTool.IsBusy)
+                if (backgroundWorkerBuildTool.IsBusy)
                 {
                     insBuild.WaitObjects(true);
                     DialogResult DiaResult = MessageBox.Show(this, CCommonConstants.strExitMsg, CCommonConstants.strWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                     if (DiaResult == DialogResult.Yes)
                     {
-                        if (backgroundWrkerBuildTool != null)
+                        if (backgroundWorkerBuildTool != null)
                         {
-                            backgroundWrkerBuildTool.CancelAsync();
+                            backgroundWorkerBuildTool.CancelAsync();
                         }
                         insBuild.DeleteObjects();
                     }

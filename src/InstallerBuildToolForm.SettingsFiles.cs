@@ -196,7 +196,7 @@ namespace InstallerBuildTool
             try
             {
                 // Closing only needs confirmation while the background build is running.
-                if (backgroundWrkerBuildTool != null && backgroundWrkerBuildTool.IsBusy)
+                if (backgroundWorkerBuildTool != null && backgroundWorkerBuildTool.IsBusy)
                 {
                     DialogResult tempObj = MessageBox.Show(this, CCommonConstants.strExitMsg, CCommonConstants.strWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 
@@ -206,13 +206,13 @@ namespace InstallerBuildTool
                         insBuild.DeleteObjects();
                         // to register in log file 
                         closeReason = e.CloseReason.ToString();
-                        if (null != backgroundWrkerBuildTool)
+                        if (null != backgroundWorkerBuildTool)
                         {
                             // The close is cancelled even after the user answers Yes. The form
                             // stays open until the worker finishes cancelling, and closeReason is
                             // kept for the FormClosed log.
                             e.Cancel = true;
-                            backgroundWrkerBuildTool.CancelAsync();
+                            backgroundWorkerBuildTool.CancelAsync();
                         }
                     }
                     else

@@ -82,7 +82,7 @@ namespace InstallerBuildTool
         #endregion
 
         #region BackGroundWorker objects declarations
-        private BackgroundWorker backgroundWrkerBuildTool;
+        private BackgroundWorker backgroundWorkerBuildTool;
         #endregion
 
         #region Logger object declaration
@@ -216,13 +216,13 @@ namespace InstallerBuildTool
             Thread.Sleep(100);
             // a cancel left by an earlier build (Exit or close answered Yes) is not carried into this one
             CCommonLanguageBaseInstaller.IsCancel = false;
-            backgroundWrkerBuildTool = new BackgroundWorker();
-            backgroundWrkerBuildTool.WorkerReportsProgress = true;
-            backgroundWrkerBuildTool.WorkerSupportsCancellation = true;
+            backgroundWorkerBuildTool = new BackgroundWorker();
+            backgroundWorkerBuildTool.WorkerReportsProgress = true;
+            backgroundWorkerBuildTool.WorkerSupportsCancellation = true;
             //Assign handle for DoWork
-            backgroundWrkerBuildTool.DoWork += new DoWorkEventHandler(backgroundWorkerBuildTool_DoWork);
-            backgroundWrkerBuildTool.ProgressChanged += new ProgressChangedEventHandler(backgroundWorkerBuildTool_ProgressChanged);
-            backgroundWrkerBuildTool.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorkerBuildTool_RunWorkerCompleted);
+            backgroundWorkerBuildTool.DoWork += new DoWorkEventHandler(backgroundWorkerBuildTool_DoWork);
+            backgroundWorkerBuildTool.ProgressChanged += new ProgressChangedEventHandler(backgroundWorkerBuildTool_ProgressChanged);
+            backgroundWorkerBuildTool.RunWorkerCompleted += new RunWorkerCompletedEventHandler(backgroundWorkerBuildTool_RunWorkerCompleted);
         }
         #endregion
 
@@ -241,7 +241,7 @@ namespace InstallerBuildTool
                 GeneratePackage();
                 // Cancellation is checked only after GeneratePackage returns, so a cancel request
                 // never interrupts a build that is already running.
-                if (backgroundWrkerBuildTool.CancellationPending)
+                if (backgroundWorkerBuildTool.CancellationPending)
                     e.Cancel = true;
 
             }
@@ -316,8 +316,8 @@ namespace InstallerBuildTool
             }
             // The worker is disposed and set to null after each run, so InitializeBackgroundWorker
             // must run again before the next generate.
-            backgroundWrkerBuildTool.Dispose();
-            backgroundWrkerBuildTool = null;
+            backgroundWorkerBuildTool.Dispose();
+            backgroundWorkerBuildTool = null;
             this.UseWaitCursor = false;
             // These controls are enabled again after every run, whether it succeeded, failed or
             // was cancelled.
@@ -391,7 +391,7 @@ namespace InstallerBuildTool
             if (bSilent)
             {
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
-                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
+                backgroundWorkerBuildTool.ReportProgress(1, progressbarStatusMessage);
 
                 // The two printer-scanner modules skip writing the config data in silent mode. All
                 // other modules write it before the build starts.
@@ -411,7 +411,7 @@ namespace InstallerBuildTool
             if (packageData.SelectedOutputType == CCommonConstants.strGeneratePackage)
             {
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
-                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
+                backgroundWorkerBuildTool.ReportProgress(1, progressbarStatusMessage);
 
                 CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(packageData.DriverPath, packageData.OutputFolderPath, packageData.ModuleName,
                                                                          packageData.SelectedLanguagesList, packageData.SelectedArchitecture, bSilent, packageData.SinglePkg, packageData.SelectedOutputType,
@@ -430,20 +430,20 @@ namespace InstallerBuildTool
                 progressbarStatusMessage = string.Format(CCommonConstants.strInstallerProgressMsg, packageData.ModuleName);
                 // Progress values are fixed numbers rather than a real percentage, because the
                 // dialog shows only the message text.
-                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
+                backgroundWorkerBuildTool.ReportProgress(1, progressbarStatusMessage);
                 insBuild.GenerateCDImage(SettingsDialogForm.DriverInfoData);
             }
             else if (packageData.SelectedOutputType == CCommonConstants.strGeneratePackageInstaller)
             {
                 progressbarStatusMessage = string.Format(CCommonConstants.strInstallerProgressMsg, packageData.ModuleName);
-                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
+                backgroundWorkerBuildTool.ReportProgress(1, progressbarStatusMessage);
                 insBuild.GenerateCDImage(SettingsDialogForm.DriverInfoData);
                 //update destination driver path after creating CD image to generate package
                 string softwareFolderPath = packageData.DriverPath;
                 packageData.DriverPath = Path.Combine(commonImageData.DestinationPath, CCommonConstants.dirSharpDriverInstaller);
 
                 progressbarStatusMessage = CCommonConstants.strInitProgressMsg;
-                backgroundWrkerBuildTool.ReportProgress(1, progressbarStatusMessage);
+                backgroundWorkerBuildTool.ReportProgress(1, progressbarStatusMessage);
                 CCommonLanguageBaseInstaller.CreateEachLanguageInstaller(packageData.DriverPath, packageData.OutputFolderPath, packageData.ModuleName, 
                                                         packageData.SelectedLanguagesList, packageData.SelectedArchitecture, bSilent, packageData.SinglePkg,
                                                         packageData.SelectedOutputType, SettingsDialogForm.DriverInfoData);
@@ -458,7 +458,7 @@ namespace InstallerBuildTool
             progressbarStatusMessage = CCommonConstants.strLabelPackageStatusMsg;
             // A final report is sent so the dialog shows the finished message before the
             // completion handler closes it.
-            backgroundWrkerBuildTool.ReportProgress(10, progressbarStatusMessage);
+            backgroundWorkerBuildTool.ReportProgress(10, progressbarStatusMessage);
         }
         #endregion
 
@@ -468,7 +468,7 @@ namespace InstallerBuildTool
             // This runs on the worker thread for each language CPackage handles. It sets the
             // message first so the ProgressChanged handler shows the current language.
             progressbarStatusMessage = string.Format(CCommonConstants.strPackageProgressMsg, languageName);
-            backgroundWrkerBuildTool.ReportProgress(10, progressbarStatusMessage);
+            backgroundWorkerBuildTool.ReportProgress(10, progressbarStatusMessage);
         }
 
         /// <summary>

@@ -92,7 +92,7 @@ namespace InstallerBuildTool.Tests
         {
             Call(form, "btn_GeneratePackage_Click", null, EventArgs.Empty);
             DateTime end = DateTime.Now.AddMinutes(2);
-            while (Get<BackgroundWorker>("backgroundWrkerBuildTool") != null && DateTime.Now < end)
+            while (Get<BackgroundWorker>("backgroundWorkerBuildTool") != null && DateTime.Now < end)
             {
                 Application.DoEvents();
                 Thread.Sleep(10);
@@ -224,7 +224,7 @@ namespace InstallerBuildTool.Tests
         {
             Start(string.Format(LastRun, output));
             // an idle worker, as left by a completion handler that threw before dropping it
-            typeof(InstallerBuildToolForm).GetField("backgroundWrkerBuildTool", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new BackgroundWorker());
+            typeof(InstallerBuildToolForm).GetField("backgroundWorkerBuildTool", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(form, new BackgroundWorker());
 
             Call(form, "btn_Exit_Click", null, EventArgs.Empty);
 
