@@ -58,7 +58,7 @@ namespace InstallerBuildTool
                         // under the same key. Both dictionaries must be non-empty, yet that does
                         // not guarantee the key exists, so a missing key throws here.
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList());
                     }
                     else if (CCommonConstants.strGenerateInstaller == cmb_OutputType.SelectedItem.ToString())
                     {
@@ -74,7 +74,7 @@ namespace InstallerBuildTool
                         grp_Select_Architecture.Enabled = true;
 
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strPrnScanner)
@@ -85,7 +85,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["6"].Intersect(ModuleSystemType["6"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["6"].Intersect(ModuleSystemType["6"]).ToList());
                     }
 
                     // This scanner variant takes OEM names, executables and other lookups from the
@@ -104,7 +104,7 @@ namespace InstallerBuildTool
                         grp_Select_Architecture.Enabled = true;
 
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList());
                     }
                     else if (CCommonConstants.strGenerateInstaller == cmb_OutputType.SelectedItem.ToString())
                     {
@@ -120,7 +120,7 @@ namespace InstallerBuildTool
                         grp_Select_Architecture.Enabled = true;
 
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList());
                     }
 
                 }
@@ -132,7 +132,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["3"].Intersect(ModuleSystemType["3"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["3"].Intersect(ModuleSystemType["3"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strBtnManager)
@@ -147,7 +147,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["4"].Intersect(ModuleSystemType["4"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["4"].Intersect(ModuleSystemType["4"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strSmon)
@@ -164,7 +164,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["5"].Intersect(ModuleSystemType["5"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["5"].Intersect(ModuleSystemType["5"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strSetIp)
@@ -175,7 +175,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["7"].Intersect(ModuleSystemType["7"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["7"].Intersect(ModuleSystemType["7"]).ToList());
 
                         // The executable choice is cleared here so that the check further down,
                         // which runs only when the list is non-empty and lacks this name, can pick
@@ -191,7 +191,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["8"].Intersect(ModuleSystemType["8"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["8"].Intersect(ModuleSystemType["8"]).ToList());
                     }
 
                     // Same as the printer-scanner branch: lookups go through the printer layout.
