@@ -130,16 +130,16 @@ namespace InstallerBuildTool
                 CCommonConstants.strWin10x64,
                 CCommonConstants.strWin2016x64
             };
-            foreach (string ss in OSList)
+            foreach (string os in OSList)
             {
                 // SupportOS is either empty, which leaves every item unchecked, or must hold a key
                 // for every entry of OSList, since the indexer throws on a missing key.
                 if (imageData.SupportOS.Count != 0)
-                    chkLst_OS_Support.Items.Add(ss, imageData.SupportOS[ss]);
+                    chkLst_OS_Support.Items.Add(os, imageData.SupportOS[os]);
                 else
-                    chkLst_OS_Support.Items.Add(ss);
+                    chkLst_OS_Support.Items.Add(os);
                 // Every listed OS starts as false, so the map has a key for each display entry.
-                osDictionaryList.Add(ss, false);
+                osDictionaryList.Add(os, false);
             }
 
             #endregion
@@ -179,28 +179,28 @@ namespace InstallerBuildTool
                 if (System.IO.File.Exists((CCommonConstants.GetApplicationPath() + "\\" + CCommonConstants.strBuildToolSettingsXml)))
                 {
                     //read all the settings from the configuration file and fill the UI settings
-                    XMLDataParameters xml1 = new XMLDataParameters();
-                    xml1.LoadXml(CCommonConstants.GetApplicationPath() + "\\" + CCommonConstants.strBuildToolSettingsXml);
-                    if (xml1.QueryExists(CCommonConstants.cmdxmlInstallerSettings))
+                    XMLDataParameters xmlData = new XMLDataParameters();
+                    xmlData.LoadXml(CCommonConstants.GetApplicationPath() + "\\" + CCommonConstants.strBuildToolSettingsXml);
+                    if (xmlData.QueryExists(CCommonConstants.cmdxmlInstallerSettings))
                     {
-                        txt_CompanyName.Text = xml1.QueryString(CCommonConstants.cmdxmlCompanyName);
-                        txt_SiiFileName.Text = xml1.QueryString(CCommonConstants.cmdxmlSiiFileName);
-                        txt_StartMenuName.Text = xml1.QueryString(CCommonConstants.cmdxmlStartMenuName);
-                        chk_Network_Support.Checked = xml1.QueryBool(CCommonConstants.cmdxmlNetworkSupport);
+                        txt_CompanyName.Text = xmlData.QueryString(CCommonConstants.cmdxmlCompanyName);
+                        txt_SiiFileName.Text = xmlData.QueryString(CCommonConstants.cmdxmlSiiFileName);
+                        txt_StartMenuName.Text = xmlData.QueryString(CCommonConstants.cmdxmlStartMenuName);
+                        chk_Network_Support.Checked = xmlData.QueryBool(CCommonConstants.cmdxmlNetworkSupport);
                         // IPP, Font and Tandem are read only when enabled, so a disabled feature
                         // stays unchecked whatever the file says. Network and USB are always read.
                         if (chk_IppSupport.Enabled)
                         {
-                            chk_IppSupport.Checked = xml1.QueryBool(CCommonConstants.cmdxmlIppSupport);
+                            chk_IppSupport.Checked = xmlData.QueryBool(CCommonConstants.cmdxmlIppSupport);
                         }
                         if (chk_FontSupport.Enabled)
                         {
-                            chk_FontSupport.Checked = xml1.QueryBool(CCommonConstants.cmdxmlFontSupport);
+                            chk_FontSupport.Checked = xmlData.QueryBool(CCommonConstants.cmdxmlFontSupport);
                         }
-                        chk_UsbSupport.Checked = xml1.QueryBool(CCommonConstants.cmdxmlUsbSupport);
+                        chk_UsbSupport.Checked = xmlData.QueryBool(CCommonConstants.cmdxmlUsbSupport);
                         if (chk_TandemSupport.Enabled)
                         {
-                            chk_TandemSupport.Checked = xml1.QueryBool(CCommonConstants.cmdxmlTandemSupport);
+                            chk_TandemSupport.Checked = xmlData.QueryBool(CCommonConstants.cmdxmlTandemSupport);
                         }
                         // A box that already held the file's value raised no CheckedChanged, and a
                         // disabled one stays unchecked, so imageData takes each flag from its box.
@@ -209,16 +209,16 @@ namespace InstallerBuildTool
                         imageData.UsbSupport = chk_UsbSupport.Checked;
                         imageData.TandemSupport = chk_TandemSupport.Checked;
                         imageData.FontSupport = chk_FontSupport.Checked;
-                        int count = xml1.QueryCount(CCommonConstants.cmdxmlOS);
+                        int count = xmlData.QueryCount(CCommonConstants.cmdxmlOS);
                         // Element positions in the query are 1-based, so the loop runs from 1 to
                         // count inclusive.
                         for (int i = 1; i <= count; i++)
                         {
-                            xml1.QueryCount(CCommonConstants.cmdxmlOS + "[" + i + "]");
+                            xmlData.QueryCount(CCommonConstants.cmdxmlOS + "[" + i + "]");
                             string[] attribFilter = { CCommonConstants.osAttributeName, CCommonConstants.osAttributeValue };
                             // The result holds the name first and then the value, in the order of
                             // attribFilter.
-                            string[] OSAttributes = xml1.QueryStringAttribute(CCommonConstants.cmdxmlOS + "[" + i + "]", attribFilter);
+                            string[] OSAttributes = xmlData.QueryStringAttribute(CCommonConstants.cmdxmlOS + "[" + i + "]", attribFilter);
                             string OSIndex = string.Empty;
                             string OSValue = OSAttributes[1];
 
@@ -373,14 +373,14 @@ namespace InstallerBuildTool
             // every listed OS with its current state.
             if (chkLst_OS_Support.Items.Count != 0)
             {
-                foreach (string ss in chkLst_OS_Support.Items)
+                foreach (string os in chkLst_OS_Support.Items)
                 {
-                    osDictionaryList[ss] = false;
+                    osDictionaryList[os] = false;
                 }
             }
-            foreach (string ss in chkLst_OS_Support.CheckedItems)
+            foreach (string os in chkLst_OS_Support.CheckedItems)
             {
-                osDictionaryList[ss] = true;
+                osDictionaryList[os] = true;
             }
             imageData.SupportOS = osDictionaryList;
         }
@@ -435,9 +435,9 @@ namespace InstallerBuildTool
                 chkLst_OS_Support.Focus();
             }
 
-            foreach (string sss in list)
+            foreach (string fieldName in list)
             {
-                messageText = messageText + "\t" + sss + "\n";
+                messageText = messageText + "\t" + fieldName + "\n";
             }
 
             return messageText;
@@ -658,14 +658,14 @@ namespace InstallerBuildTool
                 // longer section list is cut off. Names are separated by '\0', and the unused tail
                 // splits into empty entries.
                 string sections = System.Text.Encoding.Unicode.GetString(all);
-                string[] sssss = sections.Split('\0');
+                string[] sectionNames = sections.Split('\0');
 
-                foreach (string ss in sssss)
+                foreach (string sectionName in sectionNames)
                 {
                     // The empty check keeps an empty selected language from matching the empty
                     // trailing entries. If no section matches, the designer's English text stays
                     // in place.
-                    if ((ss != string.Empty) && (ss == SelectedLanguage))
+                    if ((sectionName != string.Empty) && (sectionName == SelectedLanguage))
                     {
                         // A key missing from the section returns the "" default and blanks that
                         // control. Values are cut to the 256-character buffer.
@@ -821,23 +821,23 @@ namespace InstallerBuildTool
             CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlUSBSupport, (chk_UsbSupport.Checked).ToString().ToLower());
             CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlTandemPrintSupport, (chk_TandemSupport.Checked).ToString().ToLower());
             CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlFontSupport, (chk_FontSupport.Checked).ToString().ToLower());
-            foreach (KeyValuePair<string, bool> keyvalue in imageData.SupportOS)
+            foreach (KeyValuePair<string, bool> supportedOS in imageData.SupportOS)
             {
-                foreach (KeyValuePair<string, string> keyvalue1 in x86OSLst)
+                foreach (KeyValuePair<string, string> osTableEntry in x86OSLst)
                 {
-                    if (keyvalue1.Value == keyvalue.Key)
+                    if (osTableEntry.Value == supportedOS.Key)
                     {
                         // Keys are rebuilt as "<name> x86" or "<name> x64", e.g. the Windows 7 x86
                         // entry becomes "Windows 7 x86", the same form FillDefaultSettings parses
                         // back. OS entries found in neither table are not written.
-                        CCommonConstants.tblInstallerSettings.Add((keyvalue1.Key + " x86"), (keyvalue.Value).ToString().ToLower());
+                        CCommonConstants.tblInstallerSettings.Add((osTableEntry.Key + " x86"), (supportedOS.Value).ToString().ToLower());
                     }
                 }
-                foreach (KeyValuePair<string, string> keyvalue1 in x64OSLst)
+                foreach (KeyValuePair<string, string> osTableEntry in x64OSLst)
                 {
-                    if (keyvalue1.Value == keyvalue.Key)
+                    if (osTableEntry.Value == supportedOS.Key)
                     {
-                        CCommonConstants.tblInstallerSettings.Add((keyvalue1.Key + " x64"), (keyvalue.Value).ToString().ToLower());
+                        CCommonConstants.tblInstallerSettings.Add((osTableEntry.Key + " x64"), (supportedOS.Value).ToString().ToLower());
                     }
                 }
             }
