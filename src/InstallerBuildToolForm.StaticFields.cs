@@ -8,13 +8,12 @@ namespace InstallerBuildTool
         //Flag to check NPD/EXE cratoin to hide/show the control.
         public static string strtblDisableControl = "DisableControl";
         /// <summary>
-        /// Key name used as a table lookup for the package output type, kept next to the matching
-        /// field so both are renamed together.
+        /// Key in the DisableControl section of Settings.tbl; a value of 1 locks the output type
+        /// combo.
         /// </summary>
         public static string strtblOutputType = "OutputType";
         /// <summary>
-        /// Starts true; nothing shown writes it, so any code that reads it sees true unless another
-        /// part of the form changes it.
+        /// Starts true, and nothing writes it.
         /// </summary>
         public static bool bPPD = true;
 
