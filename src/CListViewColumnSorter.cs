@@ -11,12 +11,12 @@ namespace InstallerBuildTool
         /// <summary>
         /// Specifies the column to be sorted
         /// </summary>
-        private int ColumnSort;
+        private int columnToSort;
 
         /// <summary>
         /// Specifies the order in which to sort (i.e. 'Ascending').
         /// </summary>
-        private SortOrder orderToColumn;
+        private SortOrder sortOrder;
 
         /// <summary>
         /// Case insensitive comparer object
@@ -32,11 +32,11 @@ namespace InstallerBuildTool
             // sub-item index for every item being sorted.
             set
             {
-                ColumnSort = value;
+                columnToSort = value;
             }
             get
             {
-                return ColumnSort;
+                return columnToSort;
             }
         }
 
@@ -48,11 +48,11 @@ namespace InstallerBuildTool
             // With SortOrder.None, Compare reports every pair as equal.
             set
             {
-                orderToColumn = value;
+                sortOrder = value;
             }
             get
             {
-                return orderToColumn;
+                return sortOrder;
             }
         }
 
@@ -62,10 +62,10 @@ namespace InstallerBuildTool
         public CListViewColumnSorter()
         {
             // Initialize the column to '0'.
-            ColumnSort = 0;
+            columnToSort = 0;
 
             // Initialize the sort order to 'none'.
-            orderToColumn = SortOrder.None;
+            sortOrder = SortOrder.None;
 
             // Initialize the CaseInsensitiveComparer object.
             ObjectCompare = new CaseInsensitiveComparer();
@@ -80,7 +80,7 @@ namespace InstallerBuildTool
         public int Compare(object x, object y)
         {
             // Compare the two items.
-            int compareResult = ObjectCompare.Compare(((ListViewItem)x).SubItems[ColumnSort].Text, ((ListViewItem)y).SubItems[ColumnSort].Text);
+            int compareResult = ObjectCompare.Compare(((ListViewItem)x).SubItems[columnToSort].Text, ((ListViewItem)y).SubItems[columnToSort].Text);
 
             // Calculate correct return value based on object comparison.
             if (ColumnSortOrder == SortOrder.Ascending)
