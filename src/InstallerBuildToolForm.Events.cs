@@ -467,14 +467,14 @@ namespace InstallerBuildTool
                 bool result;
                 txt_PackageName.Text = insBuild.CheckASCIICharacters(txt_PackageName.Text, out result);
 
-                char[] c = { '\\', '/', '*', '?', ':', '<', '>', '|', '%', '\"', '&', ';' };
-                if (insBuild.CheckInValidCharacters(txt_PackageName.Text, c) || result)
+                char[] invalidPkgChar = { '\\', '/', '*', '?', ':', '<', '>', '|', '%', '\"', '&', ';' };
+                if (insBuild.CheckInValidCharacters(txt_PackageName.Text, invalidPkgChar) || result)
                 {
                     string temp = txt_PackageName.Text;
                     int index;
                     // Removes every forbidden character one at a time. For example, "a/b:c"
                     // becomes "abc".
-                    while ((index = temp.IndexOfAny(c)) >= 0)
+                    while ((index = temp.IndexOfAny(invalidPkgChar)) >= 0)
                         temp = temp.Remove(index, 1);
 
                     tt.InitialDelay = 1000;

@@ -289,10 +289,10 @@ namespace InstallerBuildTool
         private void EnableSystemTypeForWebPackageFolders()
         {
             DirectoryInfo rootDir = new DirectoryInfo(rootDirPath);
-            DirectoryInfo[] getDirectories = rootDir.GetDirectories("*.*", SearchOption.AllDirectories);
+            DirectoryInfo[] directories = rootDir.GetDirectories("*.*", SearchOption.AllDirectories);
             extractedWebSupportSystemType = new List<string>();
             extractedSystemType = new Dictionary<string, List<string>>();
-            foreach (DirectoryInfo dir in getDirectories)
+            foreach (DirectoryInfo dir in directories)
             {
                 // A folder name counts only on an exact, case-sensitive match; a parent such as
                 // "x64_driver" does not.
@@ -466,20 +466,20 @@ namespace InstallerBuildTool
                 return;
             }
             DirectoryInfo rootDir = new DirectoryInfo(rootDirPath);
-            FileInfo[] getImageFiles = rootDir.GetFiles("*.exe", SearchOption.AllDirectories);
-            foreach (FileInfo imageFile in getImageFiles)
+            FileInfo[] exeFiles = rootDir.GetFiles("*.exe", SearchOption.AllDirectories);
+            foreach (FileInfo exeFile in exeFiles)
             {
-                if (!Installer32Check && imageFile.Name == "Installer32.exe")
+                if (!Installer32Check && exeFile.Name == "Installer32.exe")
                 {
                     Installer32Check = true;
                 }
                 else
-                    if (!Installer64Check && imageFile.Name == "Installer64.exe")
+                    if (!Installer64Check && exeFile.Name == "Installer64.exe")
                 {
                     Installer64Check = true;
                 }
                 else
-                    if (!Installer32Check && !Installer64Check && imageFile.Name == "Installer32.exe" && imageFile.Name == "Installer64.exe")
+                    if (!Installer32Check && !Installer64Check && exeFile.Name == "Installer32.exe" && exeFile.Name == "Installer64.exe")
                 {
                     Installer32Check = true;
                     Installer64Check = true;

@@ -308,11 +308,11 @@ namespace InstallerBuildTool
                 strModelSiiFilePath = strSiiFilePath;
             }
 
-            CInsGetModel iLstModels = new CInsGetModel();
+            CInsGetModel modelReader = new CInsGetModel();
             // The chosen path is kept in SiiFilePath so later steps read the same file the model
             // names came from.
             SiiFilePath = strModelSiiFilePath;
-            return iLstModels.GetModelNames(strModelSiiFilePath);
+            return modelReader.GetModelNames(strModelSiiFilePath);
         }
 
         private string GetIsSiiPath()

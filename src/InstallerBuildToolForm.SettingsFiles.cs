@@ -198,9 +198,9 @@ namespace InstallerBuildTool
                 // Closing only needs confirmation while the background build is running.
                 if (backgroundWorkerBuildTool != null && backgroundWorkerBuildTool.IsBusy)
                 {
-                    DialogResult tempObj = MessageBox.Show(this, CCommonConstants.strExitMsg, CCommonConstants.strWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
+                    DialogResult answer = MessageBox.Show(this, CCommonConstants.strExitMsg, CCommonConstants.strWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
 
-                    if (tempObj == DialogResult.Yes)
+                    if (answer == DialogResult.Yes)
                     {
                         // Build objects are cleaned up before the worker is asked to stop.
                         insBuild.DeleteObjects();
@@ -222,10 +222,10 @@ namespace InstallerBuildTool
                     }
                 }
             }
-            catch (Exception obj)
+            catch (Exception exception)
             {
-                MessageBox.Show(obj.StackTrace.ToString());
-                CLogger.ReportToLogFile(obj.StackTrace.ToString());
+                MessageBox.Show(exception.StackTrace.ToString());
+                CLogger.ReportToLogFile(exception.StackTrace.ToString());
             }
         }
 

@@ -41,8 +41,8 @@ namespace InstallerBuildTool
                 // The API returns names separated by nulls, with a double null at the end.
                 // Trimming the nulls before splitting stops empty entries at the ends. Example:
                 // "A\0B\0\0" gives "A" and "B".
-                String[] tmp = Encoding.Unicode.GetString(buffer).Trim('\0').Split('\0');
-                foreach (String strSection in tmp)
+                String[] sectionNames = Encoding.Unicode.GetString(buffer).Trim('\0').Split('\0');
+                foreach (String strSection in sectionNames)
                 {
                     if (strSection != String.Empty)
                     {
@@ -321,13 +321,13 @@ namespace InstallerBuildTool
             {
                 String strTmpCompanyName = txt_CompanyName.Text;
                 //if invalid char found, then remove it.
-                int len = strTmpCompanyName.IndexOfAny(invalidCmpnyChar);
+                int index = strTmpCompanyName.IndexOfAny(invalidCmpnyChar);
                 // Each match is removed and the search starts again. Example: "A&B.C" becomes
                 // "ABC".
-                while (len >= 0)
+                while (index >= 0)
                 {
-                    strTmpCompanyName = strTmpCompanyName.Remove(len, 1);
-                    len = strTmpCompanyName.IndexOfAny(invalidCmpnyChar);
+                    strTmpCompanyName = strTmpCompanyName.Remove(index, 1);
+                    index = strTmpCompanyName.IndexOfAny(invalidCmpnyChar);
                 }
                 Tooltip_Information.InitialDelay = 1000;
                 Tooltip_Information.SetToolTip(txt_CompanyName, "");
@@ -428,11 +428,11 @@ namespace InstallerBuildTool
                 {
                     String strTmpSeriesName = txt_SeriesName.Text;
                     //if invalid char found, then remove it.
-                    int len = strTmpSeriesName.IndexOfAny(invalidPkgChar);
-                    while (len >= 0)
+                    int index = strTmpSeriesName.IndexOfAny(invalidPkgChar);
+                    while (index >= 0)
                     {
-                        strTmpSeriesName = strTmpSeriesName.Remove(len, 1);
-                        len = strTmpSeriesName.IndexOfAny(invalidPkgChar);
+                        strTmpSeriesName = strTmpSeriesName.Remove(index, 1);
+                        index = strTmpSeriesName.IndexOfAny(invalidPkgChar);
                     }
                     Tooltip_Information.InitialDelay = 1000;
                     Tooltip_Information.SetToolTip(txt_SeriesName, "");
@@ -515,11 +515,11 @@ namespace InstallerBuildTool
                 {
                     String strTmpPkgVersion = txt_Package_Version.Text;
                     //if invalid char found, then remove it.
-                    int len = strTmpPkgVersion.IndexOfAny(invalidPkgChar);
-                    while (len >= 0)
+                    int index = strTmpPkgVersion.IndexOfAny(invalidPkgChar);
+                    while (index >= 0)
                     {
-                        strTmpPkgVersion = strTmpPkgVersion.Remove(len, 1);
-                        len = strTmpPkgVersion.IndexOfAny(invalidPkgChar);
+                        strTmpPkgVersion = strTmpPkgVersion.Remove(index, 1);
+                        index = strTmpPkgVersion.IndexOfAny(invalidPkgChar);
                     }
                     Tooltip_Information.InitialDelay = 1000;
                     Tooltip_Information.SetToolTip(txt_Package_Version, "");

@@ -479,13 +479,13 @@ namespace InstallerBuildTool
         /// </summary>
         void insBuild_isFileExist(bool isexist)
         {
-            MethodInvoker UI = null;
+            MethodInvoker showOverwriteDialog = null;
 
             try
             {
-                if (UI == null)
+                if (showOverwriteDialog == null)
                 {
-                    UI = () =>
+                    showOverwriteDialog = () =>
                     {
                         using (OverwriteConfirmationForm ow = new OverwriteConfirmationForm())
                         {
@@ -497,7 +497,7 @@ namespace InstallerBuildTool
                         }
                     };
                 }
-                this.Invoke(UI);
+                this.Invoke(showOverwriteDialog);
             }
             catch (Exception)
             { }

@@ -652,12 +652,12 @@ namespace InstallerBuildTool
                                   filename);
                 string SelectedLanguage = language.ToString();
                 CLogger.ReportToLogFile("Selected language: " + SelectedLanguage);
-                byte[] all = new byte[3500];
-                NativeMethods.GetPrivateProfileSectionNames(all, all.Length, filename);
+                byte[] buffer = new byte[3500];
+                NativeMethods.GetPrivateProfileSectionNames(buffer, buffer.Length, filename);
                 // The buffer is read as UTF-16, so 3500 bytes hold at most 1750 characters and a
                 // longer section list is cut off. Names are separated by '\0', and the unused tail
                 // splits into empty entries.
-                string sections = System.Text.Encoding.Unicode.GetString(all);
+                string sections = System.Text.Encoding.Unicode.GetString(buffer);
                 string[] sectionNames = sections.Split('\0');
 
                 foreach (string sectionName in sectionNames)
