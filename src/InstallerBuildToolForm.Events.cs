@@ -230,10 +230,10 @@ namespace InstallerBuildTool
 
                 // The OEM name is looked up with ModuleName, which may be the printer alias, and
                 // not with the selected module.
-                insBuild.GetOemName(DriverPath, ModuleName, out tempCompanyName);
+                insBuild.GetOemName(DriverPath, ModuleName, out oemName);
 
-                installationSettingsData.OemName = tempCompanyName;
-                CCommonConstants.oemName = tempCompanyName;
+                installationSettingsData.OemName = oemName;
+                CCommonConstants.oemName = oemName;
                 commonImageData.SourcePath = DriverPath;
 
                 packageData.DriverPath = DriverPath;
@@ -436,7 +436,7 @@ namespace InstallerBuildTool
                     // while the form is hidden or disabled does not wipe the state.
                     if (txt_DriverPath.Focus())
                     {
-                        tempDriverPath = String.Empty;
+                        lastLoadedDriverPath = String.Empty;
                         lbl_Status.Text = CCommonConstants.strLabelMessage1;
                         ClearUISettings();
                         ControlsEnableDisable(false);

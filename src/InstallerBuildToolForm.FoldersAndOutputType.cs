@@ -66,10 +66,9 @@ namespace InstallerBuildTool
                     return;
                 }
                 txt_DriverPath.Text = selectedPath;
-                // tempDriverPath records the last path loaded, which lets the Leave handler skip a
-                // reload when the text has not changed.
+                // lastLoadedDriverPath lets the Leave handler skip a reload when the text has not changed.
                 rootDirPath = txt_DriverPath.Text;
-                tempDriverPath = txt_DriverPath.Text;
+                lastLoadedDriverPath = txt_DriverPath.Text;
 
                 if (Directory.Exists(rootDirPath))
                 {
@@ -209,9 +208,9 @@ namespace InstallerBuildTool
             {
                 if (string.Empty != txt_DriverPath.Text)
                 {
-                    if (tempDriverPath != txt_DriverPath.Text)
+                    if (lastLoadedDriverPath != txt_DriverPath.Text)
                     {
-                        tempDriverPath = txt_DriverPath.Text;
+                        lastLoadedDriverPath = txt_DriverPath.Text;
                         ClearUISettings();
                         IstoLoadDefaultSettings = false;
                         FillUISettings(txt_DriverPath.Text);
@@ -616,12 +615,12 @@ namespace InstallerBuildTool
                     {
                         cmb_DriverModule.Items.Clear();
                     }
-                    if (tempOutputTypeModule.ContainsKey("1"))
+                    if (OutputTypeModuleNames.ContainsKey("1"))
                     {
                         // Restricts modules to those allowed for this output type, matched without
                         // regard to case. For example, {"Printer","Scanner"} ∩ {"printer"} gives
                         // {"Printer"}.
-                        List<string> tempModuleList = moduleList.Intersect(tempOutputTypeModule["1"], StringComparer.InvariantCultureIgnoreCase).ToList();
+                        List<string> tempModuleList = moduleList.Intersect(OutputTypeModuleNames["1"], StringComparer.InvariantCultureIgnoreCase).ToList();
                         foreach (string module in tempModuleList)
                         {
                             cmb_DriverModule.Items.Add(module);
@@ -689,9 +688,9 @@ namespace InstallerBuildTool
                     {
                         cmb_DriverModule.Items.Clear();
                     }
-                    if (tempOutputTypeModule.ContainsKey("2"))
+                    if (OutputTypeModuleNames.ContainsKey("2"))
                     {
-                        List<string> tempModuleList = installerModuleList.Intersect(tempOutputTypeModule["2"], StringComparer.InvariantCultureIgnoreCase).ToList();
+                        List<string> tempModuleList = installerModuleList.Intersect(OutputTypeModuleNames["2"], StringComparer.InvariantCultureIgnoreCase).ToList();
                         foreach (string module in tempModuleList)
                         {
                             cmb_DriverModule.Items.Add(module);
@@ -751,9 +750,9 @@ namespace InstallerBuildTool
                     {
                         cmb_DriverModule.Items.Clear();
                     }
-                    if (tempOutputTypeModule.ContainsKey("3"))
+                    if (OutputTypeModuleNames.ContainsKey("3"))
                     {
-                        List<string> tempModuleList = installerModuleList.Intersect(tempOutputTypeModule["3"], StringComparer.InvariantCultureIgnoreCase).ToList();
+                        List<string> tempModuleList = installerModuleList.Intersect(OutputTypeModuleNames["3"], StringComparer.InvariantCultureIgnoreCase).ToList();
                         foreach (string module in tempModuleList)
                         {
                             cmb_DriverModule.Items.Add(module);

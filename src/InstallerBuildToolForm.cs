@@ -33,7 +33,7 @@ namespace InstallerBuildTool
 
         private Dictionary<string, List<string>> ModuleSystemType;
         private Dictionary<string, List<string>> OutputTypeModule;
-        private Dictionary<string, List<string>> tempOutputTypeModule;
+        private Dictionary<string, List<string>> OutputTypeModuleNames;
         private Dictionary<string, List<string>> OutputTypeSystemType;
         private Dictionary<string, string> ModuleTypeValues;
         
@@ -63,7 +63,7 @@ namespace InstallerBuildTool
         private string defaultLanguage = string.Empty;
         private string closeReason = string.Empty;
 
-        private string tempDriverPath = string.Empty;
+        private string lastLoadedDriverPath = string.Empty;
 
         private List<string> exeFileLst = new List<string>();
         private List<string> modelsLst = new List<string>();
@@ -137,7 +137,7 @@ namespace InstallerBuildTool
         #endregion
         
         string SelectedLanguageItem = string.Empty;
-        string tempCompanyName = string.Empty;
+        string oemName = string.Empty;
         string DriverPath = string.Empty;
         List<string> SystemTypeTagList = new List<string>();
         #endregion
@@ -171,7 +171,7 @@ namespace InstallerBuildTool
         private void InitializeModuleType()
         {
             ModuleTypeValues = new Dictionary<string, string>();
-            tempOutputTypeModule = new Dictionary<string, List<string>>();
+            OutputTypeModuleNames = new Dictionary<string, List<string>>();
             
             ModuleTypeValues.Add("1", CCommonConstants.strPrinter);
             ModuleTypeValues.Add("2", CCommonConstants.strPcfax);
@@ -195,7 +195,7 @@ namespace InstallerBuildTool
                 }
                 if(temp.Count != 0)
                 {
-                    tempOutputTypeModule.Add(pair.Key, temp);
+                    OutputTypeModuleNames.Add(pair.Key, temp);
                 }
             }
 		}

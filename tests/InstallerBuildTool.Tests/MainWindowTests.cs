@@ -112,7 +112,7 @@ namespace InstallerBuildTool.Tests
             StringBuilder title = new StringBuilder(256);
             NativeMethods.GetPrivateProfileString("English", "IDC_TITLE", "", title, 256, Path.Combine(CCommonConstants.GetApplicationPath(), CCommonConstants.strBuildToolStringFile));
             Assert.Equal(title.ToString(), form.Text);
-            Assert.Equal(new[] { "Printer", "Pcfax" }, Get<Dictionary<string, List<string>>>("tempOutputTypeModule")["2"]);
+            Assert.Equal(new[] { "Printer", "Pcfax" }, Get<Dictionary<string, List<string>>>("OutputTypeModuleNames")["2"]);
             Assert.Equal(software, Get<TextBox>("txt_DriverPath").Text);
             Assert.Equal(output, Get<TextBox>("txt_OutputFolder_Path").Text);
             Assert.Equal(CCommonConstants.strGeneratePackage, Get<ComboBox>("cmb_OutputType").SelectedItem);
