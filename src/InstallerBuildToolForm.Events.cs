@@ -200,7 +200,7 @@ namespace InstallerBuildTool
 
                 else
                 {
-                    DisbleControls();
+                    DisableControls();
                 }
 
                 // Package-only output and the installer outputs keep separate root-path maps. If

@@ -550,7 +550,7 @@ namespace InstallerBuildTool
             }
         }
 
-        private void DisbleControls()
+        private void DisableControls()
         {
             //Disable Package information
             txt_CompanyName.Enabled = false;
