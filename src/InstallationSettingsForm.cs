@@ -139,7 +139,7 @@ namespace InstallerBuildTool
         /// program and command line are kept when the file holds none, as it does after
         /// "Generate Installer".
         /// </summary>
-        public void DeSerialzeSilentInstallationSettings(XMLDataParameters xmlData)
+        public void DeserializeSilentInstallationSettings(XMLDataParameters xmlData)
         {
             if (!xmlData.QueryExists(CCommonConstants.cmdxmlSilentSettings))
             {

@@ -169,7 +169,7 @@ namespace InstallerBuildTool
 
                 SettingsDialogForm.tempModuleName = xmlData.QueryString(CCommonConstants.cmdxmlModuleName);
 
-                SettingsDialogForm.DeSerialzeSilentInstallationSettings(xmlData);
+                SettingsDialogForm.DeserializeSilentInstallationSettings(xmlData);
 
                 // This runs after deserializing, so the defaults are filled on top of the restored
                 // silent settings.

@@ -117,7 +117,7 @@ namespace InstallerBuildTool.Tests
             XMLDataParameters xmlData = new XMLDataParameters();
             xmlData.LoadXml(xml);
             InstallationSettingsForm dialog = new InstallationSettingsForm(MakeData());
-            dialog.DeSerialzeSilentInstallationSettings(xmlData);
+            dialog.DeserializeSilentInstallationSettings(xmlData);
             dialog.FillDefaultSettings(true);
 
             DriverInformation printer = dialog.DriverInfoData.Single();
