@@ -23,7 +23,7 @@ namespace InstallerBuildTool
         /// The module the settings restored from Settings.xml belong to. Set and read by the main
         /// form.
         /// </summary>
-        public string tempModuleName = string.Empty;
+        public string restoredModuleName = string.Empty;
 
         #region Private Variables
 

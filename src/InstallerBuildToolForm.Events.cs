@@ -219,12 +219,12 @@ namespace InstallerBuildTool
                 // Installation settings are kept only while the same module stays selected.
                 // Choosing a different module starts from defaults so its settings do not carry
                 // over.
-                if (tempModuleName != packageData.ModuleName)
+                if (lastModuleName != packageData.ModuleName)
                 {
                     installationSettingsData = new CInstallationSettingsData();
                 }
 
-                tempModuleName = packageData.ModuleName;
+                lastModuleName = packageData.ModuleName;
 
                 installationSettingsData.ModuleName = packageData.ModuleName;
 
@@ -396,7 +396,7 @@ namespace InstallerBuildTool
                 using (InstallerSettings installerSettings = new InstallerSettings(strDriverModuleName, commonImageData))
                 {
                     // The dialog reloads defaults only when it was last used for the same module.
-                    if (tempModuleName != strDriverModuleName)
+                    if (lastModuleName != strDriverModuleName)
                     {
                         IstoLoadDefaultSettings = false;
                     }

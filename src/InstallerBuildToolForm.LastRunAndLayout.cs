@@ -64,10 +64,10 @@ namespace InstallerBuildTool
 
                 }
 
-                tempModuleName = xmlData.QueryString(CCommonConstants.cmdxmlModuleName);
+                lastModuleName = xmlData.QueryString(CCommonConstants.cmdxmlModuleName);
 
                 // A saved module name that is not in the list falls back to the first item.
-                cmb_DriverModule.SelectedIndex = (-1 == cmb_DriverModule.Items.IndexOf(tempModuleName)) ? (0) : (cmb_DriverModule.Items.IndexOf(tempModuleName));
+                cmb_DriverModule.SelectedIndex = (-1 == cmb_DriverModule.Items.IndexOf(lastModuleName)) ? (0) : (cmb_DriverModule.Items.IndexOf(lastModuleName));
 
                 // MSI is tested before EXE, so a list holding both selects the MSI button (Tag
                 // "1"). A list with neither leaves the package type unchanged. First throws if no
@@ -94,7 +94,7 @@ namespace InstallerBuildTool
                 }
 
                 // The destination path is not restored for the strSmon module.
-                if (CCommonConstants.strSmon != tempModuleName)
+                if (CCommonConstants.strSmon != lastModuleName)
                 {
                     txt_DestinationPath.Text = xmlData.QueryString(CCommonConstants.cmdxmlDestinationPath);
                 }
@@ -167,7 +167,7 @@ namespace InstallerBuildTool
                     SettingsDialogForm.cmb_ExeFileName.DataSource = exeFileLst;
                 }
 
-                SettingsDialogForm.tempModuleName = xmlData.QueryString(CCommonConstants.cmdxmlModuleName);
+                SettingsDialogForm.restoredModuleName = xmlData.QueryString(CCommonConstants.cmdxmlModuleName);
 
                 SettingsDialogForm.DeserializeSilentInstallationSettings(xmlData);
 
@@ -185,7 +185,7 @@ namespace InstallerBuildTool
 
                 // A separate settings object for the module supplies fresh default image data. The
                 // copy is taken so the dialog's own state is not altered.
-                InstallerSettings mInstallersettingCopy = new InstallerSettings(SettingsDialogForm.tempModuleName, commonImageData);
+                InstallerSettings mInstallersettingCopy = new InstallerSettings(SettingsDialogForm.restoredModuleName, commonImageData);
 
                 mInstallersettingCopy.FillDefaultSettings(true);
 

@@ -67,7 +67,7 @@ namespace InstallerBuildTool
 
         private List<string> exeFileLst = new List<string>();
         private List<string> modelsLst = new List<string>();
-        private string tempModuleName = string.Empty;
+        private string lastModuleName = string.Empty;
         private string tempSelectedLanguage = string.Empty;
 
 
