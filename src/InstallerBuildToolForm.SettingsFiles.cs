@@ -128,10 +128,10 @@ namespace InstallerBuildTool
                 // When the key name is null, the API returns the names separated by '\0' and ends
                 // them with a double '\0'. The unused buffer tail is also zeros, so trailing '\0's
                 // are trimmed before splitting.
-                string[] strValue = tempString.Trim('\0').Split('\0');
+                string[] keyNames = tempString.Trim('\0').Split('\0');
 
                 List<string> strKeyList = new List<string>();
-                foreach (String key in strValue)
+                foreach (String key in keyNames)
                 {
                     // Drops empty entries, so the loop below only sees real key names.
                     if (key != string.Empty)
@@ -150,12 +150,12 @@ namespace InstallerBuildTool
                     NativeMethods.GetPrivateProfileString(sectionName, keyName, "", valueBuilder, 256, strTblFilePath);
                     string tempValue = valueBuilder.ToString();
 
-                    string[] tempStringArrary = tempValue.Split(',');
-                    List<string> tempList2 = tempStringArrary.ToList();
+                    string[] valueArray = tempValue.Split(',');
+                    List<string> valueList = valueArray.ToList();
 
                     // Dictionary.Add throws on a repeated key name. The exception is caught below,
                     // and keys already read stay in the dictionary.
-                    tblKeyValuedictionary.Add(keyName, tempList2);
+                    tblKeyValuedictionary.Add(keyName, valueList);
                     // tempList and tblKeyValuedictionary refer to the same dictionary object after
                     // this line.
                     tempList = tblKeyValuedictionary;
