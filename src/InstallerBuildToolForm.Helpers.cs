@@ -673,9 +673,7 @@ namespace InstallerBuildTool
         /// </summary>
         private string GetStringWithoutColon(string controlText)
         {
-            string controlName = controlText;
-            controlName = controlName.Remove(controlName.Length - 1, 1);
-            return controlName;
+            return controlText.Remove(controlText.Length - 1, 1);
         }
 
         /// Method to Check Wix And Inno Setup Folders

@@ -345,8 +345,7 @@ namespace InstallerBuildTool
         /// <param name="e"></param>
         private void btn_OK_Click(object sender, EventArgs e)
         {
-            string validationId = string.Empty;
-            validationId = ValidateControls();
+            string validationId = ValidateControls();
             // An empty result means every required field passed.
             if (validationId == string.Empty)
             {
@@ -800,11 +799,9 @@ namespace InstallerBuildTool
         // ex. if in controltext if we pass "Module Name :", this time function returns "Module Name"
         string GetStringWithoutColon(string controlText)
         {
-            string text = controlText;
             // The text must contain at least one character. The last one is dropped whatever it
             // is, e.g. "Company Name:" gives "Company Name".
-            text = text.Remove(text.Length - 1, 1);
-            return text;
+            return controlText.Remove(controlText.Length - 1, 1);
         }
 
         private void UpdateInstallerSettingsToDictionary()
