@@ -23,7 +23,7 @@ namespace InstallerBuildTool
         /// The module the settings restored from Settings.xml belong to. Set and read by the main
         /// form.
         /// </summary>
-        public string tempModuleName = string.Empty;
+        public string restoredModuleName = string.Empty;
 
         #region Private Variables
 
@@ -139,7 +139,7 @@ namespace InstallerBuildTool
         /// program and command line are kept when the file holds none, as it does after
         /// "Generate Installer".
         /// </summary>
-        public void DeSerialzeSilentInstallationSettings(XMLDataParameters xmlData)
+        public void DeserializeSilentInstallationSettings(XMLDataParameters xmlData)
         {
             if (!xmlData.QueryExists(CCommonConstants.cmdxmlSilentSettings))
             {

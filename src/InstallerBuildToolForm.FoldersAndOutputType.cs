@@ -66,10 +66,9 @@ namespace InstallerBuildTool
                     return;
                 }
                 txt_DriverPath.Text = selectedPath;
-                // tempDriverPath records the last path loaded, which lets the Leave handler skip a
-                // reload when the text has not changed.
+                // lastLoadedDriverPath lets the Leave handler skip a reload when the text has not changed.
                 rootDirPath = txt_DriverPath.Text;
-                tempDriverPath = txt_DriverPath.Text;
+                lastLoadedDriverPath = txt_DriverPath.Text;
 
                 if (Directory.Exists(rootDirPath))
                 {
@@ -209,9 +208,9 @@ namespace InstallerBuildTool
             {
                 if (string.Empty != txt_DriverPath.Text)
                 {
-                    if (tempDriverPath != txt_DriverPath.Text)
+                    if (lastLoadedDriverPath != txt_DriverPath.Text)
                     {
-                        tempDriverPath = txt_DriverPath.Text;
+                        lastLoadedDriverPath = txt_DriverPath.Text;
                         ClearUISettings();
                         IstoLoadDefaultSettings = false;
                         FillUISettings(txt_DriverPath.Text);
@@ -289,10 +288,10 @@ namespace InstallerBuildTool
         private void EnableSystemTypeForWebPackageFolders()
         {
             DirectoryInfo rootDir = new DirectoryInfo(rootDirPath);
-            DirectoryInfo[] getDirectories = rootDir.GetDirectories("*.*", SearchOption.AllDirectories);
+            DirectoryInfo[] directories = rootDir.GetDirectories("*.*", SearchOption.AllDirectories);
             extractedWebSupportSystemType = new List<string>();
             extractedSystemType = new Dictionary<string, List<string>>();
-            foreach (DirectoryInfo dir in getDirectories)
+            foreach (DirectoryInfo dir in directories)
             {
                 // A folder name counts only on an exact, case-sensitive match; a parent such as
                 // "x64_driver" does not.
@@ -466,20 +465,20 @@ namespace InstallerBuildTool
                 return;
             }
             DirectoryInfo rootDir = new DirectoryInfo(rootDirPath);
-            FileInfo[] getImageFiles = rootDir.GetFiles("*.exe", SearchOption.AllDirectories);
-            foreach (FileInfo imageFile in getImageFiles)
+            FileInfo[] exeFiles = rootDir.GetFiles("*.exe", SearchOption.AllDirectories);
+            foreach (FileInfo exeFile in exeFiles)
             {
-                if (!Installer32Check && imageFile.Name == "Installer32.exe")
+                if (!Installer32Check && exeFile.Name == "Installer32.exe")
                 {
                     Installer32Check = true;
                 }
                 else
-                    if (!Installer64Check && imageFile.Name == "Installer64.exe")
+                    if (!Installer64Check && exeFile.Name == "Installer64.exe")
                 {
                     Installer64Check = true;
                 }
                 else
-                    if (!Installer32Check && !Installer64Check && imageFile.Name == "Installer32.exe" && imageFile.Name == "Installer64.exe")
+                    if (!Installer32Check && !Installer64Check && exeFile.Name == "Installer32.exe" && exeFile.Name == "Installer64.exe")
                 {
                     Installer32Check = true;
                     Installer64Check = true;
@@ -554,17 +553,17 @@ namespace InstallerBuildTool
         /// </summary>
         private void btn_Exit_Click(object sender, EventArgs e)
         {
-            if (backgroundWrkerBuildTool != null && backgroundWrkerBuildTool.IsBusy)
+            if (backgroundWorkerBuildTool != null && backgroundWorkerBuildTool.IsBusy)
             {
-                if (backgroundWrkerBuildTool.IsBusy)
+                if (backgroundWorkerBuildTool.IsBusy)
                 {
                     insBuild.WaitObjects(true);
                     DialogResult DiaResult = MessageBox.Show(this, CCommonConstants.strExitMsg, CCommonConstants.strWarning, MessageBoxButtons.YesNo, MessageBoxIcon.Warning);
                     if (DiaResult == DialogResult.Yes)
                     {
-                        if (backgroundWrkerBuildTool != null)
+                        if (backgroundWorkerBuildTool != null)
                         {
-                            backgroundWrkerBuildTool.CancelAsync();
+                            backgroundWorkerBuildTool.CancelAsync();
                         }
                         insBuild.DeleteObjects();
                     }
@@ -616,12 +615,12 @@ namespace InstallerBuildTool
                     {
                         cmb_DriverModule.Items.Clear();
                     }
-                    if (tempOutputTypeModule.ContainsKey("1"))
+                    if (OutputTypeModuleNames.ContainsKey("1"))
                     {
                         // Restricts modules to those allowed for this output type, matched without
                         // regard to case. For example, {"Printer","Scanner"} ∩ {"printer"} gives
                         // {"Printer"}.
-                        List<string> tempModuleList = moduleList.Intersect(tempOutputTypeModule["1"], StringComparer.InvariantCultureIgnoreCase).ToList();
+                        List<string> tempModuleList = moduleList.Intersect(OutputTypeModuleNames["1"], StringComparer.InvariantCultureIgnoreCase).ToList();
                         foreach (string module in tempModuleList)
                         {
                             cmb_DriverModule.Items.Add(module);
@@ -689,9 +688,9 @@ namespace InstallerBuildTool
                     {
                         cmb_DriverModule.Items.Clear();
                     }
-                    if (tempOutputTypeModule.ContainsKey("2"))
+                    if (OutputTypeModuleNames.ContainsKey("2"))
                     {
-                        List<string> tempModuleList = installerModuleList.Intersect(tempOutputTypeModule["2"], StringComparer.InvariantCultureIgnoreCase).ToList();
+                        List<string> tempModuleList = installerModuleList.Intersect(OutputTypeModuleNames["2"], StringComparer.InvariantCultureIgnoreCase).ToList();
                         foreach (string module in tempModuleList)
                         {
                             cmb_DriverModule.Items.Add(module);
@@ -751,9 +750,9 @@ namespace InstallerBuildTool
                     {
                         cmb_DriverModule.Items.Clear();
                     }
-                    if (tempOutputTypeModule.ContainsKey("3"))
+                    if (OutputTypeModuleNames.ContainsKey("3"))
                     {
-                        List<string> tempModuleList = installerModuleList.Intersect(tempOutputTypeModule["3"], StringComparer.InvariantCultureIgnoreCase).ToList();
+                        List<string> tempModuleList = installerModuleList.Intersect(OutputTypeModuleNames["3"], StringComparer.InvariantCultureIgnoreCase).ToList();
                         foreach (string module in tempModuleList)
                         {
                             cmb_DriverModule.Items.Add(module);

@@ -58,7 +58,7 @@ namespace InstallerBuildTool
                         // under the same key. Both dictionaries must be non-empty, yet that does
                         // not guarantee the key exists, so a missing key throws here.
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList());
                     }
                     else if (CCommonConstants.strGenerateInstaller == cmb_OutputType.SelectedItem.ToString())
                     {
@@ -74,7 +74,7 @@ namespace InstallerBuildTool
                         grp_Select_Architecture.Enabled = true;
 
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["1"].Intersect(ModuleSystemType["1"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strPrnScanner)
@@ -85,7 +85,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["6"].Intersect(ModuleSystemType["6"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["6"].Intersect(ModuleSystemType["6"]).ToList());
                     }
 
                     // This scanner variant takes OEM names, executables and other lookups from the
@@ -104,7 +104,7 @@ namespace InstallerBuildTool
                         grp_Select_Architecture.Enabled = true;
 
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList());
                     }
                     else if (CCommonConstants.strGenerateInstaller == cmb_OutputType.SelectedItem.ToString())
                     {
@@ -120,7 +120,7 @@ namespace InstallerBuildTool
                         grp_Select_Architecture.Enabled = true;
 
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["2"].Intersect(ModuleSystemType["2"]).ToList());
                     }
 
                 }
@@ -132,7 +132,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["3"].Intersect(ModuleSystemType["3"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["3"].Intersect(ModuleSystemType["3"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strBtnManager)
@@ -147,7 +147,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["4"].Intersect(ModuleSystemType["4"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["4"].Intersect(ModuleSystemType["4"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strSmon)
@@ -164,7 +164,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["5"].Intersect(ModuleSystemType["5"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["5"].Intersect(ModuleSystemType["5"]).ToList());
                     }
                 }
                 else if (cmb_DriverModule.SelectedItem.ToString() == CCommonConstants.strSetIp)
@@ -175,7 +175,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["7"].Intersect(ModuleSystemType["7"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["7"].Intersect(ModuleSystemType["7"]).ToList());
 
                         // The executable choice is cleared here so that the check further down,
                         // which runs only when the list is non-empty and lacks this name, can pick
@@ -191,7 +191,7 @@ namespace InstallerBuildTool
                     {
                         grp_Select_Architecture.Enabled = true;
                         if (extractedSystemType.Count != 0 && ModuleSystemType.Count != 0)
-                            EnableSystemTypeOptionsByModule((List<string>)extractedSystemType["8"].Intersect(ModuleSystemType["8"]).ToList<string>());
+                            EnableSystemTypeOptionsByModule(extractedSystemType["8"].Intersect(ModuleSystemType["8"]).ToList());
                     }
 
                     // Same as the printer-scanner branch: lookups go through the printer layout.
@@ -200,7 +200,7 @@ namespace InstallerBuildTool
 
                 else
                 {
-                    DisbleControls();
+                    DisableControls();
                 }
 
                 // Package-only output and the installer outputs keep separate root-path maps. If
@@ -219,21 +219,21 @@ namespace InstallerBuildTool
                 // Installation settings are kept only while the same module stays selected.
                 // Choosing a different module starts from defaults so its settings do not carry
                 // over.
-                if (tempModuleName != packageData.ModuleName)
+                if (lastModuleName != packageData.ModuleName)
                 {
                     installationSettingsData = new CInstallationSettingsData();
                 }
 
-                tempModuleName = packageData.ModuleName;
+                lastModuleName = packageData.ModuleName;
 
                 installationSettingsData.ModuleName = packageData.ModuleName;
 
                 // The OEM name is looked up with ModuleName, which may be the printer alias, and
                 // not with the selected module.
-                insBuild.GetOemName(DriverPath, ModuleName, out tempCompanyName);
+                insBuild.GetOemName(DriverPath, ModuleName, out oemName);
 
-                installationSettingsData.OemName = tempCompanyName;
-                CCommonConstants.oemName = tempCompanyName;
+                installationSettingsData.OemName = oemName;
+                CCommonConstants.oemName = oemName;
                 commonImageData.SourcePath = DriverPath;
 
                 packageData.DriverPath = DriverPath;
@@ -396,7 +396,7 @@ namespace InstallerBuildTool
                 using (InstallerSettings installerSettings = new InstallerSettings(strDriverModuleName, commonImageData))
                 {
                     // The dialog reloads defaults only when it was last used for the same module.
-                    if (tempModuleName != strDriverModuleName)
+                    if (lastModuleName != strDriverModuleName)
                     {
                         IstoLoadDefaultSettings = false;
                     }
@@ -436,7 +436,7 @@ namespace InstallerBuildTool
                     // while the form is hidden or disabled does not wipe the state.
                     if (txt_DriverPath.Focus())
                     {
-                        tempDriverPath = String.Empty;
+                        lastLoadedDriverPath = String.Empty;
                         lbl_Status.Text = CCommonConstants.strLabelMessage1;
                         ClearUISettings();
                         ControlsEnableDisable(false);
@@ -467,14 +467,14 @@ namespace InstallerBuildTool
                 bool result;
                 txt_PackageName.Text = insBuild.CheckASCIICharacters(txt_PackageName.Text, out result);
 
-                char[] c = { '\\', '/', '*', '?', ':', '<', '>', '|', '%', '\"', '&', ';' };
-                if (insBuild.CheckInValidCharacters(txt_PackageName.Text, c) || result)
+                char[] invalidPkgChar = { '\\', '/', '*', '?', ':', '<', '>', '|', '%', '\"', '&', ';' };
+                if (insBuild.CheckInValidCharacters(txt_PackageName.Text, invalidPkgChar) || result)
                 {
                     string temp = txt_PackageName.Text;
                     int index;
                     // Removes every forbidden character one at a time. For example, "a/b:c"
                     // becomes "abc".
-                    while ((index = temp.IndexOfAny(c)) >= 0)
+                    while ((index = temp.IndexOfAny(invalidPkgChar)) >= 0)
                         temp = temp.Remove(index, 1);
 
                     tt.InitialDelay = 1000;
@@ -784,7 +784,7 @@ namespace InstallerBuildTool
                             ControlsEnableDisable(false);
                             this.UseWaitCursor = true;
                             InitializeBackgroundWorker();
-                            backgroundWrkerBuildTool.RunWorkerAsync();
+                            backgroundWorkerBuildTool.RunWorkerAsync();
                         }
                         else
                         {
@@ -833,7 +833,7 @@ namespace InstallerBuildTool
                             ControlsEnableDisable(false);
                             this.UseWaitCursor = true;
                             InitializeBackgroundWorker();
-                            backgroundWrkerBuildTool.RunWorkerAsync();
+                            backgroundWorkerBuildTool.RunWorkerAsync();
                         }
                         else
                         {
@@ -889,7 +889,7 @@ namespace InstallerBuildTool
                                 ControlsEnableDisable(false);
                                 this.UseWaitCursor = true;
                                 InitializeBackgroundWorker();
-                                backgroundWrkerBuildTool.RunWorkerAsync();
+                                backgroundWorkerBuildTool.RunWorkerAsync();
                             }
                             else
                             {

@@ -308,11 +308,11 @@ namespace InstallerBuildTool
                 strModelSiiFilePath = strSiiFilePath;
             }
 
-            CInsGetModel iLstModels = new CInsGetModel();
+            CInsGetModel modelReader = new CInsGetModel();
             // The chosen path is kept in SiiFilePath so later steps read the same file the model
             // names came from.
             SiiFilePath = strModelSiiFilePath;
-            return iLstModels.GetModelNames(strModelSiiFilePath);
+            return modelReader.GetModelNames(strModelSiiFilePath);
         }
 
         private string GetIsSiiPath()
@@ -550,7 +550,7 @@ namespace InstallerBuildTool
             }
         }
 
-        private void DisbleControls()
+        private void DisableControls()
         {
             //Disable Package information
             txt_CompanyName.Enabled = false;
@@ -673,9 +673,7 @@ namespace InstallerBuildTool
         /// </summary>
         private string GetStringWithoutColon(string controlText)
         {
-            string controlName = controlText;
-            controlName = controlName.Remove(controlName.Length - 1, 1);
-            return controlName;
+            return controlText.Remove(controlText.Length - 1, 1);
         }
 
         /// Method to Check Wix And Inno Setup Folders
