@@ -35,7 +35,7 @@ namespace InstallerBuildTool
         public static Dictionary<string, List<string>> SupportedEmulationsForLanguages = new Dictionary<string, List<string>>();
         public static Dictionary<string, List<string>> EmulationLstForModels = new Dictionary<string, List<string>>();
         public static string oemName = string.Empty;   // OEM-ism String setting
-        public static Dictionary<string, string> DefautPrnValueForLanguages = new Dictionary<string, string>();
+        public static Dictionary<string, string> DefaultPrnValueForLanguages = new Dictionary<string, string>();
         #endregion
       
       
@@ -265,7 +265,7 @@ namespace InstallerBuildTool
         public static string szSystemType32bit = "32bit";
         public static string szSystemType64bit = "64bit";
         public static string szSystemTypeAllSystem = "All System";
-        public static string szSystemTypeEachOfSytemType = "Each Of 32bit And 64bit";
+        public static string szSystemTypeEachOfSystemType = "Each Of 32bit And 64bit";
         public static string strDisplayModulesError = "Do you want to select modules manually?";
         public static string strPrinter = "Printer";
         public static string strPcfax = "Pcfax";
@@ -305,7 +305,7 @@ namespace InstallerBuildTool
         public static string xmlDestinationPath = "DestinationPath";
       
         public static string xmlSelectModule = "SelectModule";
-        public static string xmlComapanyNameForProperties = "CompanyNameForProperties";
+        public static string xmlCompanyNameForProperties = "CompanyNameForProperties";
         public static string xmlSeriesSoftwareName = "SeriesSoftwareName";
         public static string xmlPackageVersion = "PackageVersion";
         public static string xmlPackageName = "PackageName";
@@ -329,7 +329,7 @@ namespace InstallerBuildTool
         public static string xmlPortType = "PortType";
         public static string xmlPortName = "PortName";
         public static string xmlInstallerSettings = "InstallerSettings";
-        public static string xmlCompnyName = "CompanyName";
+        public static string xmlCompanyName = "CompanyName";
         public static string xmlSIIFileName = "SIIFileName";
         public static string xmlNetworkSupport = "NetworkSupport";
         public static string xmlIPPSupport = "IPPSupport";
@@ -354,7 +354,7 @@ namespace InstallerBuildTool
         public static string cmdxmlBuildTool = "/BuildTool/";
         /// <summary>
         /// Each XPath here must end in the matching xml tag name above. For example,
-        /// cmdxmlCompanyName ends in xmlCompnyName, "CompanyName". Renaming one without the other
+        /// cmdxmlCompanyName ends in xmlCompanyName, "CompanyName". Renaming one without the other
         /// breaks command-line loading.
         /// </summary>
         public static string cmdxmlPackage = "/BuildTool/Package";

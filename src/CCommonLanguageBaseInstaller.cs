@@ -146,7 +146,7 @@ namespace InstallerBuildTool
             string basePath = string.Empty;
 
             //init the defult printer values
-            CCommonConstants.DefautPrnValueForLanguages.Clear();
+            CCommonConstants.DefaultPrnValueForLanguages.Clear();
 
             //finding the architecture types
             if (CCommonConstants.str32bitand64bit == sysArchType)
@@ -1386,7 +1386,7 @@ namespace InstallerBuildTool
                                 CCommonConstants.iniKeyIpAddress, driverInformation.IpAddress);
 
                             WriteINISetting(configFilePath, CCommonConstants.iniSecPORT + driverCount,
-                                CCommonConstants.iniKeyProtocolType, driverInformation.ProtocalType);
+                                CCommonConstants.iniKeyProtocolType, driverInformation.ProtocolType);
 
                             WriteINISetting(configFilePath, CCommonConstants.iniSecPORT + driverCount,
                                 CCommonConstants.iniKeyLprQueueName, driverInformation.QueueName);
@@ -1465,7 +1465,7 @@ namespace InstallerBuildTool
                         CCommonConstants.iniKeyIpAddress, defaultDriverInformationData.IpAddress);
 
                     WriteINISetting(configFilePath, CCommonConstants.iniSecPORT + driverCount,
-                        CCommonConstants.iniKeyProtocolType, defaultDriverInformationData.ProtocalType);
+                        CCommonConstants.iniKeyProtocolType, defaultDriverInformationData.ProtocolType);
 
                     WriteINISetting(configFilePath, CCommonConstants.iniSecPORT + driverCount,
                         CCommonConstants.iniKeyLprQueueName, defaultDriverInformationData.QueueName);
@@ -1482,14 +1482,14 @@ namespace InstallerBuildTool
 
                     // Keyed by the upper-case language name, and overwritten on repeat, so the
                     // last default written for that language is kept.
-                    if (!CCommonConstants.DefautPrnValueForLanguages.ContainsKey(language.ToUpper()))
+                    if (!CCommonConstants.DefaultPrnValueForLanguages.ContainsKey(language.ToUpper()))
                     {
-                        CCommonConstants.DefautPrnValueForLanguages.Add
+                        CCommonConstants.DefaultPrnValueForLanguages.Add
                             (language.ToUpper(), defaultDriverInformationData.PrinterName);
                     }
                     else
                     {
-                        CCommonConstants.DefautPrnValueForLanguages[language.ToUpper()] = 
+                        CCommonConstants.DefaultPrnValueForLanguages[language.ToUpper()] = 
                             defaultDriverInformationData.PrinterName;
                     }
                 }

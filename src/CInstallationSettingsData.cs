@@ -97,7 +97,7 @@ namespace InstallerBuildTool
             // DriverInformation takes the protocol and port type before the driver type, and the
             // port number before the queue name.
             DriverInfoLst = settingsData.DriverInfoLst.Select(drvInfo => new DriverInformation(drvInfo.PrinterName, drvInfo.ModelName,
-                drvInfo.ProtocalType, drvInfo.PortType, drvInfo.DriverType, drvInfo.IpAddress, drvInfo.PortNumber,
+                drvInfo.ProtocolType, drvInfo.PortType, drvInfo.DriverType, drvInfo.IpAddress, drvInfo.PortNumber,
                 drvInfo.QueueName, drvInfo.PortName, drvInfo.ShareName, drvInfo.AutoConfig)).ToList();
             ShowFinish = settingsData.ShowFinish;
             HideReboot = settingsData.HideReboot;

@@ -12,7 +12,7 @@ namespace InstallerBuildTool
     {
         private string driverPath = string.Empty;
         private string moduleName = string.Empty;
-        private string selectdArchitecture = string.Empty;
+        private string selectedArchitecture = string.Empty;
         private string packageName = string.Empty;
         private string packageVersion = string.Empty;
         private string seriesName = string.Empty;
@@ -46,7 +46,7 @@ namespace InstallerBuildTool
             driverPath = srcData.DriverPath;
             companyName = srcData.CompanyName;
             packageVersion = srcData.PackageVersion;
-            selectdArchitecture = srcData.SelectedArchitecture;
+            selectedArchitecture = srcData.SelectedArchitecture;
             // Same list instance as the source; clearing it here also clears the source's
             // selection.
             selectedLanguagesList = srcData.SelectedLanguagesList;
@@ -92,11 +92,11 @@ namespace InstallerBuildTool
             get
             {
 
-                return selectdArchitecture;
+                return selectedArchitecture;
             }
             set
             {
-                selectdArchitecture = value;
+                selectedArchitecture = value;
             }
         }
         public String PackageName

@@ -8,7 +8,7 @@ namespace InstallerBuildTool
     {
         string printerName = string.Empty;
         string modelName = string.Empty;
-        string protocalType = string.Empty;
+        string protocolType = string.Empty;
         string portType = string.Empty;
         string driverType = string.Empty;
         string ipAddress = string.Empty;
@@ -43,15 +43,15 @@ namespace InstallerBuildTool
                 modelName = value;
             }
         }
-        public string ProtocalType
+        public string ProtocolType
         {
             get
             {
-                return protocalType;
+                return protocolType;
             }
             set
             {
-                protocalType = value;
+                protocolType = value;
             }
         }
         public string PortType
@@ -148,12 +148,12 @@ namespace InstallerBuildTool
         /// name and the port name comes before the share name. Callers must pass them in this
         /// order, because all are strings and a swap still compiles.
         /// </summary>
-        public DriverInformation(string prnName, string mdlName, string protocaltype, string porttype, string drvtype, string ipaddress, string portno, string qName,string portNm, string shrName, string autoconfiguration)
+        public DriverInformation(string prnName, string mdlName, string protocoltype, string porttype, string drvtype, string ipaddress, string portno, string qName,string portNm, string shrName, string autoconfiguration)
         {
             
             printerName = prnName;
             modelName = mdlName;
-            protocalType = protocaltype;
+            protocolType = protocoltype;
             portType = porttype;
             driverType = drvtype;
             ipAddress = ipaddress;

@@ -204,7 +204,7 @@ namespace InstallerBuildTool
                 CCommonConstants.tblSilentInstallerSettings.Add(printerIndex, new List<string>()
                 {
                     (printerIndex + 1).ToString(), drvInfo.PrinterName, drvInfo.ModelName, drvInfo.DriverType,
-                    drvInfo.PortName, drvInfo.IpAddress, drvInfo.ProtocalType, drvInfo.QueueName,
+                    drvInfo.PortName, drvInfo.IpAddress, drvInfo.ProtocolType, drvInfo.QueueName,
                     drvInfo.AutoConfig, drvInfo.ShareName, drvInfo.PortType, drvInfo.PortNumber
                 });
             }
@@ -221,7 +221,7 @@ namespace InstallerBuildTool
             item.SubItems.AddRange(new string[]
             {
                 drvInfo.PrinterName, drvInfo.ModelName, drvInfo.DriverType, drvInfo.PortName, drvInfo.IpAddress,
-                drvInfo.ProtocalType, drvInfo.QueueName, drvInfo.AutoConfig, drvInfo.ShareName,
+                drvInfo.ProtocolType, drvInfo.QueueName, drvInfo.AutoConfig, drvInfo.ShareName,
                 (-1 == portTypeIndex) ? drvInfo.PortType : portTypeTexts[portTypeIndex], drvInfo.PortNumber
             });
             item.Tag = drvInfo;

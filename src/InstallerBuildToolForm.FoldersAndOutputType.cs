@@ -540,7 +540,7 @@ namespace InstallerBuildTool
                 packageData.SelectedArchitecture = "32bit64bit";
             }
             else
-                        if (selectedSystemType.Text == CCommonConstants.szSystemTypeEachOfSytemType)
+                        if (selectedSystemType.Text == CCommonConstants.szSystemTypeEachOfSystemType)
             {
                 packageData.SelectedArchitecture = "32bit and 64bit";
             }

@@ -243,7 +243,7 @@ namespace InstallerBuildTool
 
             CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlDestinationPath, txt_DestinationPath.Text);
             CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlSelectModule, packageData.ModuleName);
-            CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlComapanyNameForProperties, txt_CompanyName.Text);
+            CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlCompanyNameForProperties, txt_CompanyName.Text);
             CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlSeriesSoftwareName, txt_SeriesName.Text);
             CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlPackageVersion, packageData.PackageVersion);
             CCommonConstants.tblPackageInfoSettings.Add(CCommonConstants.xmlPackageName, packageData.PackageName);
@@ -445,8 +445,8 @@ namespace InstallerBuildTool
                 textWriter.WriteString(outputType);
                 textWriter.WriteEndElement();
 
-                textWriter.WriteStartElement(CCommonConstants.xmlComapanyNameForProperties);
-                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlComapanyNameForProperties, out outputType);
+                textWriter.WriteStartElement(CCommonConstants.xmlCompanyNameForProperties);
+                CCommonConstants.tblPackageInfoSettings.TryGetValue(CCommonConstants.xmlCompanyNameForProperties, out outputType);
                 textWriter.WriteString(outputType);
                 textWriter.WriteEndElement();
 
@@ -631,8 +631,8 @@ namespace InstallerBuildTool
 
             textWriter.WriteStartElement(CCommonConstants.xmlInstallerSettings);
 
-            textWriter.WriteStartElement(CCommonConstants.xmlCompnyName);
-            CCommonConstants.tblInstallerSettings.TryGetValue(CCommonConstants.xmlCompnyName, out installerSetting);
+            textWriter.WriteStartElement(CCommonConstants.xmlCompanyName);
+            CCommonConstants.tblInstallerSettings.TryGetValue(CCommonConstants.xmlCompanyName, out installerSetting);
             textWriter.WriteString(installerSetting);
             textWriter.WriteEndElement();
 
@@ -674,7 +674,7 @@ namespace InstallerBuildTool
             // Every tblInstallerSettings key outside this fixed set is treated as an
             // operating-system entry. A new fixed setting must be added here as well, or it would
             // also be written as an OS element.
-            List<string> fixedKey = new List<string>(new string[] { CCommonConstants.xmlCompnyName, CCommonConstants.xmlSIIFileName, CCommonConstants.xmlStartMenuName, CCommonConstants.xmlNetworkSupport, CCommonConstants.xmlIPPSupport, CCommonConstants.xmlUSBSupport, CCommonConstants.xmlTandemPrintSupport, CCommonConstants.xmlFontSupport});
+            List<string> fixedKey = new List<string>(new string[] { CCommonConstants.xmlCompanyName, CCommonConstants.xmlSIIFileName, CCommonConstants.xmlStartMenuName, CCommonConstants.xmlNetworkSupport, CCommonConstants.xmlIPPSupport, CCommonConstants.xmlUSBSupport, CCommonConstants.xmlTandemPrintSupport, CCommonConstants.xmlFontSupport});
 
             textWriter.WriteStartElement(CCommonConstants.xmlSupportedOS);
             foreach (KeyValuePair<string, string> os in CCommonConstants.tblInstallerSettings)

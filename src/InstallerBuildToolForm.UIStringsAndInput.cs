@@ -100,7 +100,7 @@ namespace InstallerBuildTool
                             CCommonConstants.szSystemTypeAllSystem =szBuffer.ToString();
                             NativeMethods.GetPrivateProfileString(strLSection, "IDC_EACHOF_32BIT_AND_64BIT_RADIOBUTTON", "", szBuffer, 256, strFileNameIniFilePath);
                             opt_EachOf32bitand64bit.Text = szBuffer.ToString();
-                            CCommonConstants.szSystemTypeEachOfSytemType = szBuffer.ToString();
+                            CCommonConstants.szSystemTypeEachOfSystemType = szBuffer.ToString();
                             NativeMethods.GetPrivateProfileString(strLSection, "IDC_SELECT_OUTPUT_TYPE_GROUPBOX", "", szBuffer, 256, strFileNameIniFilePath);
                             lbl_OutputType.Text = szBuffer.ToString();                           
                             NativeMethods.GetPrivateProfileString(strLSection, "IDC_PACKAGE_TYPE_MSI", "", szBuffer, 256, strFileNameIniFilePath);

@@ -810,7 +810,7 @@ namespace InstallerBuildTool
             // lowercase "true" or "false", and the start-menu name is stored even when the field
             // is hidden.
             CCommonConstants.tblInstallerSettings.Clear();
-            CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlCompnyName, txt_CompanyName.Text);
+            CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlCompanyName, txt_CompanyName.Text);
             CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlSIIFileName, txt_SiiFileName.Text);
             CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlStartMenuName, txt_StartMenuName.Text);
             CCommonConstants.tblInstallerSettings.Add(CCommonConstants.xmlNetworkSupport, (chk_Network_Support.Checked).ToString().ToLower());

@@ -123,7 +123,7 @@ namespace InstallerBuildTool.Tests
             DriverInformation printer = dialog.DriverInfoData.Single();
             Assert.Equal(new[] { "P1", "X100", "PCL6", "SCPORT", "ip", "port", "Raw", "9100", "q", "true", "S1" },
                 new[] { printer.PrinterName, printer.ModelName, printer.DriverType, printer.PortType, printer.IpAddress, printer.PortName,
-                        printer.ProtocalType, printer.PortNumber, printer.QueueName, printer.AutoConfig, printer.ShareName });
+                        printer.ProtocolType, printer.PortNumber, printer.QueueName, printer.AutoConfig, printer.ShareName });
             Assert.Equal(CCommonConstants.szOptScPort, dialog.lstView_Models.Items[0].SubItems[10].Text);
             Assert.Equal("P1", dialog.cmb_DefaultPrinter.Text);
             Assert.Equal("true", CCommonConstants.tblPostInstallationSettings["HideReboot"]);
