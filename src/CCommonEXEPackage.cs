@@ -320,7 +320,7 @@ namespace InstallerBuildTool
                                  UpdateFolderFilesSectionInScript(CCommonConstants.secFiles, dir.FullName, SelectedArchitecture, appDestPath);
                              }
                              // Use the 32 bit files of a PPD folder that has no 64 bit folder
-                             else if ("PPD" == pName.Split(Path.DirectorySeparatorChar).Last() && 
+                             else if (CCommonConstants.dirPPD == pName.Split(Path.DirectorySeparatorChar).Last() && 
                                      !Directory.Exists(pName + @"\" + SelectedArchitecture))
                              {
                                      if (Directory.Exists(pName + @"\" + CCommonConstants.strArch32bit))

@@ -508,7 +508,7 @@ namespace InstallerBuildTool
 
                     // When both architectures are wanted, and always for a "bin" folder, the whole
                     // sub-folder is copied without filtering.
-                    if (CCommonConstants.str32bit64bit == sysType || "bin" == dir0.Name)
+                    if (CCommonConstants.str32bit64bit == sysType || CCommonConstants.strBin == dir0.Name)
                     {
                         CopyDirectory(Path.Combine(srcPath, dir0.Name),
                             Path.Combine(specificLangFolderPath, dir0.Name));
@@ -565,7 +565,7 @@ namespace InstallerBuildTool
                                 CopyFiles(Path.Combine(srcPath, dir0.Name),
                                     Path.Combine(specificLangFolderPath, dir0.Name));
                             }
-                            else if ("PPD" == dir0.Name &&
+                            else if (CCommonConstants.dirPPD == dir0.Name &&
                                 CCommonConstants.strArch64bit == cmnFolder)
                             {
                                 //copy 32bit files into 64bit arch, because 64bit ppd files not available !

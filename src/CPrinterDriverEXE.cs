@@ -240,7 +240,7 @@ namespace InstallerBuildTool
                     {
                         //Update required information in script for PPD 
                         CleanInformationInScript(CCommonConstants.secFiles);
-                        UpdatePPDFilesInScript(rootDirPath + appPath + System.IO.Path.DirectorySeparatorChar + "PPD");
+                        UpdatePPDFilesInScript(rootDirPath + appPath + System.IO.Path.DirectorySeparatorChar + CCommonConstants.dirPPD);
                         AddPpdPackageInformationInScript(pkgname, seriesname, langName, SelectedArchitecture);
                         UpdateDefaultDirNameInScript(CCommonConstants.secSetup, CCommonConstants.keyDefaultDirName, UnzipPath);
                         UpdateRunSectionInScript();

@@ -307,7 +307,7 @@ namespace InstallerBuildTool
                     {
                         UpdateEmulationFilesInScript(CCommonConstants.secFiles, rootDir + "\\" + oSubDir.Name, false);
                     }
-                    else if (oSubDir.Name == "bin")
+                    else if (oSubDir.Name == CCommonConstants.strBin)
                     {
                         DirectoryInfo oBinDirInfo = new DirectoryInfo(rootDir + "\\" + oSubDir.Name);
                         foreach (DirectoryInfo oBinSubDir in oBinDirInfo.GetDirectories())
