@@ -837,12 +837,8 @@ namespace InstallerBuildTool
                         // A path longer than the box's MaxLength is kept whole and the limit raised
                         // to it: a cut path would name a different folder than the one chosen.
                         txt_OutputFolder_Path.MaxLength = folderChangeDialog.SelectedPath.Length;
-                        txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath;
                     }
-                    else
-                    {
-                        txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath;
-                    }
+                    txt_OutputFolder_Path.Text = folderChangeDialog.SelectedPath;
                     packageData.OutputFolderPath = txt_OutputFolder_Path.Text;
                 }
             }
@@ -870,12 +866,8 @@ namespace InstallerBuildTool
                         {
                             // kept whole, as the output folder above
                             txt_DestinationPath.MaxLength = folderChangebd.SelectedPath.Length;
-                            txt_DestinationPath.Text = folderChangebd.SelectedPath;
                         }
-                        else
-                        {
-                            txt_DestinationPath.Text = folderChangebd.SelectedPath;
-                        }
+                        txt_DestinationPath.Text = folderChangebd.SelectedPath;
 
                     }
                     // This is stored even when the dialog is cancelled, so manual edits in the
